@@ -1,0 +1,5 @@
+namespace ThemeBuilder.CssHelper
+{
+	// CSSPropertyChangedEventHandler.
+	public delegate void CSSPropertyChangedEventHandler( object sender, CSSPropertyChangedEventArgs e );
+}
