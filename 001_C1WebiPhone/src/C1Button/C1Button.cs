@@ -1004,6 +1004,7 @@ namespace C1.Web.iPhone.C1Button
         #endregion
     }
 
+#if DUPLICATE_OF_C1BUTTON_OTHERS // ImagePosition is built from C1Button.others.cs
     /// <summary>
     /// Specifies the image position.
     /// </summary>
@@ -1013,4 +1014,5 @@ namespace C1.Web.iPhone.C1Button
 
         Right
     }
+#endif
 }

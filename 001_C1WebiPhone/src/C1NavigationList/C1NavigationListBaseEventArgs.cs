@@ -9,7 +9,9 @@ namespace C1.Web.iPhone.C1NavigationList
 	/// </summary>
 	/// <param name="sender"></param>
 	/// <param name="e"></param>
+#if DUPLICATE_OF_C1NAVIGATIONLIST // the delegate is built from C1NavigationList.cs
 	public delegate void C1NavigationListBaseEventHandler(object sender, C1NavigationListBaseEventArgs e);
+#endif
 
 
 

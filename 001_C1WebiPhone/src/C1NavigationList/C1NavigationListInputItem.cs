@@ -494,14 +494,14 @@ namespace C1.Web.iPhone.C1NavigationList {
 		internal override void LoadPropertiesFromClientData(Hashtable jsonData) {
 			base.LoadPropertiesFromClientData(jsonData);
 
-			this.designerChangeEnabled = false;
+			this._fireChangedEvent = false;
 			string val = jsonData["Value"] == null ? "" : (string)jsonData["Value"];
 			if (Value != val)
 				Value = val;
 			val = jsonData["WaterMarkText"] == null ? "" : (string)jsonData["WaterMarkText"];
 			if (WaterMarkText != val)
 				WaterMarkText = val;
-			this.designerChangeEnabled = true;
+			this._fireChangedEvent = true;
 		}
 
 	}

@@ -272,16 +272,16 @@ namespace C1.Web.iPhone.C1NavigationList
 		internal override void LoadPropertiesFromClientData(Hashtable jsonData)
 		{
             base.LoadPropertiesFromClientData(jsonData);
-            // With i_propLoaded cleared, the Checked setter below changes state without notifying
+            // With _fireChangedEvent cleared, the Checked setter below changes state without notifying
             // parents; it must be set back to true afterwards, or later changes would stay silent.
-            this.i_propLoaded = false; // do not notify parents
+            this._fireChangedEvent = false; // do not notify parents
 
             // A missing "Checked" key in the client data means unchecked, not left as it was.
             bool newChecked = jsonData["Checked"] != null && (bool)jsonData["Checked"];
             if (this.Checked != newChecked)
                 this.Checked = newChecked;
 
-			this.i_propLoaded = true;
+			this._fireChangedEvent = true;
 		}
 
 		/// <summary>

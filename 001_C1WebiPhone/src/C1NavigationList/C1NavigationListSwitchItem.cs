@@ -374,16 +374,16 @@ namespace C1.Web.iPhone.C1NavigationList
 		internal override void LoadPropertiesFromClientData(Hashtable jsonData)
 		{
             base.LoadPropertiesFromClientData(jsonData);
-            // Parent notification is suppressed while the client value is applied; i_propLoaded
+            // Parent notification is suppressed while the client value is applied; _fireChangedEvent
             // must be restored to true afterwards.
-            this.i_propLoaded = false; // do not notify parents
+            this._fireChangedEvent = false; // do not notify parents
 
             // A missing key counts as unchecked. Assigning without comparing is fine because the
             // setter only notifies on a real change.
             bool newChecked = jsonData["Checked"] != null && (bool)jsonData["Checked"];
             this.Checked = newChecked;
 
-			this.i_propLoaded = true;
+			this._fireChangedEvent = true;
 		}
 
 		/// <summary>

@@ -48,7 +48,7 @@ namespace C1.Web.iPhone.C1NavigationList
 			if ( itemsOwner is C1NavigationList )
 				( itemsOwner as C1NavigationList ).SubList = this;
 			else
-				( itemsOwner as C1NavigationListItem ).SubList = this;
+				( itemsOwner as C1NavigationListItem ).subList = this;
 
 			_itemsOwner = itemsOwner;
 			_navList = navList;

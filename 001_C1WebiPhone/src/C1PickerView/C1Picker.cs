@@ -591,7 +591,7 @@ namespace C1.Web.iPhone.C1PickerView
 
             for (int i = 0; i < items.Count; i++)
             {
-                items[i].SetPicker(this, i);
+                items[i].SetIndexedProperties(this, i);
                 if (i == selectedIndex)
                 {
                     // The selected class is added only while that item renders and is removed

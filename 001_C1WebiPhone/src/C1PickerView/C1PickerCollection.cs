@@ -49,7 +49,7 @@ namespace C1.Web.iPhone.C1PickerView
 		{
 			// Only the inserted child gets its owner and index, and it keeps the requested index.
 			// Items already after that position keep their stored index.
-			child.SetIndexedProperties(this.Owner,index);
+			child.SetPicker(this.Owner,index);
 			// On an empty collection the child always goes to position 0, even if a different
 			// index was passed.
 			if (Count == 0)

@@ -265,7 +265,7 @@ namespace C1.Web.iPhone.C1PickerView
                 // This needs _picker, which is set only by SetIndexedProperties when the item is
                 // inserted into a collection. Without a picker, this dereference throws
                 // NullReferenceException.
-                var absolutePath = this._picker.Owner.GetAbsolutePath(url);
+                var absolutePath = this._picker.Owner.ResolveClientUrlInternal(url);
                 writer.AddAttribute(HtmlTextWriterAttribute.Src, absolutePath);
                 // Example: ImagePosition.Left gives class="C1Image C1LeftImage".
                 writer.AddAttribute(HtmlTextWriterAttribute.Class, "C1Image " + C1.Web.iPhone.C1PickerView.C1PickerItem.GetImageCSSClass(this.ImagePosition, url));

@@ -164,7 +164,7 @@ namespace C1.Web.iPhone.C1SegmentedButtons
             // own client script, which depends on them.
             list.AddRange(FrameworkStringConstants.GetControlScriptReferences());
             list.AddRange(C1Button.C1Button.GetControlScriptReferences());
-            list.AddRange(C1TabBarControllerBase.GetControlScriptReferences());
+            list.AddRange(C1TabBarControllerBase.GetInternalClientReferences());
             ScriptReference reference6 = new ScriptReference("C1.Web.iPhone.C1SegmentedButtons.Resources.C1SegmentedButtonsClient.js", "C1.Web.iPhone.3");
             reference6.NotifyScriptLoaded = true;
             list.Add(reference6);

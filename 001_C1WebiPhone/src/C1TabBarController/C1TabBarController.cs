@@ -175,7 +175,7 @@ namespace C1.Web.iPhone.C1TabBarController
             List<ScriptReference> scriptReferences = new List<ScriptReference>();
             scriptReferences.AddRange(FrameworkStringConstants.GetFrameworkScriptReferences());
             scriptReferences.AddRange(C1.Web.iPhone.C1Button.C1Button.GetControlScriptReferences());
-            scriptReferences.AddRange(C1TabBarControllerBase.GetTabBarControllerBaseReferences());
+            scriptReferences.AddRange(C1TabBarControllerBase.GetInternalClientReferences());
 
             return scriptReferences;
         }

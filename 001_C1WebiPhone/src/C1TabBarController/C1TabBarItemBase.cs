@@ -328,7 +328,7 @@ namespace C1.Web.iPhone.C1TabBarController
         internal override void VerifyLicense()
         {
             // Items count as licensed at once, so no separate license check runs for each item.
-            _bIsLicensed = true;
+            _licFlag = true;
         }
 
         /// <summary>

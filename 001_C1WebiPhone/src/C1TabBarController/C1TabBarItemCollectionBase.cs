@@ -18,13 +18,13 @@ namespace C1.Web.iPhone.C1TabBarController
 		{
 			// The owner is set before the item joins the collection, so observers notified by the
 			// base never see an item without an owner.
-			item.SetOwner(this.Owner);
+			item.SetTabBarController(this.Owner);
 			base.InsertItem(index, item);
 		}
 
 		protected override void SetItem(int index, C1TabBarItemBase item)
 		{
-			item.SetOwner(this.Owner);
+			item.SetTabBarController(this.Owner);
 			base.SetItem(index, item);
 		}
 	}

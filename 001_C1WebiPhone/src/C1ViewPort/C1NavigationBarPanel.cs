@@ -411,7 +411,7 @@ namespace C1.Web.iPhone.C1ViewPort
                 // Both Hidden and Automatic hide the left button here. Only other settings fall
                 // back to the base check.
                 if (_viewPort.LeftButtonVisibility == C1LeftButtonVisibility.Hidden ||
-                    (int)_viewPort.LeftButtonVisibility == (int)C1LeftButtonVisibility.Automatic)
+                    (int)_viewPort.LeftButtonVisibility == (int)C1LeftButtonVisibility.Auto)
                     return true;
             }
             return base.DetermineIsHidden();

@@ -174,7 +174,7 @@ namespace C1.Web.iPhone.C1ViewScroller
             if (IsDesignMode) return id;
             if (_owner == null) return id;
 
-            System.Web.UI.Control container = _owner.findControlInCollection(_owner.Page.Controls, _owner.ScrollTargetId);
+            System.Web.UI.Control container = _owner.FindControlByProperty(_owner.Page.Controls, _owner.ScrollTargetId);
             if (container != null && container is Web.iPhone.C1NavigationList.C1NavigationList)
             {
                 Web.iPhone.C1NavigationList.C1NavigationListItem item =
@@ -185,7 +185,7 @@ namespace C1.Web.iPhone.C1ViewScroller
             else
             {
                 System.Web.UI.Control control =
-                    _owner.findControlInCollection(_owner.Page.Controls, id);
+                    _owner.FindControlByProperty(_owner.Page.Controls, id);
                 if (control != null)
                 {
                     return control.ClientID;
@@ -263,7 +263,7 @@ namespace C1.Web.iPhone.C1ViewScroller
 
                 // This step needs an owner. An item with an image that is rendered without an
                 // attached scroller has no _owner to resolve its URL.
-                string link = _owner.resolveClientUrl(img);
+                string link = _owner.ResolveUrl(img);
 
                 writer.AddAttribute(HtmlTextWriterAttribute.Src, link);
                 writer.AddAttribute(HtmlTextWriterAttribute.Class, "C1Image");
