@@ -100,10 +100,13 @@ namespace C1.Web.iPhone
         }
 
         /// <summary>
-        /// The designer loads no registered style sheets, so the style's text is written inline.
+        /// The designer loads no registered style sheets, so there the style's text is written
+        /// inline; while a request is served, nothing is written.
         /// </summary>
         public void RenderDesignTimeVisualStyle(HtmlTextWriter writer)
         {
+            if (System.Web.HttpContext.Current != null && (_control.Site == null || !_control.Site.DesignMode))
+                return;
             string css = null;
             if (IsEmbedded)
             {

@@ -118,13 +118,21 @@ namespace C1.Web.iPhone
         }
 
         /// <summary>
-        /// Called by property setters when a value really changed. Returns true when the change
-        /// happens at run time after the control was initialized (a postback or code), so that
-        /// change events are raised, and false for declarative values and in the designer.
+        /// Called by property setters when a value really changed. In a designer the change is
+        /// reported to the host, so that it persists the new value, and true is returned; at run
+        /// time nothing is reported and the answer is false (run-time change events are raised
+        /// from the posted client events, in RaiseLoadedEvents).
         /// </summary>
         protected virtual bool OnPropertyChanged(string propertyName)
         {
-            return !IsDesignMode && IsTrackingViewState;
+            if (Site == null || !Site.DesignMode)
+                return false;
+            System.ComponentModel.Design.IComponentChangeService changes =
+                (System.ComponentModel.Design.IComponentChangeService)Site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService));
+            if (changes == null)
+                return false;
+            changes.OnComponentChanged(this, TypeDescriptor.GetProperties(this)[propertyName], null, null);
+            return true;
         }
 
         #endregion

@@ -1,0 +1,101 @@
+<%@ Page Language="C#" %>
+<script runat="server">
+    void Log(string text) { Events.Text += text + "; "; }
+    protected void Page_PreRenderComplete(object sender, EventArgs e)
+    {
+        State.Text = string.Format("Checked={0}; Value={1}; Picker={2}; View={3}; Tab={4}; Segment={5}; Page={6}",
+            Switch1.Checked, Slider1.Value, Picker1.Pickers[0].SelectedIndex, MultiView1.SelectedIndex,
+            TabBar1.SelectedIndex, Segments1.SelectedIndex, LaunchPad1.SelectedPageIndex);
+    }
+    protected void Button1_Click(object sender, EventArgs e) { Log("Button1.Click"); }
+    protected void Switch1_CheckedChanged(C1.Web.iPhone.C1SwitchButton.C1SwitchButton button) { Log("Switch1.CheckedChanged"); }
+    protected void Slider1_ValueChanged(object sender, C1.Web.iPhone.C1Slider.C1SliderEventArgs e) { Log("Slider1.ValueChanged"); }
+    protected void Picker1_SelectedIndexChanging(C1.Web.iPhone.C1PickerView.SelectedIndexChangingArgs e) { Log("Picker1.SelectedIndexChanging"); }
+    protected void Picker1_SelectedIndexChanged(C1.Web.iPhone.C1PickerView.SelectedIndexChangedArgs e) { Log("Picker1.SelectedIndexChanged"); }
+    protected void MultiView1_BeforeSelectedIndexChange(object sender, System.ComponentModel.CancelEventArgs e) { Log("MultiView1.BeforeSelectedIndexChange"); }
+    protected void MultiView1_SelectedIndexChanged(object sender, EventArgs e) { Log("MultiView1.SelectedIndexChanged"); }
+    protected void TabBar1_SelectedIndexChanged(C1.Web.iPhone.C1TabBarController.C1SelectedIndexChangedEventArgs e) { Log("TabBar1.SelectedIndexChanged"); }
+    protected void Segments1_SelectedIndexChanged(C1.Web.iPhone.C1TabBarController.C1SelectedIndexChangedEventArgs e) { Log("Segments1.SelectedIndexChanged"); }
+</script>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>iPhone controls</title>
+    <meta name="viewport" content="width=device-width, initial-scale=1" />
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" />
+<iph:C1ViewPort ID="ViewPort1" runat="server" Text="Example">
+    <Content>
+        <p>Events: <asp:Label ID="Events" runat="server" EnableViewState="false" /></p>
+        <p>State: <asp:Label ID="State" runat="server" EnableViewState="false" /></p>
+        <iph:C1Button ID="Button1" runat="server" Text="Post" ButtonType="Primary" OnClick="Button1_Click" />
+        <iph:C1SwitchButton ID="Switch1" runat="server" OnCheckedChanged="Switch1_CheckedChanged" />
+        <iph:C1Slider ID="Slider1" runat="server" Value="30" OnValueChanged="Slider1_ValueChanged" />
+        <iph:C1SegmentedButtons ID="Segments1" runat="server" OnSelectedIndexChanged="Segments1_SelectedIndexChanged">
+            <Buttons>
+                <iph:C1SegmentedButton Text="One" />
+                <iph:C1SegmentedButton Text="Two" />
+            </Buttons>
+        </iph:C1SegmentedButtons>
+        <iph:C1PickerView ID="Picker1" runat="server" OnSelectedIndexChanging="Picker1_SelectedIndexChanging" OnSelectedIndexChanged="Picker1_SelectedIndexChanged">
+            <Pickers>
+                <iph:C1Picker Label="Fruit">
+                    <Items>
+                        <iph:C1PickerItem Text="Apple" Value="a" />
+                        <iph:C1PickerItem Text="Pear" Value="p" />
+                        <iph:C1PickerItem Text="Plum" Value="u" />
+                    </Items>
+                </iph:C1Picker>
+            </Pickers>
+        </iph:C1PickerView>
+        <iph:C1MultiView ID="MultiView1" runat="server" Height="120px" OnBeforeSelectedIndexChange="MultiView1_BeforeSelectedIndexChange" OnSelectedIndexChanged="MultiView1_SelectedIndexChanged">
+            <Views>
+                <iph:C1View ID="View1" runat="server">First view</iph:C1View>
+                <iph:C1View ID="View2" runat="server">Second view</iph:C1View>
+            </Views>
+        </iph:C1MultiView>
+        <iph:C1LaunchPad ID="LaunchPad1" runat="server">
+            <Pages>
+                <iph:C1LaunchPage>
+                    <Items>
+                        <iph:C1LaunchPadItem Text="Mail" />
+                        <iph:C1LaunchPadItem Text="Maps" />
+                    </Items>
+                </iph:C1LaunchPage>
+                <iph:C1LaunchPage>
+                    <Items>
+                        <iph:C1LaunchPadItem Text="Notes" />
+                    </Items>
+                </iph:C1LaunchPage>
+            </Pages>
+        </iph:C1LaunchPad>
+        <iph:C1CoverFlow ID="CoverFlow1" runat="server">
+            <Covers>
+                <iph:C1Cover Text="Cover A" />
+                <iph:C1Cover Text="Cover B" />
+            </Covers>
+        </iph:C1CoverFlow>
+        <iph:C1Dialog ID="Dialog1" runat="server">
+            <Content>A dialog</Content>
+        </iph:C1Dialog>
+        <iph:C1ViewScroller ID="Scroller1" runat="server">
+            <Items>
+                <iph:C1ScrollerItem Text="A" />
+                <iph:C1ScrollerItem Text="B" />
+            </Items>
+        </iph:C1ViewScroller>
+    </Content>
+    <ToolBar>
+        <iph:C1TabBarController ID="TabBar1" runat="server" OnSelectedIndexChanged="TabBar1_SelectedIndexChanged">
+            <TabBarItems>
+                <iph:C1TabBarItem Text="Home" />
+                <iph:C1TabBarItem Text="More" />
+            </TabBarItems>
+        </iph:C1TabBarController>
+    </ToolBar>
+</iph:C1ViewPort>
+</form>
+</body>
+</html>
