@@ -67,7 +67,7 @@ namespace C1.Web.iPhone
                 return;
             string url = IsEmbedded
                 ? page.ClientScript.GetWebResourceUrl(typeof(C1ThemeHelper), EmbeddedResourceName)
-                : _control.ResolveClientUrl(ExternalStyleSheetUrl);
+                : _control.ResolveUrl(ExternalStyleSheetUrl);
             RegisterRunTimeStyleSheet(url, ControlTypeName + "." + _theme.VisualStyle);
         }
 
