@@ -1,0 +1,257 @@
+// Stand-in for the commands and context menus of C1.Win.C1Command (C1Command, C1CommandMenu,
+// C1ContextMenu, C1CommandLink, C1CommandHolder): a small replacement built on the Windows
+// Forms ContextMenuStrip, with only the members ThemeBuilder calls. A context menu attached
+// to a control opens on a right click, asks each command's CommandStateQuery whether it is
+// enabled, and raises the chosen command's Click with the control and the opening point.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace C1.Win.C1Command
+{
+    /// <summary>Where a context menu was opened: the control and the point on screen.</summary>
+    public class ContextInfo
+    {
+        private readonly Control _source;
+        private readonly Point _location;
+
+        public ContextInfo(Control source, Point location)
+        {
+            _source = source;
+            _location = location;
+        }
+
+        public Control Source
+        {
+            get { return _source; }
+        }
+
+        /// <summary>Screen coordinates.</summary>
+        public Point Location
+        {
+            get { return _location; }
+        }
+    }
+
+    public class ClickEventArgs : EventArgs
+    {
+        private readonly C1CommandLink _link;
+        private readonly ContextInfo _contextInfo;
+
+        public ClickEventArgs(C1CommandLink link, ContextInfo contextInfo)
+        {
+            _link = link;
+            _contextInfo = contextInfo;
+        }
+
+        public C1CommandLink CallerLink
+        {
+            get { return _link; }
+        }
+
+        public ContextInfo ContextInfo
+        {
+            get { return _contextInfo; }
+        }
+    }
+
+    public class CommandStateQueryEventArgs : EventArgs
+    {
+        public CommandStateQueryEventArgs(bool enabled, bool visible, bool isChecked)
+        {
+            Enabled = enabled;
+            Visible = visible;
+            Checked = isChecked;
+        }
+
+        public bool Enabled { get; set; }
+        public bool Visible { get; set; }
+        public bool Checked { get; set; }
+    }
+
+    public delegate void ClickEventHandler(object sender, ClickEventArgs e);
+
+    public delegate void CommandStateQueryEventHandler(object sender, CommandStateQueryEventArgs e);
+
+    public class C1Command : Component
+    {
+        private bool _enabled = true;
+        private bool _visible = true;
+
+        public event ClickEventHandler Click;
+
+        public event CommandStateQueryEventHandler CommandStateQuery;
+
+        public string Name { get; set; }
+        public string Text { get; set; }
+        public int ImageIndex { get; set; } = -1;
+        public bool Checked { get; set; }
+
+        public bool Enabled
+        {
+            get { return _enabled; }
+            set { _enabled = value; }
+        }
+
+        public bool Visible
+        {
+            get { return _visible; }
+            set { _visible = value; }
+        }
+
+        /// <summary>Asks the CommandStateQuery handlers for the command's state at this moment.</summary>
+        public CommandStateQueryEventArgs QueryState()
+        {
+            CommandStateQueryEventArgs e = new CommandStateQueryEventArgs(_enabled, _visible, Checked);
+            if (CommandStateQuery != null)
+                CommandStateQuery(this, e);
+            return e;
+        }
+
+        public void Invoke(ClickEventArgs e)
+        {
+            if (Click != null)
+                Click(this, e);
+        }
+    }
+
+    public class C1CommandLink : Component
+    {
+        public C1CommandLink() { }
+
+        public C1CommandLink(C1Command command)
+        {
+            Command = command;
+        }
+
+        public C1Command Command { get; set; }
+
+        /// <summary>The link's own text, or else its command's.</summary>
+        public string Text
+        {
+            get { return _text ?? (Command == null ? null : Command.Text); }
+            set { _text = value; }
+        }
+        private string _text;
+
+        /// <summary>A separator line before this item.</summary>
+        public bool Delimiter { get; set; }
+    }
+
+    public class C1CommandLinks : Collection<C1CommandLink>
+    {
+        public void AddRange(C1CommandLink[] links)
+        {
+            foreach (C1CommandLink link in links)
+                Add(link);
+        }
+    }
+
+    public class C1CommandMenu : C1Command
+    {
+        private readonly C1CommandLinks _links = new C1CommandLinks();
+
+        public C1CommandLinks CommandLinks
+        {
+            get { return _links; }
+        }
+
+        public VisualStyle VisualStyle { get; set; }
+        public VisualStyle VisualStyleBase { get; set; }
+    }
+
+    public class C1ContextMenu : C1CommandMenu
+    {
+    }
+
+    public class C1Commands : Collection<C1Command>
+    {
+    }
+
+    public class C1CommandHolder : Component, ISupportInitialize
+    {
+        private readonly C1Commands _commands = new C1Commands();
+        private readonly Dictionary<Control, C1ContextMenu> _menus = new Dictionary<Control, C1ContextMenu>();
+
+        public C1Commands Commands
+        {
+            get { return _commands; }
+        }
+
+        public ImageList ImageList { get; set; }
+        public Color ImageTransparentColor { get; set; }
+        public Control Owner { get; set; }
+
+        /// <summary>A new command owned by this holder.</summary>
+        public C1Command CreateCommand()
+        {
+            C1Command command = new C1Command();
+            _commands.Add(command);
+            return command;
+        }
+
+        public C1ContextMenu GetC1ContextMenu(Control control)
+        {
+            C1ContextMenu menu;
+            return _menus.TryGetValue(control, out menu) ? menu : null;
+        }
+
+        /// <summary>
+        /// Attaches the menu to the control: a right click opens it, built from the menu's
+        /// links as they are at that moment. Null detaches.
+        /// </summary>
+        public void SetC1ContextMenu(Control control, C1ContextMenu menu)
+        {
+            if (menu == null)
+            {
+                _menus.Remove(control);
+                control.ContextMenuStrip = null;
+                return;
+            }
+            _menus[control] = menu;
+            if (control.ContextMenuStrip != null)
+                return;
+            ContextMenuStrip strip = new ContextMenuStrip();
+            strip.Opening += delegate(object sender, CancelEventArgs e)
+            {
+                e.Cancel = !Fill(strip, control, Cursor.Position);
+            };
+            control.ContextMenuStrip = strip;
+        }
+
+        private bool Fill(ContextMenuStrip strip, Control control, Point location)
+        {
+            strip.Items.Clear();
+            C1ContextMenu menu;
+            if (!_menus.TryGetValue(control, out menu))
+                return false;
+            ContextInfo info = new ContextInfo(control, location);
+            foreach (C1CommandLink link in menu.CommandLinks)
+            {
+                if (link.Command == null)
+                    continue;
+                CommandStateQueryEventArgs state = link.Command.QueryState();
+                if (!state.Visible)
+                    continue;
+                if (link.Delimiter && strip.Items.Count > 0)
+                    strip.Items.Add(new ToolStripSeparator());
+                ToolStripMenuItem item = new ToolStripMenuItem(link.Text);
+                item.Enabled = state.Enabled;
+                item.Checked = state.Checked;
+                int index = link.Command.ImageIndex;
+                if (ImageList != null && index >= 0 && index < ImageList.Images.Count)
+                    item.Image = ImageList.Images[index];
+                C1CommandLink clicked = link;
+                item.Click += delegate { clicked.Command.Invoke(new ClickEventArgs(clicked, info)); };
+                strip.Items.Add(item);
+            }
+            return strip.Items.Count > 0;
+        }
+
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+    }
+}
