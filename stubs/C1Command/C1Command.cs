@@ -175,6 +175,7 @@ namespace C1.Win.C1Command
     {
         private readonly C1Commands _commands = new C1Commands();
         private readonly Dictionary<Control, C1ContextMenu> _menus = new Dictionary<Control, C1ContextMenu>();
+        private readonly HashSet<Control> _hooked = new HashSet<Control>();
 
         public C1Commands Commands
         {
@@ -208,18 +209,25 @@ namespace C1.Win.C1Command
             if (menu == null)
             {
                 _menus.Remove(control);
-                control.ContextMenuStrip = null;
                 return;
             }
             _menus[control] = menu;
-            if (control.ContextMenuStrip != null)
+            if (!_hooked.Add(control))
                 return;
             ContextMenuStrip strip = new ContextMenuStrip();
-            strip.Opening += delegate(object sender, CancelEventArgs e)
+            // The menu opens once the control's own MouseUp handlers have run, so they can
+            // still change its links.
+            control.MouseUp += delegate(object sender, MouseEventArgs e)
             {
-                e.Cancel = !Fill(strip, control, Cursor.Position);
+                if (e.Button != MouseButtons.Right || !_menus.ContainsKey(control))
+                    return;
+                Point at = control.PointToScreen(e.Location);
+                control.BeginInvoke((MethodInvoker)delegate
+                {
+                    if (Fill(strip, control, at))
+                        strip.Show(at);
+                });
             };
-            control.ContextMenuStrip = strip;
         }
 
         private bool Fill(ContextMenuStrip strip, Control control, Point location)

@@ -81,11 +81,16 @@ namespace C1.Win.C1Ribbon
             Label caption = new Label();
             caption.TextAlign = ContentAlignment.MiddleCenter;
             caption.ForeColor = Color.FromArgb(21, 66, 139);
-            Button launcher = new Button();
-            RibbonButton.Style(launcher);
-            launcher.AutoSize = false;
-            launcher.Text = "\u2198";
-            launcher.Size = new Size(16, 16);
+            Control launcher = new Control();
+            launcher.Size = new Size(14, 14);
+            launcher.Cursor = Cursors.Hand;
+            launcher.Paint += delegate(object s, PaintEventArgs e)
+            {
+                e.Graphics.DrawRectangle(SystemPens.ControlDark, 1, 1, 10, 10);
+                e.Graphics.DrawLine(SystemPens.ControlText, 4, 4, 9, 9);
+                e.Graphics.DrawLine(SystemPens.ControlText, 9, 6, 9, 9);
+                e.Graphics.DrawLine(SystemPens.ControlText, 6, 9, 9, 9);
+            };
             launcher.Click += delegate
             {
                 if (DialogLauncherClick != null)
@@ -244,6 +249,7 @@ namespace C1.Win.C1Ribbon
         private void ShowMenu(Control under)
         {
             Panel content = new Panel();
+            content.Font = under.Font;
             content.BackColor = Color.FromArgb(233, 238, 247);
             ItemPanel left = Pane(ItemPanel.Mode.Column, _left), right = Pane(ItemPanel.Mode.Column, _right), bottom = Pane(ItemPanel.Mode.Row, _bottom);
             Size l = left.Arrange(false), r = right.Arrange(false), b = bottom.Arrange(false);
@@ -256,7 +262,7 @@ namespace C1.Win.C1Ribbon
             content.Size = new Size(width, bottom.Bottom + 4);
             content.Controls.AddRange(new Control[] { left, right, bottom });
             Popup popup = new Popup(content);
-            popup.Closed += delegate { popup.BeginInvoke((MethodInvoker)popup.Dispose); };
+            popup.Closed += delegate { content.BeginInvoke((MethodInvoker)content.Dispose); };
             popup.Show(under, new Point(0, under.Height));
         }
 
@@ -359,7 +365,6 @@ namespace C1.Win.C1Ribbon
             ToolStripMenuItem place = new ToolStripMenuItem(_belowRibbon ? "Show Above the Ribbon" : "Show Below the Ribbon");
             place.Click += delegate { BelowRibbon = !_belowRibbon; };
             menu.Items.Add(place);
-            menu.Closed += delegate { menu.BeginInvoke((MethodInvoker)menu.Dispose); };
             menu.Show(under, new Point(0, under.Height));
         }
     }

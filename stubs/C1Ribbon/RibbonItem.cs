@@ -437,6 +437,7 @@ namespace C1.Win.C1Ribbon
         internal Popup(Control content)
         {
             AutoSize = true;
+            Font = content.Font;
             Padding = new Padding(1);
             ToolStripControlHost host = new ToolStripControlHost(content);
             host.Margin = Padding.Empty;

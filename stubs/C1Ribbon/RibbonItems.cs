@@ -63,6 +63,8 @@ namespace C1.Win.C1Ribbon
         internal static void Style(ButtonBase button)
         {
             button.AutoSize = true;
+            if (button is Button)
+                ((Button)button).AutoSizeMode = AutoSizeMode.GrowAndShrink;
             button.FlatStyle = FlatStyle.Flat;
             button.FlatAppearance.BorderSize = 0;
             button.FlatAppearance.MouseOverBackColor = Color.FromArgb(255, 231, 162);
@@ -145,6 +147,7 @@ namespace C1.Win.C1Ribbon
         {
             base.SyncView(view);
             ((CheckBox)view).Checked = _pressed;
+            view.BackColor = _pressed ? Color.FromArgb(255, 200, 120) : Color.Empty;
         }
     }
 
@@ -188,7 +191,6 @@ namespace C1.Win.C1Ribbon
                     entry.Click += delegate { chosen.PerformClick(); };
                     menu.Items.Add(entry);
                 }
-                menu.Closed += delegate { menu.BeginInvoke((MethodInvoker)menu.Dispose); };
                 menu.Show(arrow, new Point(0, arrow.Height));
             };
             panel.Controls.Add(main);
@@ -352,7 +354,12 @@ namespace C1.Win.C1Ribbon
             combo.DrawItem += delegate(object s, WinForms.DrawItemEventArgs e) { DrawListItem(combo, e); };
             combo.TextChanged += delegate
             {
-                if (!_syncing)
+                if (_syncing)
+                    return;
+                int index = combo.SelectedIndex;
+                if (index >= 0 && index < _items.Count && _items[index].Text == combo.Text && !(_items[index] is RibbonLabel))
+                    SelectedIndex = index;
+                else
                     Text = combo.Text;
             };
             combo.SelectionChangeCommitted += delegate
@@ -502,6 +509,7 @@ namespace C1.Win.C1Ribbon
                 PerformClick();
                 Popup popup = null;
                 FlowLayoutPanel grid = new FlowLayoutPanel();
+                grid.Font = button.Font;
                 grid.Size = new Size(8 * 20 + 4, 5 * 20 + 30);
                 foreach (Color c in Palette)
                 {
