@@ -202,6 +202,7 @@ namespace C1.Win.C1Ribbon
                 return;
             header.Text = tab.Text.Length > 0 ? tab.Text : tab.Name;
             header.Enabled = tab.Enabled;
+            header.ForeColor = tab.Enabled ? SystemColors.ControlText : SystemColors.GrayText;
             header.Visible = tab.Visible;
         }
 
