@@ -8,9 +8,9 @@ namespace C1.Web.UI.Controls.C1Report.ReportService
 	internal class ServiceCache
 	{
 
-		private const int c_fileTimeoutMsec = 5000;
-		private const int c_fileWaitMsec = 456;
-		private const string c_imageExt = ".png";
+		internal const int c_fileTimeoutMsec = 5000;
+		internal const int c_fileWaitMsec = 456;
+		internal const string c_imageExt = ".png";
 
 		private readonly System.Drawing.Imaging.ImageFormat c_imageFmt = System.Drawing.Imaging.ImageFormat.Png;
 
