@@ -19,25 +19,29 @@ namespace Tests.C1WebiPhone
     public static class WebHost
     {
         private static Host _host;
+        private static readonly object Lock = new object();
 
         private static Host Current
         {
             get
             {
-                if (_host == null)
+                lock (Lock)
                 {
-                    string dir = Path.Combine(Path.GetTempPath(), "c1web-tests-" + Guid.NewGuid().ToString("N"));
-                    Directory.CreateDirectory(Path.Combine(dir, "bin"));
-                    string from = Path.GetDirectoryName(new Uri(typeof(WebHost).Assembly.CodeBase).LocalPath);
-                    foreach (string dll in Directory.GetFiles(from, "*.dll"))
-                        File.Copy(dll, Path.Combine(dir, "bin", Path.GetFileName(dll)));
-                    File.WriteAllText(Path.Combine(dir, "web.config"),
-                        "<configuration><system.web><compilation debug=\"true\" />"
-                        + "<httpHandlers><add verb=\"*\" path=\"*.test\" type=\"Tests.C1WebiPhone.PageFactory, Tests\" /></httpHandlers>"
-                        + "</system.web></configuration>");
-                    _host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", dir);
+                    if (_host == null)
+                    {
+                        string dir = Path.Combine(Path.GetTempPath(), "c1web-tests-" + Guid.NewGuid().ToString("N"));
+                        Directory.CreateDirectory(Path.Combine(dir, "bin"));
+                        string from = Path.GetDirectoryName(new Uri(typeof(WebHost).Assembly.CodeBase).LocalPath);
+                        foreach (string dll in Directory.GetFiles(from, "*.dll"))
+                            File.Copy(dll, Path.Combine(dir, "bin", Path.GetFileName(dll)));
+                        File.WriteAllText(Path.Combine(dir, "web.config"),
+                            "<configuration><system.web><compilation debug=\"true\" />"
+                            + "<httpHandlers><add verb=\"*\" path=\"*.test\" type=\"Tests.C1WebiPhone.PageFactory, Tests\" /></httpHandlers>"
+                            + "</system.web></configuration>");
+                        _host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", dir);
+                    }
+                    return _host;
                 }
-                return _host;
             }
         }
 
