@@ -15,7 +15,7 @@ namespace Tests.C1Report
 	/// A request context with the ASP.NET cache outside a web host, and the two sample reports
 	/// generated once through the service helper.
 	/// </summary>
-	public class SampleReports
+	public class SampleReports : IDisposable
 	{
 		public readonly string File;
 		public readonly string WorkDir = Path.Combine(Path.GetTempPath(), "c1report-tests-" + Guid.NewGuid().ToString("N"));
@@ -29,6 +29,15 @@ namespace Tests.C1Report
 			File = Path.Combine(dir, "examples/web/reports/Sample.txt");
 			SalesKey = Generate("Regional Sales");
 			CatalogKey = Generate("Product Catalog");
+		}
+
+		public void Dispose()
+		{
+			// documents still generating in the background may add files for a moment
+			for (int i = 0; i < 5 && Directory.Exists(WorkDir); i++)
+			{
+				try { Directory.Delete(WorkDir, true); } catch (IOException) { Thread.Sleep(200); }
+			}
 		}
 
 		public static void SetContext()
@@ -49,9 +58,9 @@ namespace Tests.C1Report
 		}
 
 		/// <summary>Asks for the report's status until it is generated, and returns its key.</summary>
-		public string Generate(string reportName, string file = null)
+		public string Generate(string reportName, string file = null, C1WebReportServiceHelper helper = null)
 		{
-			C1WebReportServiceHelper helper = Helper();
+			helper = helper ?? Helper();
 			DocumentStatus ds = helper.GetDocumentStatus(file ?? File, reportName, null);
 			Assert.Null(ds.error);
 			Stopwatch sw = Stopwatch.StartNew();
@@ -222,6 +231,107 @@ namespace Tests.C1Report
 				Thread.Sleep(100);
 			Assert.False(_helper.HasCachedDocument(file, "Product Catalog"));
 			Assert.False(Directory.Exists(Path.Combine(_reports.WorkDir, key)));
+		}
+	
+		private C1WebReportServiceHelper HelperFor(object document, ReportCache cache)
+		{
+			return new C1WebReportServiceHelper(document, cache, ViewType.PageImages, _reports.WorkDir, "/work");
+		}
+
+		private string CopyOfSample(string name)
+		{
+			string file = Path.Combine(_reports.WorkDir, name);
+			System.IO.File.Copy(_reports.File, file);
+			return file;
+		}
+
+		[Fact]
+		public void AbsoluteExpiryDropsTheDocumentSlidingKeepsIt()
+		{
+			string file = CopyOfSample("expiring.txt");
+			C1WebReportServiceHelper expiring = HelperFor(null, new ReportCache() { Sliding = false, Expiration = 0 });
+			C1WebReportServiceHelper sliding = HelperFor(null, new ReportCache() { Sliding = true, Expiration = 0 });
+			string key = expiring.GetDocumentStatus(file, "Product Catalog", null).documentKey;
+			sliding.GetDocumentStatus(file, "Regional Sales", null);
+			Stopwatch sw = Stopwatch.StartNew();
+			while (expiring.HasCachedDocument(file, "Product Catalog") && sw.ElapsedMilliseconds < 10000)
+				Thread.Sleep(100);
+			Assert.False(expiring.HasCachedDocument(file, "Product Catalog"));
+			Assert.False(Directory.Exists(Path.Combine(_reports.WorkDir, key)));
+			Assert.True(sliding.HasCachedDocument(file, "Regional Sales"));
+		}
+
+		private static void SetSession(string id)
+		{
+			SampleReports.SetContext();
+			System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current,
+				new System.Web.SessionState.HttpSessionStateContainer(id, new System.Web.SessionState.SessionStateItemCollection(),
+					new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, System.Web.SessionState.SessionStateMode.InProc, false));
+		}
+
+		[Fact]
+		public void EachSessionHasItsOwnDocumentUnlessShared()
+		{
+			C1WebReportServiceHelper own = HelperFor(null, new ReportCache() { ShareBetweenSessions = false });
+			SetSession("a");
+			string a = own.GetDocumentKey(_reports.File, "Regional Sales");
+			Assert.Equal(a, own.GetDocumentKey(_reports.File, "Regional Sales"));
+			SetSession("b");
+			Assert.NotEqual(a, own.GetDocumentKey(_reports.File, "Regional Sales"));
+			Assert.Equal(_reports.SalesKey, _helper.GetDocumentKey(_reports.File, "Regional Sales"));
+		}
+
+		[Fact]
+		public void StatusWhileGeneratingCountsPagesAndLaterNamesTheChangedOnes()
+		{
+			C1.C1Report.C1Report rep = new C1.C1Report.C1Report();
+			rep.Load(_reports.File, "Regional Sales");
+			ManualResetEventSlim reached = new ManualResetEventSlim(), gate = new ManualResetEventSlim();
+			rep.C1DocumentInternal.PageAdded += (sender, e) =>
+			{
+				if (e.Page.Index == 2)
+				{
+					reached.Set();
+					gate.Wait(10000);
+				}
+			};
+			C1WebReportServiceHelper helper = HelperFor(rep, new ReportCache());
+			string key = helper.GetDocumentStatus(_reports.File, "handed to the service", null).documentKey;
+			Assert.True(reached.Wait(10000));
+			DocumentStatus ds = helper.GetDocumentStatus(key, null);
+			gate.Set();
+			Assert.True(ds.isGenerating);
+			Assert.Equal(GeneratingState.GeneratingPages, ds.state);
+			Assert.Equal(2, ds.pageCount);
+			Assert.InRange(ds.percentComplete, 1, 99);
+			Assert.True(helper.GetDocumentOutline(key).isGenerating);
+
+			Assert.Equal(key, _reports.Generate("handed to the service", null, helper));
+			// every footer became "Page n of 4" after the first status
+			Assert.Equal(new[] { 0, 1 }, helper.GetDocumentStatus(key, ds.cookie).changedPages);
+		}
+
+		[Fact]
+		public void GenerationErrorsReachThePageRequests()
+		{
+			C1.C1Report.C1Report rep = new C1.C1Report.C1Report();
+			rep.Load(_reports.File, "Regional Sales");
+			rep.C1DocumentInternal.PageAdded += (sender, e) =>
+			{
+				if (e.Page.Index == 1)
+					throw new InvalidOperationException("page 2 failed");
+			};
+			C1WebReportServiceHelper helper = HelperFor(rep, new ReportCache());
+			string key = helper.GetDocumentStatus(_reports.File, "failing", null).documentKey;
+			string error = null;
+			Stopwatch sw = Stopwatch.StartNew();
+			while (error == null && sw.ElapsedMilliseconds < 10000)
+			{
+				Thread.Sleep(50);
+				error = helper.GetPageImagesMarkup(key, 96, 100, new[] { 0 }, false).error;
+			}
+			Assert.Equal("page 2 failed\n", error);
+			Assert.Null(helper.GetPageImagesMarkup(key, 96, 100, new[] { 0 }, false).error);
 		}
 	}
 }
