@@ -40,6 +40,7 @@ namespace C1.Web.iPhone.C1Calendar
         private C1.Web.iPhone.C1Calendar.C1DateCollection _disabledDates = null;
         private C1.Web.iPhone.C1Calendar.C1CalendarDayCollection _customDays = null;
         private C1.Web.iPhone.C1Calendar.C1CalendarDayTemplateCollection _dayTemplates = null;
+        private EmbeddedCssUpdater embeddedUpdater = EmbeddedCss.DayColumnsCss;
 
         #endregion
 

@@ -105,7 +105,7 @@ namespace C1.Web.iPhone.C1Calendar
 				con.DataBind();
 
 				// render template content and finally return.
-				return Calendar.RenderControlContentAsString(con);
+				return Calendar.RenderControl(con);
 			}
 		}
 
