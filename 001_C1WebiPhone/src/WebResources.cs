@@ -4,6 +4,8 @@ using System.Web.UI;
 // ScriptResource.axd under the names the controls use (C1.Web.iPhone.<folders under src>.<file>).
 [assembly: WebResource("C1.Web.iPhone.C1Button.Resources.C1ButtonClient.js", "text/javascript")]
 [assembly: WebResource("C1.Web.iPhone.C1Button.VisualStyles.IPhone.styles.css", "text/css")]
+[assembly: WebResource("C1.Web.iPhone.C1Calendar.Resources.C1CalendarClient.js", "text/javascript")]
+[assembly: WebResource("C1.Web.iPhone.C1Calendar.VisualStyles.IPhone.styles.css", "text/css")]
 [assembly: WebResource("C1.Web.iPhone.C1CoverFlow.Resources.C1CoverFlowClient.js", "text/javascript")]
 [assembly: WebResource("C1.Web.iPhone.C1CoverFlow.Resources.blank_image.png", "image/png")]
 [assembly: WebResource("C1.Web.iPhone.C1CoverFlow.VisualStyles.IPhone.styles.css", "text/css")]

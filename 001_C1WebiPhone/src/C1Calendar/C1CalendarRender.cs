@@ -38,7 +38,7 @@ namespace C1.Web.iPhone.C1Calendar
             writer.RenderBeginTag(HtmlTextWriterTag.Div);
             if (_calendar.ShowMonthNavigator)
             {
-                RenderNavButton(writer, "NavPrev", "\u2039");
+                RenderNavButton(writer, "NavPrev", "&lsaquo;");
             }
             writer.AddAttribute(HtmlTextWriterAttribute.Class, "TitleText");
             writer.RenderBeginTag(HtmlTextWriterTag.Span);
@@ -46,7 +46,7 @@ namespace C1.Web.iPhone.C1Calendar
             writer.RenderEndTag();
             if (_calendar.ShowMonthNavigator)
             {
-                RenderNavButton(writer, "NavNext", "\u203A");
+                RenderNavButton(writer, "NavNext", "&rsaquo;");
             }
             writer.RenderEndTag();
         }
