@@ -13,6 +13,7 @@ C1.Web.iPhone.C1Calendar.C1Calendar.prototype = {
     initialize: function () {
         C1.Web.iPhone.C1Calendar.C1Calendar.callBaseMethod(this, "initialize");
         this._state = C1.Web.iPhone.getClientState(this);
+        this._save();
         this._clickHandler = Function.createDelegate(this, this._onClick);
         $addHandler(this.get_element(), "click", this._clickHandler);
     },
@@ -86,8 +87,14 @@ C1.Web.iPhone.C1Calendar.C1Calendar.prototype = {
         if (handler && typeof window[handler] === "function") window[handler](this, args);
     },
 
+    // The server reads no day template back, and the HTML of a template ("<", "&#") in a posted
+    // field fails the request validation, so the posted state keeps the custom days without it.
     _save: function () {
-        C1.Web.iPhone.setClientState(this, this._state);
+        var state = {}, days = this._get("CustomDays", []), posted = [];
+        for (var name in this._state) state[name] = this._state[name];
+        for (var i = 0; i < days.length; i++) posted.push({ Date: days[i].Date, ClassName: days[i].ClassName });
+        state.CustomDays = posted;
+        C1.Web.iPhone.setClientState(this, state);
     },
 
     // C1Calendar.RaisePostBackEvent takes "Select" or "Navigate" as the event argument.
