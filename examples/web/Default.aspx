@@ -1,13 +1,24 @@
 <%@ Page Language="C#" %>
 <script runat="server">
     void Log(string text) { Events.Text += text + "; "; }
+    protected void Page_Init(object sender, EventArgs e)
+    {
+        // Mono's page compiler takes no DateTime attributes, so the calendar's dates are set here.
+        Calendar1.DisplayDate = new DateTime(2024, 3, 15);
+        Calendar1.MinDate = new DateTime(2024, 3, 3);
+        Calendar1.MaxDate = new DateTime(2024, 4, 20);
+        Calendar1.DisabledDates.Add(new DateTime(2024, 3, 12));
+        Calendar1.CustomDays.Add(new C1.Web.iPhone.C1Calendar.C1CalendarDay(new DateTime(2024, 3, 20), "Holiday"));
+    }
     protected void Page_PreRenderComplete(object sender, EventArgs e)
     {
-        State.Text = string.Format("Checked={0}; Value={1}; Picker={2}; View={3}; Tab={4}; Segment={5}; Page={6}",
+        State.Text = string.Format("Checked={0}; Value={1}; Picker={2}; View={3}; Tab={4}; Segment={5}; Page={6}; Date={7:yyyy-MM-dd}; Month={8:yyyy-MM}",
             Switch1.Checked, Slider1.Value, Picker1.Pickers[0].SelectedIndex, MultiView1.SelectedIndex,
-            TabBar1.SelectedIndex, Segments1.SelectedIndex, LaunchPad1.SelectedPageIndex);
+            TabBar1.SelectedIndex, Segments1.SelectedIndex, LaunchPad1.SelectedPageIndex, Calendar1.SelectedDate, Calendar1.DisplayDate);
     }
     protected void Button1_Click(object sender, EventArgs e) { Log("Button1.Click"); }
+    protected void Calendar1_SelectedDatesChanged(object sender, EventArgs e) { Log("Calendar1.SelectedDatesChanged"); }
+    protected void Calendar1_DisplayDateChanged(object sender, EventArgs e) { Log("Calendar1.DisplayDateChanged"); }
     protected void Switch1_CheckedChanged(C1.Web.iPhone.C1SwitchButton.C1SwitchButton button) { Log("Switch1.CheckedChanged"); }
     protected void Slider1_ValueChanged(object sender, C1.Web.iPhone.C1Slider.C1SliderEventArgs e) { Log("Slider1.ValueChanged"); }
     protected void Picker1_SelectedIndexChanging(C1.Web.iPhone.C1PickerView.SelectedIndexChangingArgs e) { Log("Picker1.SelectedIndexChanging"); }
@@ -77,6 +88,8 @@
                 <iph:C1Cover Text="Cover B" />
             </Covers>
         </iph:C1CoverFlow>
+        <iph:C1Calendar ID="Calendar1" runat="server" AutoPostBackOnSelect="true" AutoPostBackOnNavigate="true"
+            OnSelectedDatesChanged="Calendar1_SelectedDatesChanged" OnDisplayDateChanged="Calendar1_DisplayDateChanged" />
         <iph:C1Dialog ID="Dialog1" runat="server">
             <Content>A dialog</Content>
         </iph:C1Dialog>
