@@ -40,7 +40,9 @@ C1.Web.iPhone.C1Calendar.C1Calendar.prototype = {
         return result;
     },
 
+    // A calendar that is not Enabled takes no user interaction.
     _onClick: function (e) {
+        if (!this._get("Enabled", true)) { e.preventDefault(); return; }
         var node = e.target;
         while (node && node !== this.get_element()) {
             var css = " " + node.className + " ";
@@ -60,7 +62,7 @@ C1.Web.iPhone.C1Calendar.C1Calendar.prototype = {
 
     // Other-month, out-of-range, disabled and gap days take no state (C1Calendar.CanHaveDayState).
     _select: function (cell) {
-        if (!this._get("Enabled", true) || /\b(OtherMonthDay|OutOfRangeDay|DisabledDay|Gap)\b/.test(cell.className))
+        if (/\b(OtherMonthDay|OutOfRangeDay|DisabledDay|Gap)\b/.test(cell.className))
             return;
         var p = cell.getAttribute("data-date").split("-");
         var date = new Date(Date.UTC(+p[0], +p[1] - 1, +p[2]));
