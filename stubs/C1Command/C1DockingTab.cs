@@ -56,6 +56,12 @@ namespace C1.Win.C1Command
         {
             get { return (C1DockingTabPage)base[index]; }
         }
+
+        /// <summary>Inserts the page; an index past the end appends it.</summary>
+        public new void Insert(int index, TabPage page)
+        {
+            base.Insert(Math.Min(index, Count), page);
+        }
     }
 
     /// <summary>A panel docked to a side of its form that holds docking tabs.</summary>
@@ -137,7 +143,8 @@ namespace C1.Win.C1Command
 
         /// <summary>
         /// Takes the page out of the tabs (it is kept, not disposed, so it can be added again).
-        /// Returns false when a TabPageClosing handler cancels. With no page left the tab hides.
+        /// Returns false when a TabPageClosing handler cancels. With no page left the tab hides,
+        /// and a dock holding it gives up its room (width or height 0).
         /// </summary>
         public bool Close(C1DockingTabPage page)
         {
@@ -148,7 +155,14 @@ namespace C1.Win.C1Command
             TabPages.Remove(page);
             OnTabPageClosed(new TabPageEventArgs(page));
             if (TabPages.Count == 0)
+            {
                 Visible = false;
+                C1CommandDock dock = Parent as C1CommandDock;
+                if (dock != null && (dock.Dock == DockStyle.Left || dock.Dock == DockStyle.Right))
+                    dock.Width = 0;
+                else if (dock != null)
+                    dock.Height = 0;
+            }
             return true;
         }
 

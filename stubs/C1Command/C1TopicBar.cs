@@ -72,14 +72,14 @@ namespace C1.Win.C1Command
         {
             item.Owner = _owner;
             base.InsertItem(index, item);
-            _owner.Invalidate();
+            _owner.PagesChanged();
         }
 
         protected override void RemoveItem(int index)
         {
             this[index].Owner = null;
             base.RemoveItem(index);
-            _owner.Invalidate();
+            _owner.PagesChanged();
         }
 
         protected override void ClearItems()
@@ -87,7 +87,7 @@ namespace C1.Win.C1Command
             foreach (C1TopicPage page in this)
                 page.Owner = null;
             base.ClearItems();
-            _owner.Invalidate();
+            _owner.PagesChanged();
         }
     }
 
@@ -120,14 +120,14 @@ namespace C1.Win.C1Command
         public Padding PagePadding
         {
             get { return _pagePadding; }
-            set { _pagePadding = value; Invalidate(); }
+            set { _pagePadding = value; PagesChanged(); }
         }
 
         /// <summary>Space above the first page.</summary>
         public int PageOffset
         {
             get { return _pageOffset; }
-            set { _pageOffset = value; Invalidate(); }
+            set { _pageOffset = value; PagesChanged(); }
         }
 
         public ImageList ImageList { get; set; }
@@ -147,9 +147,19 @@ namespace C1.Win.C1Command
             return Rectangle.Empty;
         }
 
+        /// <summary>Sets the scroll range to the pages' height and repaints.</summary>
+        internal void PagesChanged()
+        {
+            int height = _pageOffset;
+            foreach (C1TopicPage p in _pages)
+                height += CaptionHeight + (p.Collapsed ? 0 : _pagePadding.Vertical);
+            AutoScrollMinSize = new Size(0, height);
+            Invalidate();
+        }
+
         internal void OnPageStateChanged(C1TopicPage page)
         {
-            Invalidate();
+            PagesChanged();
             C1TopicBarPageEventArgs e = new C1TopicBarPageEventArgs(page);
             if (page.Collapsed)
             {
