@@ -26,7 +26,8 @@ namespace C1.Win.C1Ribbon
 
     public class C1Ribbon : Control, ISupportInitialize
     {
-        private const int HeaderHeight = 26, BodyHeight = ItemPanel.GroupHeight + 30, QatHeight = 26;
+        private const int HeaderHeight = 26, QatHeight = 26;
+        private static readonly int BodyHeight = ItemPanel.GroupHeight + 28 + SystemInformation.HorizontalScrollBarHeight;
         private static readonly Color Back = Color.FromArgb(219, 232, 249);
 
         private readonly RibbonItemCollection _tabs;
@@ -60,6 +61,7 @@ namespace C1.Win.C1Ribbon
             _tabStrip.Padding = new Padding(6, 2, 0, 0);
             _header.Controls.Add(_tabStrip);
             _body.Dock = DockStyle.Fill;
+            _body.AutoScroll = true;
             _body.BackColor = Color.FromArgb(233, 241, 252);
             _qatRow.Height = QatHeight;
             _initializing = false;
@@ -252,6 +254,16 @@ namespace C1.Win.C1Ribbon
             return true;
         }
 
+        /// <summary>The parts are laid out in pixels by the ribbon itself, so a form's scaling leaves them alone.</summary>
+        protected override bool ScaleChildren
+        {
+            get { return false; }
+        }
+
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+        }
+
         void ISupportInitialize.BeginInit()
         {
             _initializing = true;
@@ -317,6 +329,15 @@ namespace C1.Win.C1Ribbon
             base.OnLayout(e);
             _leftView.Location = new Point(4, (Height - _leftView.Height) / 2);
             _rightView.Location = new Point(Width - _rightPaneWidth, (Height - _rightView.Height) / 2);
+        }
+
+        protected override bool ScaleChildren
+        {
+            get { return false; }
+        }
+
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -383,7 +383,7 @@ namespace C1.Win.C1Ribbon
                 }
                 else if (_mode == Mode.Column)
                 {
-                    r = new Rectangle(0, y, across, separator ? 6 : s.Height);
+                    r = new Rectangle(0, y, place ? Math.Max(across, ClientSize.Width) : across, separator ? 6 : s.Height);
                     y += r.Height;
                 }
                 else
