@@ -18,7 +18,7 @@ namespace C1.Win.C1Command
         private readonly Control _source;
         private readonly Point _location;
 
-        public ContextInfo(Control source, Point location)
+        internal ContextInfo(Control source, Point location)
         {
             _source = source;
             _location = location;
@@ -38,18 +38,11 @@ namespace C1.Win.C1Command
 
     public class ClickEventArgs : EventArgs
     {
-        private readonly C1CommandLink _link;
         private readonly ContextInfo _contextInfo;
 
-        public ClickEventArgs(C1CommandLink link, ContextInfo contextInfo)
+        internal ClickEventArgs(ContextInfo contextInfo)
         {
-            _link = link;
             _contextInfo = contextInfo;
-        }
-
-        public C1CommandLink CallerLink
-        {
-            get { return _link; }
         }
 
         public ContextInfo ContextInfo
@@ -60,16 +53,12 @@ namespace C1.Win.C1Command
 
     public class CommandStateQueryEventArgs : EventArgs
     {
-        public CommandStateQueryEventArgs(bool enabled, bool visible, bool isChecked)
+        internal CommandStateQueryEventArgs(bool enabled)
         {
             Enabled = enabled;
-            Visible = visible;
-            Checked = isChecked;
         }
 
         public bool Enabled { get; set; }
-        public bool Visible { get; set; }
-        public bool Checked { get; set; }
     }
 
     public delegate void ClickEventHandler(object sender, ClickEventArgs e);
@@ -78,9 +67,6 @@ namespace C1.Win.C1Command
 
     public class C1Command : Component
     {
-        private bool _enabled = true;
-        private bool _visible = true;
-
         public event ClickEventHandler Click;
 
         public event CommandStateQueryEventHandler CommandStateQuery;
@@ -88,30 +74,17 @@ namespace C1.Win.C1Command
         public string Name { get; set; }
         public string Text { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public bool Checked { get; set; }
 
-        public bool Enabled
+        /// <summary>Asks the CommandStateQuery handlers whether the command is enabled now.</summary>
+        internal bool QueryEnabled()
         {
-            get { return _enabled; }
-            set { _enabled = value; }
-        }
-
-        public bool Visible
-        {
-            get { return _visible; }
-            set { _visible = value; }
-        }
-
-        /// <summary>Asks the CommandStateQuery handlers for the command's state at this moment.</summary>
-        public CommandStateQueryEventArgs QueryState()
-        {
-            CommandStateQueryEventArgs e = new CommandStateQueryEventArgs(_enabled, _visible, Checked);
+            CommandStateQueryEventArgs e = new CommandStateQueryEventArgs(true);
             if (CommandStateQuery != null)
                 CommandStateQuery(this, e);
-            return e;
+            return e.Enabled;
         }
 
-        public void Invoke(ClickEventArgs e)
+        internal void Invoke(ClickEventArgs e)
         {
             if (Click != null)
                 Click(this, e);
@@ -127,7 +100,7 @@ namespace C1.Win.C1Command
             Command = command;
         }
 
-        public C1Command Command { get; set; }
+        internal C1Command Command { get; private set; }
 
         /// <summary>The link's own text, or else its command's.</summary>
         public string Text
@@ -194,12 +167,6 @@ namespace C1.Win.C1Command
             return command;
         }
 
-        public C1ContextMenu GetC1ContextMenu(Control control)
-        {
-            C1ContextMenu menu;
-            return _menus.TryGetValue(control, out menu) ? menu : null;
-        }
-
         /// <summary>
         /// Attaches the menu to the control: a right click opens it, built from the menu's
         /// links as they are at that moment. Null detaches.
@@ -241,19 +208,15 @@ namespace C1.Win.C1Command
             {
                 if (link.Command == null)
                     continue;
-                CommandStateQueryEventArgs state = link.Command.QueryState();
-                if (!state.Visible)
-                    continue;
                 if (link.Delimiter && strip.Items.Count > 0)
                     strip.Items.Add(new ToolStripSeparator());
                 ToolStripMenuItem item = new ToolStripMenuItem(link.Text);
-                item.Enabled = state.Enabled;
-                item.Checked = state.Checked;
+                item.Enabled = link.Command.QueryEnabled();
                 int index = link.Command.ImageIndex;
                 if (ImageList != null && index >= 0 && index < ImageList.Images.Count)
                     item.Image = ImageList.Images[index];
                 C1CommandLink clicked = link;
-                item.Click += delegate { clicked.Command.Invoke(new ClickEventArgs(clicked, info)); };
+                item.Click += delegate { clicked.Command.Invoke(new ClickEventArgs(info)); };
                 strip.Items.Add(item);
             }
             return strip.Items.Count > 0;

@@ -11,17 +11,17 @@ using System.Xml;
 
 namespace C1.Win.C1Command
 {
-    public enum TabStyleEnum { Default, Classic, Rounded, Sloping, Office2003, WindowsXP, Office2007, Alt2007, Office2007WithTabs, Custom1 }
+    public enum TabStyleEnum { Default, Office2007, Alt2007, Office2007WithTabs, Custom1 }
 
-    public enum TabSizeModeEnum { Normal, Fit, FillToEnd, SameSize, ActualSize }
+    public enum TabSizeModeEnum { Normal, SameSize, ActualSize }
 
-    public enum VisualStyle { Custom, System, Classic, Office2007Blue, Office2007Silver, Office2007Black, Windows7 }
+    public enum VisualStyle { Custom, Office2007Blue, Windows7 }
 
     public class TabPageEventArgs : EventArgs
     {
         private readonly C1DockingTabPage _page;
 
-        public TabPageEventArgs(C1DockingTabPage page)
+        internal TabPageEventArgs(C1DockingTabPage page)
         {
             _page = page;
         }
@@ -34,7 +34,7 @@ namespace C1.Win.C1Command
 
     public class TabPageCancelEventArgs : TabPageEventArgs
     {
-        public TabPageCancelEventArgs(C1DockingTabPage page) : base(page) { }
+        internal TabPageCancelEventArgs(C1DockingTabPage page) : base(page) { }
 
         public bool Cancel { get; set; }
     }
@@ -50,7 +50,7 @@ namespace C1.Win.C1Command
     /// <summary>The pages of a docking tab, typed as docking tab pages.</summary>
     public class C1DockingTabPageCollection : TabControl.TabPageCollection
     {
-        public C1DockingTabPageCollection(C1DockingTab owner) : base(owner) { }
+        internal C1DockingTabPageCollection(C1DockingTab owner) : base(owner) { }
 
         public new C1DockingTabPage this[int index]
         {
@@ -143,8 +143,8 @@ namespace C1.Win.C1Command
 
         /// <summary>
         /// Takes the page out of the tabs (it is kept, not disposed, so it can be added again).
-        /// Returns false when a TabPageClosing handler cancels. With no page left the tab hides,
-        /// and a dock holding it gives up its room (width or height 0).
+        /// Returns false when a TabPageClosing handler cancels. With no page left, a tab in a dock
+        /// hides and the dock gives up its room (width or height 0).
         /// </summary>
         public bool Close(C1DockingTabPage page)
         {
@@ -154,13 +154,13 @@ namespace C1.Win.C1Command
                 return false;
             TabPages.Remove(page);
             OnTabPageClosed(new TabPageEventArgs(page));
-            if (TabPages.Count == 0)
+            C1CommandDock dock = Parent as C1CommandDock;
+            if (TabPages.Count == 0 && dock != null)
             {
                 Visible = false;
-                C1CommandDock dock = Parent as C1CommandDock;
-                if (dock != null && (dock.Dock == DockStyle.Left || dock.Dock == DockStyle.Right))
+                if (dock.Dock == DockStyle.Left || dock.Dock == DockStyle.Right)
                     dock.Width = 0;
-                else if (dock != null)
+                else
                     dock.Height = 0;
             }
             return true;

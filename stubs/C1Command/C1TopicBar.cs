@@ -14,7 +14,7 @@ namespace C1.Win.C1Command
     {
         private readonly C1TopicPage _page;
 
-        public C1TopicBarPageEventArgs(C1TopicPage page)
+        internal C1TopicBarPageEventArgs(C1TopicPage page)
         {
             _page = page;
         }
@@ -53,10 +53,6 @@ namespace C1.Win.C1Command
                     Owner.OnPageStateChanged(this);
             }
         }
-
-        public void Collapse() { Collapsed = true; }
-
-        public void Expand() { Collapsed = false; }
     }
 
     public class C1TopicPageCollection : Collection<C1TopicPage>
@@ -94,7 +90,7 @@ namespace C1.Win.C1Command
     public class C1TopicBar : Panel, ISupportInitialize
     {
         /// <summary>Height of a page's caption strip.</summary>
-        public const int CaptionHeight = 21;
+        private const int CaptionHeight = 21;
 
         private readonly C1TopicPageCollection _pages;
         private Padding _pagePadding = new Padding(4);
@@ -135,7 +131,7 @@ namespace C1.Win.C1Command
         public VisualStyle VisualStyleBase { get; set; }
 
         /// <summary>The caption strip of the page, in client coordinates.</summary>
-        public Rectangle GetCaptionBounds(C1TopicPage page)
+        private Rectangle GetCaptionBounds(C1TopicPage page)
         {
             int y = _pageOffset + AutoScrollPosition.Y;
             foreach (C1TopicPage p in _pages)

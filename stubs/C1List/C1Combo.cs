@@ -9,13 +9,13 @@ using System.Windows.Forms;
 
 namespace C1.Win.C1List
 {
-    public enum CellTipEnum { NoCellTips, Anchored, Floating }
+    public enum CellTipEnum { NoCellTips, Floating }
 
-    public enum ComboStyleEnum { DropdownCombo, SimpleCombo, DropdownList }
+    public enum ComboStyleEnum { DropdownCombo, DropdownList }
 
     public enum DataModeEnum { Normal, AddItem }
 
-    public enum VisualStyle { Custom, System, Office2007Blue, Office2007Silver, Office2007Black }
+    public enum VisualStyle { Custom, Office2007Blue }
 
     public class C1Combo : ComboBox, ISupportInitialize
     {
@@ -52,8 +52,7 @@ namespace C1.Win.C1List
             set
             {
                 _comboStyle = value;
-                DropDownStyle = value == ComboStyleEnum.DropdownList ? ComboBoxStyle.DropDownList
-                    : value == ComboStyleEnum.SimpleCombo ? ComboBoxStyle.Simple : ComboBoxStyle.DropDown;
+                DropDownStyle = value == ComboStyleEnum.DropdownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
             }
         }
 

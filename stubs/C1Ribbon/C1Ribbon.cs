@@ -205,7 +205,6 @@ namespace C1.Win.C1Ribbon
             header.Text = tab.Text.Length > 0 ? tab.Text : tab.Name;
             header.Enabled = tab.Enabled;
             header.ForeColor = tab.Enabled ? SystemColors.ControlText : SystemColors.GrayText;
-            header.Visible = tab.Visible;
         }
 
         /// <summary>Puts the quick access toolbar above or below the tabs' groups.</summary>

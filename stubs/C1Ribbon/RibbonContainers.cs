@@ -122,7 +122,6 @@ namespace C1.Win.C1Ribbon
             ItemPanel items = (ItemPanel)view.Controls[0];
             base.SyncView(items);
             view.Enabled = Enabled;
-            view.Visible = Visible;
             view.Controls[1].Text = Text;
             view.Controls[2].Visible = _hasLauncherButton;
             Place(view);

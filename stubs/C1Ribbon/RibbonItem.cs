@@ -11,9 +11,9 @@ using System.Windows.Forms;
 
 namespace C1.Win.C1Ribbon
 {
-    public enum TextImageRelation { Overlay, ImageBeforeText, TextBeforeImage, ImageAboveText, TextAboveImage }
+    public enum TextImageRelation { ImageBeforeText, ImageAboveText }
 
-    public enum FontPadding { Default, Normal, Minimal, None }
+    public enum FontPadding { Default, Minimal, None }
 
     /// <summary>
     /// The base of all ribbon items. An item is a component holding its state; each place that
@@ -26,7 +26,6 @@ namespace C1.Win.C1Ribbon
         private string _text = string.Empty;
         private string _toolTip;
         private bool _enabled = true;
-        private bool _visible = true;
         private Image _smallImage;
         private Image _largeImage;
 
@@ -70,12 +69,6 @@ namespace C1.Win.C1Ribbon
             set { _enabled = value; Changed(); }
         }
 
-        public bool Visible
-        {
-            get { return _visible; }
-            set { _visible = value; Changed(); }
-        }
-
         public Image SmallImage
         {
             get { return _smallImage; }
@@ -89,7 +82,7 @@ namespace C1.Win.C1Ribbon
         }
 
         /// <summary>Raises Click as a user's click does.</summary>
-        public void PerformClick()
+        internal void PerformClick()
         {
             if (UserClicking != null)
                 UserClicking(this, EventArgs.Empty);
@@ -157,7 +150,6 @@ namespace C1.Win.C1Ribbon
         internal virtual void SyncView(Control view)
         {
             view.Enabled = _enabled;
-            view.Visible = _visible;
             SetTip(view, _toolTip);
         }
 
@@ -196,12 +188,6 @@ namespace C1.Win.C1Ribbon
             _changed = changed;
         }
 
-        public void AddRange(RibbonItem[] items)
-        {
-            foreach (RibbonItem item in items)
-                Add(item);
-        }
-
         protected override void InsertItem(int index, RibbonItem item)
         {
             base.InsertItem(index, item);
@@ -238,46 +224,36 @@ namespace C1.Win.C1Ribbon
 
     public class DrawItemEventArgs : EventArgs
     {
-        public DrawItemEventArgs(Graphics graphics, Font font, Rectangle bounds, int index, DrawItemState state, Color foreColor, Color backColor)
+        private readonly Color _backColor;
+
+        internal DrawItemEventArgs(Graphics graphics, Rectangle bounds, Color foreColor, Color backColor)
         {
             Graphics = graphics;
-            Font = font;
             Bounds = bounds;
-            Index = index;
-            State = state;
             ForeColor = foreColor;
-            BackColor = backColor;
+            _backColor = backColor;
         }
 
         public Graphics Graphics { get; private set; }
-        public Font Font { get; private set; }
         public Rectangle Bounds { get; private set; }
-        public int Index { get; private set; }
-        public DrawItemState State { get; private set; }
         public Color ForeColor { get; private set; }
-        public Color BackColor { get; private set; }
 
+        /// <summary>Fills the item's bounds with its background (the highlight when it is selected).</summary>
         public void DrawBackground()
         {
-            using (Brush b = new SolidBrush(BackColor))
+            using (Brush b = new SolidBrush(_backColor))
                 Graphics.FillRectangle(b, Bounds);
         }
     }
 
     public class MeasureItemEventArgs : EventArgs
     {
-        public MeasureItemEventArgs(Graphics graphics, int index, int itemWidth, int itemHeight)
+        internal MeasureItemEventArgs(int itemWidth)
         {
-            Graphics = graphics;
-            Index = index;
             ItemWidth = itemWidth;
-            ItemHeight = itemHeight;
         }
 
-        public Graphics Graphics { get; private set; }
-        public int Index { get; private set; }
         public int ItemWidth { get; set; }
-        public int ItemHeight { get; set; }
     }
 
     public delegate void DrawItemEventHandler(object sender, DrawItemEventArgs e);
@@ -364,8 +340,7 @@ namespace C1.Win.C1Ribbon
         {
             List<Control> shown = new List<Control>();
             foreach (Control c in Controls)
-                if (c.Tag == null || ((RibbonItem)c.Tag).Visible)
-                    shown.Add(c);
+                shown.Add(c);
             int x = 0, y = 0, across = 0, along = 0;
             List<Size> sizes = shown.ConvertAll(Measure);
             foreach (Size s in sizes)

@@ -40,13 +40,13 @@ namespace C1.Win.C1Ribbon
             get { return _relation == TextImageRelation.ImageAboveText; }
         }
 
-        protected internal virtual void OnDrawItem(DrawItemEventArgs e)
+        internal void OnDrawItem(DrawItemEventArgs e)
         {
             if (DrawItem != null)
                 DrawItem(this, e);
         }
 
-        protected internal virtual void OnMeasureItem(MeasureItemEventArgs e)
+        internal void OnMeasureItem(MeasureItemEventArgs e)
         {
             if (MeasureItem != null)
                 MeasureItem(this, e);
@@ -82,7 +82,7 @@ namespace C1.Win.C1Ribbon
             button.Text = Text;
             bool large = IsLarge;
             button.Image = large ? (LargeImage ?? SmallImage) : SmallImage;
-            button.TextImageRelation = (WinForms.TextImageRelation)Enum.Parse(typeof(WinForms.TextImageRelation), _relation.ToString());
+            button.TextImageRelation = large ? WinForms.TextImageRelation.ImageAboveText : WinForms.TextImageRelation.ImageBeforeText;
             button.TextAlign = large ? ContentAlignment.BottomCenter : ContentAlignment.MiddleLeft;
             button.ImageAlign = large ? ContentAlignment.TopCenter : ContentAlignment.MiddleLeft;
             button.MinimumSize = large ? new Size(40, ItemPanel.GroupHeight) : new Size(0, 22);
@@ -202,8 +202,7 @@ namespace C1.Win.C1Ribbon
         {
             base.SyncView(view.Controls[0]);
             view.Enabled = Enabled;
-            view.Visible = Visible;
-            view.Controls[0].Enabled = view.Controls[0].Visible = true;
+            view.Controls[0].Enabled = true;
         }
     }
 
@@ -265,8 +264,6 @@ namespace C1.Win.C1Ribbon
                     Changed();
             });
         }
-
-        public event EventHandler DropDown;
 
         public RibbonItemCollection Items
         {
@@ -336,8 +333,6 @@ namespace C1.Win.C1Ribbon
         /// <summary>Called as the list opens; the items may be refilled here.</summary>
         protected virtual void OnDropDown(EventArgs e)
         {
-            if (DropDown != null)
-                DropDown(this, e);
         }
 
         internal override Control BuildView()
@@ -394,7 +389,7 @@ namespace C1.Win.C1Ribbon
             RibbonButton button = _items[e.Index] as RibbonButton;
             if (button != null && button.OwnerDraw)
             {
-                button.OnDrawItem(new DrawItemEventArgs(e.Graphics, e.Font, e.Bounds, e.Index, e.State, e.ForeColor, e.BackColor));
+                button.OnDrawItem(new DrawItemEventArgs(e.Graphics, e.Bounds, e.ForeColor, e.BackColor));
                 return;
             }
             if (_items[e.Index] is RibbonLabel)
@@ -434,19 +429,15 @@ namespace C1.Win.C1Ribbon
                     combo.BeginUpdate();
                     combo.Items.Clear();
                     int width = combo.Width;
-                    using (Bitmap bmp = new Bitmap(1, 1))
-                    using (Graphics g = Graphics.FromImage(bmp))
+                    for (int i = 0; i < _items.Count; i++)
                     {
-                        for (int i = 0; i < _items.Count; i++)
+                        combo.Items.Add(_items[i].Text);
+                        RibbonButton button = _items[i] as RibbonButton;
+                        if (button != null && button.OwnerDraw)
                         {
-                            combo.Items.Add(_items[i].Text);
-                            RibbonButton button = _items[i] as RibbonButton;
-                            if (button != null && button.OwnerDraw)
-                            {
-                                MeasureItemEventArgs m = new MeasureItemEventArgs(g, i, width, combo.ItemHeight);
-                                button.OnMeasureItem(m);
-                                width = Math.Max(width, m.ItemWidth);
-                            }
+                            MeasureItemEventArgs m = new MeasureItemEventArgs(width);
+                            button.OnMeasureItem(m);
+                            width = Math.Max(width, m.ItemWidth);
                         }
                     }
                     combo.DropDownWidth = width;

@@ -13,18 +13,14 @@ namespace mshtml
         IHTMLElement parentElement { get; }
         IHTMLStyle style { get; }
         int sourceIndex { get; }
-        int offsetLeft { get; }
-        int offsetTop { get; }
         int offsetWidth { get; }
         int offsetHeight { get; }
-        IHTMLElement offsetParent { get; }
         object getAttribute(string strAttributeName, int lFlags = 0);
     }
 
     public interface IHTMLStyle
     {
         string display { get; set; }
-        string cssText { get; set; }
     }
 
     public interface IHTMLDocument2
@@ -34,8 +30,6 @@ namespace mshtml
 
     public interface HTMLStyleSheetsCollection : IEnumerable
     {
-        int length { get; }
-        object item(ref object pvarIndex);
     }
 
     public interface IHTMLStyleSheet
@@ -54,7 +48,7 @@ namespace mshtml
 
     public interface HTMLStyleSheetRule
     {
-        string selectorText { get; set; }
+        string selectorText { get; }
         IHTMLRuleStyle style { get; }
     }
 
