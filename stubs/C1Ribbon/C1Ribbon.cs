@@ -27,7 +27,6 @@ namespace C1.Win.C1Ribbon
     public class C1Ribbon : Control, ISupportInitialize
     {
         private const int HeaderHeight = 26, QatHeight = 26;
-        private static readonly int BodyHeight = ItemPanel.GroupHeight + 28 + SystemInformation.HorizontalScrollBarHeight;
         private static readonly Color Back = Color.FromArgb(219, 232, 249);
 
         private readonly RibbonItemCollection _tabs;
@@ -223,7 +222,8 @@ namespace C1.Win.C1Ribbon
                 Controls.Add(_header);
                 Controls.Add(_qatRow);
             }
-            Height = HeaderHeight + BodyHeight + QatHeight;
+            // The body leaves room under the groups for a scroll bar when a tab is wider than the form.
+            Height = HeaderHeight + ItemPanel.GroupHeight + 28 + SystemInformation.HorizontalScrollBarHeight + QatHeight;
         }
 
         private IEnumerable<RibbonItem> AllItems()

@@ -21,7 +21,7 @@ namespace C1.Win.C1Ribbon
     /// </summary>
     public class RibbonItem : Component
     {
-        private static readonly ToolTip Tips = new ToolTip();
+        private static ToolTip _tips;
         private readonly List<Control> _views = new List<Control>();
         private string _text = string.Empty;
         private string _toolTip;
@@ -53,7 +53,8 @@ namespace C1.Win.C1Ribbon
                     return;
                 _text = value;
                 Changed();
-                OnTextChanged(EventArgs.Empty);
+                if (TextChanged != null)
+                    TextChanged(this, EventArgs.Empty);
             }
         }
 
@@ -91,19 +92,8 @@ namespace C1.Win.C1Ribbon
 
         internal virtual void OnUserClick()
         {
-            OnClick(EventArgs.Empty);
-        }
-
-        protected virtual void OnClick(EventArgs e)
-        {
             if (Click != null)
-                Click(this, e);
-        }
-
-        protected virtual void OnTextChanged(EventArgs e)
-        {
-            if (TextChanged != null)
-                TextChanged(this, e);
+                Click(this, EventArgs.Empty);
         }
 
         /// <summary>True when the item and all the items holding it are enabled.</summary>
@@ -155,14 +145,16 @@ namespace C1.Win.C1Ribbon
 
         private static void SetTip(Control view, string tip)
         {
-            Tips.SetToolTip(view, tip);
+            if (_tips == null)
+                _tips = new ToolTip();
+            _tips.SetToolTip(view, tip);
             foreach (Control c in view.Controls)
                 if (!(c.Tag is RibbonItem))
                     SetTip(c, tip);
         }
 
         /// <summary>Tells every view of the item that its state changed.</summary>
-        protected void Changed()
+        internal void Changed()
         {
             foreach (Control view in _views.ToArray())
                 SyncView(view);

@@ -117,14 +117,9 @@ namespace C1.Win.C1Ribbon
                         if (other != this && other is RibbonToggleButton)
                             ((RibbonToggleButton)other).Pressed = false;
                 Changed();
-                OnPressedChanged(EventArgs.Empty);
+                if (PressedChanged != null)
+                    PressedChanged(this, EventArgs.Empty);
             }
-        }
-
-        protected virtual void OnPressedChanged(EventArgs e)
-        {
-            if (PressedChanged != null)
-                PressedChanged(this, e);
         }
 
         internal override void OnUserClick()
