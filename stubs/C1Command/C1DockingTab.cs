@@ -64,10 +64,66 @@ namespace C1.Win.C1Command
         }
     }
 
-    /// <summary>A panel docked to a side of its form that holds docking tabs.</summary>
+    /// <summary>
+    /// A panel docked to a side of its form that holds docking tabs: a tab fills it, and its
+    /// inner edge can be dragged to resize it.
+    /// </summary>
     public class C1CommandDock : Panel, ISupportInitialize
     {
+        private const int Grip = 4;
+        private int _dragFrom = -1, _sizeFrom;
+
         public int Id { get; set; }
+
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control is C1DockingTab)
+                e.Control.Dock = DockStyle.Fill;
+        }
+
+        protected override void OnDockChanged(EventArgs e)
+        {
+            base.OnDockChanged(e);
+            Padding = new Padding(Dock == DockStyle.Right ? Grip : 0, Dock == DockStyle.Bottom ? Grip : 0,
+                Dock == DockStyle.Left ? Grip : 0, Dock == DockStyle.Top ? Grip : 0);
+            Cursor = Dock == DockStyle.Left || Dock == DockStyle.Right ? Cursors.VSplit
+                : Dock == DockStyle.Top || Dock == DockStyle.Bottom ? Cursors.HSplit : Cursors.Default;
+        }
+
+        private int Along(Point p)
+        {
+            return Dock == DockStyle.Left || Dock == DockStyle.Right ? p.X : p.Y;
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            _dragFrom = Along(PointToScreen(e.Location));
+            _sizeFrom = Dock == DockStyle.Left || Dock == DockStyle.Right ? Width : Height;
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (_dragFrom < 0 || e.Button != MouseButtons.Left)
+                return;
+            int moved = Along(PointToScreen(e.Location)) - _dragFrom;
+            if (Dock == DockStyle.Left)
+                Width = Math.Max(Grip, _sizeFrom + moved);
+            else if (Dock == DockStyle.Right)
+                Width = Math.Max(Grip, _sizeFrom - moved);
+            else if (Dock == DockStyle.Top)
+                Height = Math.Max(Grip, _sizeFrom + moved);
+            else if (Dock == DockStyle.Bottom)
+                Height = Math.Max(Grip, _sizeFrom - moved);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            _dragFrom = -1;
+        }
 
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
