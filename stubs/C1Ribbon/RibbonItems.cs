@@ -365,12 +365,28 @@ namespace C1.Win.C1Ribbon
                 SelectedIndex = index;
                 _items[index].PerformClick();
             };
+            bool reopening = false;
             combo.DropDown += delegate
             {
+                if (reopening)
+                {
+                    reopening = false;
+                    return;
+                }
+                bool wasEmpty = combo.Items.Count == 0;
                 _droppingDown = true;
                 try { OnDropDown(EventArgs.Empty); }
                 finally { _droppingDown = false; }
                 Changed();
+                // Mono's combo box does not open a list that was empty when the user clicked,
+                // so a list filled just now is opened again.
+                if (wasEmpty && combo.Items.Count > 0)
+                    combo.BeginInvoke((MethodInvoker)delegate
+                    {
+                        reopening = true;
+                        combo.DroppedDown = false;
+                        combo.DroppedDown = true;
+                    });
             };
             panel.Controls.Add(label);
             panel.Controls.Add(combo);
