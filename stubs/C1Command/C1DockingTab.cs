@@ -11,17 +11,17 @@ using System.Xml;
 
 namespace C1.Win.C1Command
 {
-    public enum TabStyleEnum { Default, Classic, Rounded, Sloping, Office2003, WindowsXP, Office2007, Alt2007, Office2007WithTabs, Custom1 }
+    public enum TabStyleEnum { Default, Office2007, Alt2007, Office2007WithTabs, Custom1 }
 
-    public enum TabSizeModeEnum { Normal, Fit, FillToEnd, SameSize, ActualSize }
+    public enum TabSizeModeEnum { Normal, SameSize, ActualSize }
 
-    public enum VisualStyle { Custom, System, Classic, Office2007Blue, Office2007Silver, Office2007Black, Windows7 }
+    public enum VisualStyle { Custom, Office2007Blue, Windows7 }
 
     public class TabPageEventArgs : EventArgs
     {
         private readonly C1DockingTabPage _page;
 
-        public TabPageEventArgs(C1DockingTabPage page)
+        internal TabPageEventArgs(C1DockingTabPage page)
         {
             _page = page;
         }
@@ -34,7 +34,7 @@ namespace C1.Win.C1Command
 
     public class TabPageCancelEventArgs : TabPageEventArgs
     {
-        public TabPageCancelEventArgs(C1DockingTabPage page) : base(page) { }
+        internal TabPageCancelEventArgs(C1DockingTabPage page) : base(page) { }
 
         public bool Cancel { get; set; }
     }
@@ -50,18 +50,80 @@ namespace C1.Win.C1Command
     /// <summary>The pages of a docking tab, typed as docking tab pages.</summary>
     public class C1DockingTabPageCollection : TabControl.TabPageCollection
     {
-        public C1DockingTabPageCollection(C1DockingTab owner) : base(owner) { }
+        internal C1DockingTabPageCollection(C1DockingTab owner) : base(owner) { }
 
         public new C1DockingTabPage this[int index]
         {
             get { return (C1DockingTabPage)base[index]; }
         }
+
+        /// <summary>Inserts the page; an index past the end appends it.</summary>
+        public new void Insert(int index, TabPage page)
+        {
+            base.Insert(Math.Min(index, Count), page);
+        }
     }
 
-    /// <summary>A panel docked to a side of its form that holds docking tabs.</summary>
+    /// <summary>
+    /// A panel docked to a side of its form that holds docking tabs: a tab fills it, and its
+    /// inner edge can be dragged to resize it.
+    /// </summary>
     public class C1CommandDock : Panel, ISupportInitialize
     {
+        private const int Grip = 4;
+        private int _dragFrom = -1, _sizeFrom;
+
         public int Id { get; set; }
+
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control is C1DockingTab)
+                e.Control.Dock = DockStyle.Fill;
+        }
+
+        protected override void OnDockChanged(EventArgs e)
+        {
+            base.OnDockChanged(e);
+            Padding = new Padding(Dock == DockStyle.Right ? Grip : 0, Dock == DockStyle.Bottom ? Grip : 0,
+                Dock == DockStyle.Left ? Grip : 0, Dock == DockStyle.Top ? Grip : 0);
+            Cursor = Dock == DockStyle.Left || Dock == DockStyle.Right ? Cursors.VSplit
+                : Dock == DockStyle.Top || Dock == DockStyle.Bottom ? Cursors.HSplit : Cursors.Default;
+        }
+
+        private int Along(Point p)
+        {
+            return Dock == DockStyle.Left || Dock == DockStyle.Right ? p.X : p.Y;
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            _dragFrom = Along(PointToScreen(e.Location));
+            _sizeFrom = Dock == DockStyle.Left || Dock == DockStyle.Right ? Width : Height;
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (_dragFrom < 0 || e.Button != MouseButtons.Left)
+                return;
+            int moved = Along(PointToScreen(e.Location)) - _dragFrom;
+            if (Dock == DockStyle.Left)
+                Width = Math.Max(Grip, _sizeFrom + moved);
+            else if (Dock == DockStyle.Right)
+                Width = Math.Max(Grip, _sizeFrom - moved);
+            else if (Dock == DockStyle.Top)
+                Height = Math.Max(Grip, _sizeFrom + moved);
+            else if (Dock == DockStyle.Bottom)
+                Height = Math.Max(Grip, _sizeFrom - moved);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            _dragFrom = -1;
+        }
 
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
@@ -137,7 +199,8 @@ namespace C1.Win.C1Command
 
         /// <summary>
         /// Takes the page out of the tabs (it is kept, not disposed, so it can be added again).
-        /// Returns false when a TabPageClosing handler cancels. With no page left the tab hides.
+        /// Returns false when a TabPageClosing handler cancels. With no page left, a tab in a dock
+        /// hides and the dock gives up its room (width or height 0).
         /// </summary>
         public bool Close(C1DockingTabPage page)
         {
@@ -147,8 +210,15 @@ namespace C1.Win.C1Command
                 return false;
             TabPages.Remove(page);
             OnTabPageClosed(new TabPageEventArgs(page));
-            if (TabPages.Count == 0)
+            C1CommandDock dock = Parent as C1CommandDock;
+            if (TabPages.Count == 0 && dock != null)
+            {
                 Visible = false;
+                if (dock.Dock == DockStyle.Left || dock.Dock == DockStyle.Right)
+                    dock.Width = 0;
+                else
+                    dock.Height = 0;
+            }
             return true;
         }
 

@@ -14,7 +14,7 @@ namespace C1.Win.C1Command
     {
         private readonly C1TopicPage _page;
 
-        public C1TopicBarPageEventArgs(C1TopicPage page)
+        internal C1TopicBarPageEventArgs(C1TopicPage page)
         {
             _page = page;
         }
@@ -53,10 +53,6 @@ namespace C1.Win.C1Command
                     Owner.OnPageStateChanged(this);
             }
         }
-
-        public void Collapse() { Collapsed = true; }
-
-        public void Expand() { Collapsed = false; }
     }
 
     public class C1TopicPageCollection : Collection<C1TopicPage>
@@ -72,14 +68,14 @@ namespace C1.Win.C1Command
         {
             item.Owner = _owner;
             base.InsertItem(index, item);
-            _owner.Invalidate();
+            _owner.PagesChanged();
         }
 
         protected override void RemoveItem(int index)
         {
             this[index].Owner = null;
             base.RemoveItem(index);
-            _owner.Invalidate();
+            _owner.PagesChanged();
         }
 
         protected override void ClearItems()
@@ -87,14 +83,14 @@ namespace C1.Win.C1Command
             foreach (C1TopicPage page in this)
                 page.Owner = null;
             base.ClearItems();
-            _owner.Invalidate();
+            _owner.PagesChanged();
         }
     }
 
     public class C1TopicBar : Panel, ISupportInitialize
     {
         /// <summary>Height of a page's caption strip.</summary>
-        public const int CaptionHeight = 21;
+        private const int CaptionHeight = 21;
 
         private readonly C1TopicPageCollection _pages;
         private Padding _pagePadding = new Padding(4);
@@ -120,14 +116,14 @@ namespace C1.Win.C1Command
         public Padding PagePadding
         {
             get { return _pagePadding; }
-            set { _pagePadding = value; Invalidate(); }
+            set { _pagePadding = value; PagesChanged(); }
         }
 
         /// <summary>Space above the first page.</summary>
         public int PageOffset
         {
             get { return _pageOffset; }
-            set { _pageOffset = value; Invalidate(); }
+            set { _pageOffset = value; PagesChanged(); }
         }
 
         public ImageList ImageList { get; set; }
@@ -135,7 +131,7 @@ namespace C1.Win.C1Command
         public VisualStyle VisualStyleBase { get; set; }
 
         /// <summary>The caption strip of the page, in client coordinates.</summary>
-        public Rectangle GetCaptionBounds(C1TopicPage page)
+        private Rectangle GetCaptionBounds(C1TopicPage page)
         {
             int y = _pageOffset + AutoScrollPosition.Y;
             foreach (C1TopicPage p in _pages)
@@ -147,9 +143,19 @@ namespace C1.Win.C1Command
             return Rectangle.Empty;
         }
 
+        /// <summary>Sets the scroll range to the pages' height and repaints.</summary>
+        internal void PagesChanged()
+        {
+            int height = _pageOffset;
+            foreach (C1TopicPage p in _pages)
+                height += CaptionHeight + (p.Collapsed ? 0 : _pagePadding.Vertical);
+            AutoScrollMinSize = new Size(0, height);
+            Invalidate();
+        }
+
         internal void OnPageStateChanged(C1TopicPage page)
         {
-            Invalidate();
+            PagesChanged();
             C1TopicBarPageEventArgs e = new C1TopicBarPageEventArgs(page);
             if (page.Collapsed)
             {

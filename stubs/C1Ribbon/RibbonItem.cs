@@ -11,9 +11,9 @@ using System.Windows.Forms;
 
 namespace C1.Win.C1Ribbon
 {
-    public enum TextImageRelation { Overlay, ImageBeforeText, TextBeforeImage, ImageAboveText, TextAboveImage }
+    public enum TextImageRelation { ImageBeforeText, ImageAboveText }
 
-    public enum FontPadding { Default, Normal, Minimal, None }
+    public enum FontPadding { Default, Minimal, None }
 
     /// <summary>
     /// The base of all ribbon items. An item is a component holding its state; each place that
@@ -21,12 +21,11 @@ namespace C1.Win.C1Ribbon
     /// </summary>
     public class RibbonItem : Component
     {
-        private static readonly ToolTip Tips = new ToolTip();
+        private static ToolTip _tips;
         private readonly List<Control> _views = new List<Control>();
         private string _text = string.Empty;
         private string _toolTip;
         private bool _enabled = true;
-        private bool _visible = true;
         private Image _smallImage;
         private Image _largeImage;
 
@@ -54,7 +53,8 @@ namespace C1.Win.C1Ribbon
                     return;
                 _text = value;
                 Changed();
-                OnTextChanged(EventArgs.Empty);
+                if (TextChanged != null)
+                    TextChanged(this, EventArgs.Empty);
             }
         }
 
@@ -70,12 +70,6 @@ namespace C1.Win.C1Ribbon
             set { _enabled = value; Changed(); }
         }
 
-        public bool Visible
-        {
-            get { return _visible; }
-            set { _visible = value; Changed(); }
-        }
-
         public Image SmallImage
         {
             get { return _smallImage; }
@@ -89,7 +83,7 @@ namespace C1.Win.C1Ribbon
         }
 
         /// <summary>Raises Click as a user's click does.</summary>
-        public void PerformClick()
+        internal void PerformClick()
         {
             if (UserClicking != null)
                 UserClicking(this, EventArgs.Empty);
@@ -98,19 +92,8 @@ namespace C1.Win.C1Ribbon
 
         internal virtual void OnUserClick()
         {
-            OnClick(EventArgs.Empty);
-        }
-
-        protected virtual void OnClick(EventArgs e)
-        {
             if (Click != null)
-                Click(this, e);
-        }
-
-        protected virtual void OnTextChanged(EventArgs e)
-        {
-            if (TextChanged != null)
-                TextChanged(this, e);
+                Click(this, EventArgs.Empty);
         }
 
         /// <summary>True when the item and all the items holding it are enabled.</summary>
@@ -157,20 +140,21 @@ namespace C1.Win.C1Ribbon
         internal virtual void SyncView(Control view)
         {
             view.Enabled = _enabled;
-            view.Visible = _visible;
             SetTip(view, _toolTip);
         }
 
         private static void SetTip(Control view, string tip)
         {
-            Tips.SetToolTip(view, tip);
+            if (_tips == null)
+                _tips = new ToolTip();
+            _tips.SetToolTip(view, tip);
             foreach (Control c in view.Controls)
                 if (!(c.Tag is RibbonItem))
                     SetTip(c, tip);
         }
 
         /// <summary>Tells every view of the item that its state changed.</summary>
-        protected void Changed()
+        internal void Changed()
         {
             foreach (Control view in _views.ToArray())
                 SyncView(view);
@@ -194,12 +178,6 @@ namespace C1.Win.C1Ribbon
             _owner = owner;
             _holds = holds;
             _changed = changed;
-        }
-
-        public void AddRange(RibbonItem[] items)
-        {
-            foreach (RibbonItem item in items)
-                Add(item);
         }
 
         protected override void InsertItem(int index, RibbonItem item)
@@ -238,46 +216,36 @@ namespace C1.Win.C1Ribbon
 
     public class DrawItemEventArgs : EventArgs
     {
-        public DrawItemEventArgs(Graphics graphics, Font font, Rectangle bounds, int index, DrawItemState state, Color foreColor, Color backColor)
+        private readonly Color _backColor;
+
+        internal DrawItemEventArgs(Graphics graphics, Rectangle bounds, Color foreColor, Color backColor)
         {
             Graphics = graphics;
-            Font = font;
             Bounds = bounds;
-            Index = index;
-            State = state;
             ForeColor = foreColor;
-            BackColor = backColor;
+            _backColor = backColor;
         }
 
         public Graphics Graphics { get; private set; }
-        public Font Font { get; private set; }
         public Rectangle Bounds { get; private set; }
-        public int Index { get; private set; }
-        public DrawItemState State { get; private set; }
         public Color ForeColor { get; private set; }
-        public Color BackColor { get; private set; }
 
+        /// <summary>Fills the item's bounds with its background (the highlight when it is selected).</summary>
         public void DrawBackground()
         {
-            using (Brush b = new SolidBrush(BackColor))
+            using (Brush b = new SolidBrush(_backColor))
                 Graphics.FillRectangle(b, Bounds);
         }
     }
 
     public class MeasureItemEventArgs : EventArgs
     {
-        public MeasureItemEventArgs(Graphics graphics, int index, int itemWidth, int itemHeight)
+        internal MeasureItemEventArgs(int itemWidth)
         {
-            Graphics = graphics;
-            Index = index;
             ItemWidth = itemWidth;
-            ItemHeight = itemHeight;
         }
 
-        public Graphics Graphics { get; private set; }
-        public int Index { get; private set; }
         public int ItemWidth { get; set; }
-        public int ItemHeight { get; set; }
     }
 
     public delegate void DrawItemEventHandler(object sender, DrawItemEventArgs e);
@@ -364,8 +332,7 @@ namespace C1.Win.C1Ribbon
         {
             List<Control> shown = new List<Control>();
             foreach (Control c in Controls)
-                if (c.Tag == null || ((RibbonItem)c.Tag).Visible)
-                    shown.Add(c);
+                shown.Add(c);
             int x = 0, y = 0, across = 0, along = 0;
             List<Size> sizes = shown.ConvertAll(Measure);
             foreach (Size s in sizes)
@@ -383,7 +350,7 @@ namespace C1.Win.C1Ribbon
                 }
                 else if (_mode == Mode.Column)
                 {
-                    r = new Rectangle(0, y, across, separator ? 6 : s.Height);
+                    r = new Rectangle(0, y, place ? Math.Max(across, ClientSize.Width) : across, separator ? 6 : s.Height);
                     y += r.Height;
                 }
                 else
