@@ -1,5 +1,4 @@
 using System;
-using FoxyVSD.Properties;
 using System.ComponentModel;
 using Microsoft.Win32;
 

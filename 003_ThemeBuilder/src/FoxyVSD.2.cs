@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using ThemeBuilder.Properties;
-using ThemeBuilder.Controls;
 using ThemeBuilder.CssHelper;
 using ThemeBuilder.Utilities;
 using ThemeBuilder.Views;

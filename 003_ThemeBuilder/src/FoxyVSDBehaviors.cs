@@ -22,12 +22,6 @@ namespace ThemeBuilder
 {
     #region Delegates and Event Handlers
 
-    internal delegate void ViewModeChangedEventHandler(object sender, ViewModeChangedEventArgs eArgs);
-
-    internal delegate void RuleSelectedEventHandler(object sender, RuleSelectedEventArgs eArgs);
-
-    internal delegate void VisualStyleActivatedEventHandler(object sender, VisualStyleActivatedEventArgs eArgs);
-
     #endregion
 
     internal class FoxyVSDBehaviors
@@ -1496,7 +1490,7 @@ namespace ThemeBuilder
         /// </summary>
         private void visualStylePropertiesPanel_VisualStyleChanged(object sender, VisualStyleChangedEventArgs eArgs)
         {
-            if (eArgs.Action == VisualStyleAction.Create)
+            if (eArgs.Action == VisualStyleAction.Rename)
             {
                 if (eArgs.NewVisualStyle.Equals(string.Empty))
                 {
@@ -1562,7 +1556,7 @@ namespace ThemeBuilder
                 ArrayList svs = designPanel.GetSplitViewByVisualStyle(visualStyle, controlName);
                 foreach (SplitView sv in svs)
                 {
-                    if (eArgs.Action == VisualStyleAction.Create)
+                    if (eArgs.Action == VisualStyleAction.Rename)
                     {
                         string[] newNames = eArgs.NewVisualStyle.Split('\\');
                         string newVisualStyleName = newNames[newNames.Length - 1];
@@ -1629,7 +1623,7 @@ namespace ThemeBuilder
                 // Only edits made directly by the user go on the undo stack. Creating a property,
                 // or replaying an undo or redo, must not push a new entry, or undo would keep
                 // undoing itself.
-                if (e.Action != CSSChangedAction.Create && e.EventInvoker != CSSChangedInvoker.Undo && e.EventInvoker != CSSChangedInvoker.Redo)
+                if (e.Action != PropertyChangeAction.Add && e.EventInvoker != CSSChangedInvoker.Undo && e.EventInvoker != CSSChangedInvoker.Redo)
                 {
                     splitView.UpdateUndoStack(sender as CSSProperties, e.PropName, e.NewPropValue, e.OldPropValue);
                 }

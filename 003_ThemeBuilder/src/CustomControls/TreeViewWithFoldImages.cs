@@ -223,8 +223,9 @@ namespace ThemeBuilder.CustomControls
         protected override void WndProc(ref Message m)
         {
             // With nodes present, every message goes to the native tree and the normal window
-            // colour is restored. The custom double-buffered paint runs only for an empty tree.
-            if (Nodes.Count > 0)
+            // colour is restored. The custom double-buffered paint runs only for an empty tree,
+            // and only on Windows, as it paints through User32.
+            if (Nodes.Count > 0 || Environment.OSVersion.Platform != PlatformID.Win32NT)
             {
                 // respond like default treeview control
                 base.WndProc(ref m);

@@ -56,6 +56,23 @@ namespace ThemeBuilder.UserControls
             get { return this.webBrowser.Document; }
         }
 
+        /// <summary>
+        /// The page element under the mouse pointer, or null.
+        /// </summary>
+        internal IHTMLElement ActiveElement
+        {
+            get
+            {
+                if (this.Document == null)
+                {
+                    return null;
+                }
+
+                HtmlElement element = this.Document.GetElementFromPoint(this.webBrowser.PointToClient(Control.MousePosition));
+                return element == null ? null : element.DomElement as IHTMLElement;
+            }
+        }
+
         #endregion
 
         #region private event handler
@@ -70,6 +87,23 @@ namespace ThemeBuilder.UserControls
         private void webBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             HandleDocumentCompleted();
+        }
+
+        /// <summary>
+        /// A loaded page gets the mouse and error handlers, and CanvasLoadCompleted is raised on
+        /// the timer's next tick.
+        /// </summary>
+        private void HandleDocumentCompleted()
+        {
+            if (this.Document != null)
+            {
+                this.Document.MouseMove += new HtmlElementEventHandler(Document_MouseMove);
+                this.Document.MouseLeave += new HtmlElementEventHandler(document_MouseLeave);
+                this.Document.Window.Error += new HtmlElementErrorEventHandler(Window_Error);
+            }
+
+            _isLoadCompleted = true;
+            timer.Start();
         }
 
         private void webBrowser_ProgressChanged(object sender, WebBrowserProgressChangedEventArgs e)

@@ -16,6 +16,7 @@ using System.Text.RegularExpressions;
 using ThemeBuilder.Views;
 using ThemeBuilder.CustomControls;
 using Triplet = System.Web.UI.Triplet;
+using Pair = System.Web.UI.Pair;
 
 namespace ThemeBuilder.UserControls
 {
@@ -154,7 +155,7 @@ namespace ThemeBuilder.UserControls
 		{
 			get 
 			{
-				if(this.ViewMode == ViewMode.Design_Code)
+				if(this.ViewMode == ViewMode.Split)
 				{
 					return conRuleStyleInfo.RichTextBox;
 				}
@@ -247,7 +248,7 @@ namespace ThemeBuilder.UserControls
                 c1CDCSSView.Visible = false;
                 designWebBrowser.Visible = true;
             }
-            else if (viewMode == ViewMode.Design_Code)
+            else if (viewMode == ViewMode.Split)
             {
                 codeViewRTextBox.Visible = false;
                 c1CDCSSView.Visible = true;
@@ -1399,7 +1400,7 @@ namespace ThemeBuilder.UserControls
                 
                 // Do Reload
                 Refresh();
-                if (ViewMode == ViewMode.Design_Code)
+                if (ViewMode == ViewMode.Split)
                 {
                     c1CDCSSView.Visible = true;
                 }
@@ -1409,7 +1410,7 @@ namespace ThemeBuilder.UserControls
             }
             else
             {
-                if (ViewMode == ViewMode.Design_Code)
+                if (ViewMode == ViewMode.Split)
                 {
                     c1CDCSSView.Visible = true;
                 }

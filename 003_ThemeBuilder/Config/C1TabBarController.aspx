@@ -1,0 +1,23 @@
+<%@ Page Language="C#" %>
+<%@ Register Assembly="C1.Web.iPhone.3" Namespace="C1.Web.iPhone.C1TabBarController" TagPrefix="iph" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>C1TabBarController</title>
+    <script type="text/javascript" src="preview.js"></script>
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" />
+<div id="preview">
+    <iph:C1TabBarController ID="C1TabBarController1" runat="server" VisualStyle="IPhone" VisualStylePath="~/VisualStyles" UseEmbeddedVisualStyles="false">
+        <TabBarItems>
+            <iph:C1TabBarItem Text="Home" />
+            <iph:C1TabBarItem Text="More" />
+        </TabBarItems>
+    </iph:C1TabBarController>
+</div>
+<div id="inspectorTop" class="inspector"></div><div id="inspectorRight" class="inspector"></div><div id="inspectorBottom" class="inspector"></div><div id="inspectorLeft" class="inspector"></div>
+</form>
+</body>
+</html>

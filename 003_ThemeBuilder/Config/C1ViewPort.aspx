@@ -1,0 +1,20 @@
+<%@ Page Language="C#" %>
+<%@ Register Assembly="C1.Web.iPhone.3" Namespace="C1.Web.iPhone.C1ViewPort" TagPrefix="iph" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <title>C1ViewPort</title>
+    <script type="text/javascript" src="preview.js"></script>
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" />
+<div id="preview">
+    <iph:C1ViewPort ID="C1ViewPort1" runat="server" VisualStyle="IPhone" VisualStylePath="~/VisualStyles" UseEmbeddedVisualStyles="false" Text="Title">
+        <Content>Content</Content>
+    </iph:C1ViewPort>
+</div>
+<div id="inspectorTop" class="inspector"></div><div id="inspectorRight" class="inspector"></div><div id="inspectorBottom" class="inspector"></div><div id="inspectorLeft" class="inspector"></div>
+</form>
+</body>
+</html>
