@@ -723,7 +723,7 @@ namespace C1.Web.iPhone.C1Slider
 		[DefaultValue("")]
 		[Json(true, true, "")]
 		[Description("Raised when the slider is initialized.")]
-		[Editor("C1.Web.UI.Design.UITypeEditors.C1ClientHandlerUITypeEditor", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("C1.Web.iPhone.Design.UITypeEditors.C1ClientHandlerUITypeEditor", typeof(System.Drawing.Design.UITypeEditor))]
 		[Category("Client-side events")]
 		[ClientSideHandlerArgs("sender, eventargs")]
 		public string OnClientLoad
@@ -747,7 +747,7 @@ namespace C1.Web.iPhone.C1Slider
 		[Json(true, true, "")]
 		[Description("Raised when the slider value has been changed.")]
 		[Category("Client-side events")]
-		[Editor("C1.Web.UI.Design.UITypeEditors.C1ClientHandlerUITypeEditor", typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor("C1.Web.iPhone.Design.UITypeEditors.C1ClientHandlerUITypeEditor", typeof(System.Drawing.Design.UITypeEditor))]
 		[ClientSideHandlerArgs("oSlider")]
 		public string OnClientValueChanged
 		{

@@ -1,0 +1,16 @@
+using System.Web.UI.Design;
+
+namespace C1.Web.iPhone.Design
+{
+	/// <summary>
+	/// Designer for C1Button: the design surface shows the button as its own design-mode rendering
+	/// draws it, with the visual style's design-time style sheet.
+	/// </summary>
+	public class C1ButtonDesigner : ControlDesigner
+	{
+		public override string GetDesignTimeHtml()
+		{
+			return VSDesignerHelperMethods.GetDesignTimeHtml(this);
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System.Web.UI.Design;
+
+namespace C1.Web.iPhone.Design
+{
+	/// <summary>
+	/// Designer for C1LaunchPad: the design surface shows the pages of icons as its own design-mode
+	/// rendering draws it, with the visual style's design-time style sheet.
+	/// </summary>
+	public class C1LaunchPadDesigner : ControlDesigner
+	{
+		public override string GetDesignTimeHtml()
+		{
+			return VSDesignerHelperMethods.GetDesignTimeHtml(this);
+		}
+	}
+}

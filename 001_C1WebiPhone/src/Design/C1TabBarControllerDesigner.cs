@@ -1,0 +1,17 @@
+using System.Web.UI.Design;
+
+namespace C1.Web.iPhone.Design
+{
+	/// <summary>
+	/// Designer for C1TabBarController and C1SegmentedButtons: the design surface shows the tabs or
+	/// segments as its own design-mode rendering draws it, with the visual style's design-time
+	/// style sheet.
+	/// </summary>
+	public class C1TabBarControllerDesigner : ControlDesigner
+	{
+		public override string GetDesignTimeHtml()
+		{
+			return VSDesignerHelperMethods.GetDesignTimeHtml(this);
+		}
+	}
+}
