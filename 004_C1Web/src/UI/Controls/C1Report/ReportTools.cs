@@ -6,6 +6,10 @@ namespace C1.Web.UI.Controls.C1Report
 	public enum ReportTools : short
 	{
 		/// <summary>
+		/// No tool expanded
+		/// </summary>
+		None = -1,
+		/// <summary>
 		/// Show report outline tool
 		/// </summary>
 		Outline = 0,

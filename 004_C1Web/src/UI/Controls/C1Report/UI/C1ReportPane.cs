@@ -33,7 +33,7 @@ namespace C1.Web.UI.Controls.C1Report.UI
 			if (System.Web.HttpContext.Current != null
 				&& this._reportViewer.Enabled)
 			{
-				if (_reportViewer.ViewType == ViewType.Image)
+				if (_reportViewer.ViewType == ViewType.PageImages)
 				{
 					this.RenderImagePages(writer);
 				}

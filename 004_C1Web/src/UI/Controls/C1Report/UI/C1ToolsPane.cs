@@ -10,6 +10,8 @@ using C1.Web.UI.Interfaces;
 
 namespace C1.Web.UI.Controls.C1Report.UI
 {
+	using C1TabStrip = C1.Web.UI.Controls.C1TabStrip.C1TabStrip;
+	using C1MultiPage = C1.Web.UI.Controls.C1MultiPage.C1MultiPage;
 	public class C1ToolsPane : Panel
 	{
 		private C1ReportViewer _reportViewer;

@@ -6,6 +6,7 @@ using C1.Web.UI.Interfaces;
 
 namespace C1.Web.UI.Controls.C1Report.UI.Tools
 {
+	using C1TreeView = C1.Web.UI.Controls.C1TreeView.C1TreeView;
 	/// <summary>
 	/// Renders a status label and an empty tree; the outline is presumably filled on the client.
 	/// </summary>
