@@ -29,6 +29,7 @@ function C1ReportViewer(id, o) {
 
 	if (o.preloaded && o.preloaded.pages) this.showPages(o.preloaded);
 	this.showStatus(o.status);
+	this.setCurrent(this.page);
 }
 
 C1ReportViewer.prototype = {
@@ -138,9 +139,32 @@ C1ReportViewer.prototype = {
 			div.style.width = p.w + 'px';
 			div.style.height = p.h + 'px';
 			div.querySelector('.C1Image').src = p.imageUrl;
+			this.showTexts(div, p.texts);
 			div.className = div.className.replace(/ C1NotLoaded/g, '');
 			this.loaded[p.idx] = m.zoom || this.zoom;
 		}
+	},
+
+	// The page's text runs, placed word by word (p: x,y of each word, ix: where it starts).
+	showTexts: function (div, texts) {
+		var layer = div.querySelector('.C1TextLayer');
+		if (layer) div.removeChild(layer);
+		if (!texts) return;
+		layer = document.createElement('div');
+		layer.className = 'C1TextLayer';
+		for (var i = 0; i < texts.length; i++) {
+			var t = texts[i], ix = t.ix && t.ix.length ? t.ix : [0], p = t.p && t.p.length ? t.p : [t.x, t.y];
+			for (var k = 0; k < ix.length; k++) {
+				var span = document.createElement('span');
+				span.textContent = t.text.substring(ix[k], k + 1 < ix.length ? ix[k + 1] : t.text.length);
+				span.style.left = p[2 * k] + 'px';
+				span.style.top = p[2 * k + 1] + 'px';
+				span.style.lineHeight = t.h + 'px';
+				span.style.fontSize = Math.round(t.h * 0.7) + 'px';
+				layer.appendChild(span);
+			}
+		}
+		div.appendChild(layer);
 	},
 
 	onScroll: function () {
@@ -294,6 +318,6 @@ C1ReportViewer.prototype = {
 			m.style.height = Math.round(runs[j].h * k) + 'px';
 			div.appendChild(m);
 		}
-		if (runs.length && !this.o.paged) this.pane.scrollTop = div.offsetTop + runs[0].y * k - 40;
+		if (runs.length && !this.o.paged) this.pane.scrollTop = div.offsetTop + runs[0].y * k - this.pane.clientHeight / 3;
 	}
 };

@@ -58,7 +58,7 @@ namespace C1.Web.UI.Controls.C1TabStrip
 		{
 			base.OnPreRender(e);
 			C1ThemeHelper.RegisterStyleSheet(this, this);
-			Page.ClientScript.RegisterClientScriptResource(typeof(C1TabStrip), C1ThemeHelper.ResourcePrefix + "Resources.C1TabStrip.js");
+			Page.ClientScript.RegisterClientScriptResource(typeof(C1ThemeHelper), C1ThemeHelper.ResourcePrefix + "Resources.C1TabStrip.js");
 		}
 
 		protected override void AddAttributesToRender(HtmlTextWriter writer)
