@@ -276,11 +276,13 @@ namespace C1.Web.UI.Controls.C1Report
 		}
 
 		/// <summary>
-		/// A "res:name" is an image embedded in this assembly; other URLs are resolved against
-		/// the control.
+		/// A "res:name" is an image embedded in this assembly (no URL at design time, with no
+		/// page); other URLs are resolved against the control.
 		/// </summary>
 		internal string ResolveResourceInternal(string url)
 		{
+			if (url.StartsWith("res:") && Page == null)
+				return "";
 			if (url.StartsWith("res:"))
 				return Page.ClientScript.GetWebResourceUrl(typeof(C1ReportViewer), C1ThemeHelper.ResourcePrefix + "Resources." + url.Substring(4));
 			return ResolveClientUrl(url);
@@ -402,6 +404,7 @@ namespace C1.Web.UI.Controls.C1Report
 		/// </summary>
 		protected override void RenderContents(HtmlTextWriter writer)
 		{
+			EnsureChildControls();
 			base.RenderContents(writer);
 			if (!IsLive)
 				return;

@@ -1,0 +1,96 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Reflection.Emit;
+using System.Runtime.Serialization;
+using System.Web.UI;
+using System.Web.UI.Design;
+using C1.Web.UI.Controls.C1Report;
+using C1.Web.UI.Controls.Design;
+using Xunit;
+
+namespace Tests.C1Report
+{
+	/// <summary>
+	/// What the IDE hands a designer: a site in design mode and the web application's root folder.
+	/// </summary>
+	internal class DesignSite : ISite, IWebApplication, IProjectItem, ITypeDescriptorContext
+	{
+		private readonly string _root;
+		public DesignSite(IComponent component, string root) { Component = component; _root = root; }
+
+		public IComponent Component { get; private set; }
+		public IContainer Container { get { return null; } }
+		public bool DesignMode { get { return true; } }
+		public string Name { get; set; }
+		public object Instance { get; set; }
+		public PropertyDescriptor PropertyDescriptor { get; set; }
+
+		public object GetService(Type serviceType)
+		{
+			return serviceType == typeof(IWebApplication) ? this : null;
+		}
+
+		public IProjectItem RootProjectItem { get { return this; } }
+		public string PhysicalPath { get { return _root; } }
+		public string AppRelativeUrl { get { return "~/"; } }
+		public IProjectItem Parent { get { return null; } }
+		public IProjectItem GetProjectItemFromUrl(string appRelativeUrl) { return null; }
+		public Configuration OpenWebConfiguration(bool isReadOnly) { return null; }
+		public void OnComponentChanged() { }
+		public bool OnComponentChanging() { return true; }
+	}
+
+	public class ReportViewerDesignerTests
+	{
+		[Fact]
+		public void TasksEditTheViewerAndListTheReportsOfItsFile()
+		{
+			string root = AppDomain.CurrentDomain.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "examples/web/reports/Sample.txt")))
+				root = Path.GetDirectoryName(root);
+			C1ReportViewer viewer = new C1ReportViewer();
+			DesignSite site = new DesignSite(viewer, Path.Combine(root, "examples/web"));
+			viewer.Site = site;
+			viewer.FileName = "~/reports/Sample.txt";
+			Assert.Equal(Path.Combine(root, "examples/web/reports/Sample.txt"), viewer.ResolveFileServerPath(viewer.FileName));
+
+			Assert.Equal(typeof(C1ReportViewerDesigner).AssemblyQualifiedName, ((DesignerAttribute)TypeDescriptor.GetAttributes(viewer)[typeof(DesignerAttribute)]).DesignerTypeName);
+			// Mono's ControlDesigner throws NotImplementedException in all its members; the host's
+			// part that Mono has, ComponentDesigner.Initialize, is called as the base would.
+			C1ReportViewerDesigner designer = (C1ReportViewerDesigner)FormatterServices.GetUninitializedObject(typeof(C1ReportViewerDesigner));
+			DynamicMethod init = new DynamicMethod("init", null, new[] { typeof(ComponentDesigner), typeof(IComponent) }, GetType().Module, true);
+			ILGenerator il = init.GetILGenerator();
+			il.Emit(OpCodes.Ldarg_0);
+			il.Emit(OpCodes.Ldarg_1);
+			il.Emit(OpCodes.Call, typeof(ComponentDesigner).GetMethod("Initialize"));
+			il.Emit(OpCodes.Ret);
+			((Action<ComponentDesigner, IComponent>)init.CreateDelegate(typeof(Action<ComponentDesigner, IComponent>)))(designer, viewer);
+			C1ReportViewerActionList tasks = new C1ReportViewerActionList(designer);
+			string[] items = tasks.GetSortedActionItems().Cast<DesignerActionItem>().Select(i => i.DisplayName).ToArray();
+			Assert.Equal(new[] { "FileName", "ReportName", "Zoom", "ToolBarVisible", "ToolsPaneVisible", "AvailableTools", "PagedView",
+				"VisualStylePath", "UseEmbeddedVisualStyles", "VisualStyle", "About" }, items);
+
+			tasks.Zoom = "50%";
+			tasks.AvailableTools = AvailableReportTools.Search;
+			tasks.VisualStyle = "Default";
+			Assert.Equal(50, viewer.RezolvedZoom);
+			Assert.Equal(AvailableReportTools.Search, viewer.AvailableTools);
+
+			site.Instance = tasks;
+			SubreportFieldConverter reports = new SubreportFieldConverter();
+			Assert.Equal(new[] { "Regional Sales", "Product Catalog" }, reports.GetStandardValues(site).Cast<string>().ToArray());
+			tasks.ReportName = "Product Catalog";
+			Assert.Equal("Product Catalog", reports.ConvertTo(site, null, viewer, typeof(string)));
+			Assert.Null(reports.ConvertFrom(site, null, reports.ConvertTo(site, null, null, typeof(string))));
+
+			StringWriter html = new StringWriter();
+			viewer.RenderControl(new HtmlTextWriter(html));
+			Assert.Contains("<option selected=\"selected\" value=\"50%\">", html.ToString());
+			Assert.DoesNotContain("new C1ReportViewer(", html.ToString());
+		}
+	}
+}
