@@ -227,5 +227,23 @@ namespace Tests.C1Report
 			Assert.Contains("<span class=\"C1ReportWindow-StatusText\">Cannot find report 'Nope' in report definition file 'Sample.txt'.</span>", page);
 			Assert.Equal("could not load document", _site.Json("status", "nokey")["error"]);
 		}
+
+		[Fact]
+		public void SettingsChooseTheToolTheToolbarAndTheStyleSheets()
+		{
+			_site.Site.AddPage("Settings.aspx", "<%@ Page Language=\"C#\" %>"
+				+ "<%@ Register Assembly=\"C1.Web.UI.Controls.C1Report\" Namespace=\"C1.Web.UI.Controls.C1Report\" TagPrefix=\"c1\" %>"
+				+ "<html><head runat=\"server\"><title>t</title></head><body><form runat=\"server\">"
+				+ "<c1:C1ReportViewer ID=\"V\" runat=\"server\" FileName=\"~/reports/Sample.txt\" ReportName=\"Product Catalog\" ExpandedTool=\"Search\""
+				+ " ToolBarVisible=\"false\" PagedView=\"true\" UseEmbeddedVisualStyles=\"false\" VisualStylePath=\"~/styles\">"
+				+ "<ReportCache Expiration=\"5\" /></c1:C1ReportViewer></form></body></html>");
+			string page = _site.Get("Settings.aspx");
+			Assert.Contains("<span id=\"V_ToolsTabStrip_SearchTool\" class=\"C1Tab C1Selected\"", page);
+			Assert.Contains("<div id=\"V_OutlineTool\" class=\"C1PageView\" style=\"display:none;\">", page);
+			Assert.DoesNotContain("C1ReportToolBar", page);
+			Assert.Contains("\"paged\":true", page);
+			Assert.Contains("<link href=\"styles/Default/C1ReportViewer/styles.css\"", page);
+			Assert.Contains("<link href=\"styles/Default/C1TreeView/styles.css\"", page);
+		}
 	}
 }

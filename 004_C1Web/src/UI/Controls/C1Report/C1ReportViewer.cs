@@ -22,6 +22,7 @@ namespace C1.Web.UI.Controls.C1Report
 	/// </summary>
 	[Designer(typeof(C1.Web.UI.Controls.Design.C1ReportViewerDesigner))]
 	[ToolboxData("<{0}:C1ReportViewer runat=server></{0}:C1ReportViewer>")]
+	[ParseChildren(true), PersistChildren(false)]
 	public class C1ReportViewer : WebControl, INamingContainer, IC1ThemeSupport
 	{
 		private const string WorkFolder = "~/C1ReportCache";
