@@ -1,6 +1,7 @@
 #!/bin/sh
 # Serves the example site on http://127.0.0.1:${PORT:-8080}/ with Debian's fastcgi-mono-server4
-# behind nginx. Builds C1.Web.iPhone.3.dll and puts it in bin/ first.
+# behind nginx. Builds C1.Web.iPhone.3.dll and the report viewer (C1.Web.UI.Controls.C1Report.dll,
+# with the report engine stand-in Stubs.dll) and puts them in bin/ first.
 set -e
 HERE=$(cd "$(dirname "$0")" && pwd)
 PORT=${PORT:-8080}
@@ -8,8 +9,9 @@ FCGI_PORT=${FCGI_PORT:-9000}
 RUN=${RUN_DIR:-/tmp/c1web-example}
 export MONO_IOMAP=all
 dotnet build "$HERE/../../001_C1WebiPhone/C1.Web.iPhone.csproj" -o "$RUN/build" >/dev/null
+dotnet build "$HERE/../../004_C1Web/C1.Web.UI.Controls.C1Report.csproj" -o "$RUN/build" >/dev/null
 mkdir -p "$HERE/bin" "$RUN/logs"
-cp "$RUN/build/C1.Web.iPhone.3.dll" "$HERE/bin/"
+cp "$RUN/build/C1.Web.iPhone.3.dll" "$RUN/build/C1.Web.UI.Controls.C1Report.dll" "$RUN/build/Stubs.dll" "$HERE/bin/"
 cat > "$RUN/nginx.conf" <<CONF
 daemon off;
 worker_processes 1;
