@@ -4,6 +4,7 @@ using System.ComponentModel.Design;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime.Serialization;
 using System.Web.UI;
@@ -86,6 +87,11 @@ namespace Tests.C1Report
 			tasks.ReportName = "Product Catalog";
 			Assert.Equal("Product Catalog", reports.ConvertTo(site, null, viewer, typeof(string)));
 			Assert.Null(reports.ConvertFrom(site, null, reports.ConvertTo(site, null, null, typeof(string))));
+
+			// The host calls a method item's member on the list (Mono's DesignerActionMethodItem.Invoke is not implemented).
+			string about = tasks.GetSortedActionItems().OfType<DesignerActionMethodItem>().Single().MemberName;
+			tasks.GetType().GetMethod(about, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(tasks, null);
+			System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Single(f => f.Text == "About C1.Web.UI.Controls.C1Report").Close();
 
 			StringWriter html = new StringWriter();
 			viewer.RenderControl(new HtmlTextWriter(html));

@@ -1,4 +1,8 @@
+using System.Runtime.CompilerServices;
 using System.Web.UI;
+
+// The designer's About item looks for the licensing's ProviderInfo in this assembly.
+[assembly: TypeForwardedTo(typeof(C1.Util.Licensing.ProviderInfo))]
 
 // Client scripts, styles and images that the controls put on their pages.
 [assembly: WebResource("C1.Web.UI.Controls.C1Report.Resources.C1ReportViewer.js", "text/javascript")]

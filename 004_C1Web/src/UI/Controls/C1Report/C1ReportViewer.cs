@@ -27,10 +27,7 @@ namespace C1.Web.UI.Controls.C1Report
 	{
 		private const string WorkFolder = "~/C1ReportCache";
 
-		/// <summary>
-		/// No licence is installed here, so the evaluation notice shows.
-		/// </summary>
-		private LicenseStatus _licenseStatus = LicenseStatus.Unlicensed;
+		private LicenseStatus _licenseStatus;
 
 		private IC1WebReportService _reportService;
 		private DocumentStatus _documentStatus;
@@ -41,6 +38,8 @@ namespace C1.Web.UI.Controls.C1Report
 		public C1ReportViewer()
 			: base(HtmlTextWriterTag.Div)
 		{
+			_licenseStatus = ProviderInfo.ValidateDesigntime(typeof(C1ReportViewer), this).IsValid
+				? LicenseStatus.Valid : LicenseStatus.Unlicensed;
 			CssClass = "C1ReportViewer";
 		}
 
