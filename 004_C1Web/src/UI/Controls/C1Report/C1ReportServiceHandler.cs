@@ -63,16 +63,6 @@ namespace C1.Web.UI.Controls.C1Report
 					case "export":
 						result = new Dictionary<string, object>() { { "result", helper.ExportToFile(key, request["format"]) } };
 						break;
-					case "image":
-						byte[] image = helper.GetPageImage(key, dpi, zoom, GetInt(request, "page", 0), request["print"] == "1");
-						if (image == null)
-						{
-							response.StatusCode = 404;
-							return;
-						}
-						response.ContentType = "image/png";
-						response.BinaryWrite(image);
-						return;
 					default:
 						response.StatusCode = 400;
 						return;
