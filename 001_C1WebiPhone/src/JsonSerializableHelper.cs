@@ -99,12 +99,17 @@ namespace C1.Web.iPhone
             }
             if (value is decimal)
                 return Convert.ToDouble(value, CultureInfo.InvariantCulture);
+            if (value is DateTime)
+                return DateTime.SpecifyKind(((DateTime)value).ToUniversalTime(), DateTimeKind.Unspecified);
             return value;
         }
 
         private static object ToJsonValue(object value, Control owner)
         {
-            if (value == null || value is string || value is bool || value is DateTime || value.GetType().IsPrimitive || value is decimal)
+            // a date travels as its own wall-clock value: the serializer would shift a local one to UTC
+            if (value is DateTime)
+                return DateTime.SpecifyKind((DateTime)value, DateTimeKind.Utc);
+            if (value == null || value is string || value is bool || value.GetType().IsPrimitive || value is decimal)
                 return value;
             if (value is Enum)
                 return Convert.ToInt32(value, CultureInfo.InvariantCulture);
