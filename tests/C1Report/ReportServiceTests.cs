@@ -298,13 +298,15 @@ namespace Tests.C1Report
 			C1WebReportServiceHelper helper = HelperFor(rep, new ReportCache());
 			string key = helper.GetDocumentStatus(_reports.File, "handed to the service", null).documentKey;
 			Assert.True(reached.Wait(10000));
+			// status and outline are both taken while page 3 is held, before generation may end
 			DocumentStatus ds = helper.GetDocumentStatus(key, null);
+			DocumentOutline outline = helper.GetDocumentOutline(key);
 			gate.Set();
 			Assert.True(ds.isGenerating);
 			Assert.Equal(GeneratingState.GeneratingPages, ds.state);
 			Assert.Equal(2, ds.pageCount);
 			Assert.InRange(ds.percentComplete, 1, 99);
-			Assert.True(helper.GetDocumentOutline(key).isGenerating);
+			Assert.True(outline.isGenerating);
 
 			Assert.Equal(key, _reports.Generate("handed to the service", null, helper));
 			// every footer became "Page n of 4" after the first status
