@@ -47,7 +47,7 @@ C1.Web.iPhone.C1CoverFlow.C1CoverFlow.prototype = {
     },
     open: function () {
         var cover = this._covers[this._current];
-        if (cover && cover.getAttribute("allowopen") === "true") { Sys.UI.DomElement.addCssClass(cover, "C1Opened"); }
+        if (cover && cover.getAttribute("allowopen") === "true" && !Sys.UI.DomElement.containsCssClass(cover, "C1Disabled")) { Sys.UI.DomElement.addCssClass(cover, "C1Opened"); }
     },
     close: function () {
         var cover = this._covers[this._current];

@@ -1,6 +1,7 @@
 // Client side of C1LaunchPad: a swipe over the pages or a tap on a dot of the pager turns the
 // page; SelectedPageIndex is kept in the state. The page without script renders the selected
-// page only: then the page posts back to show the new one. Items are plain links.
+// page only: then the page posts back to show the new one. A tap on an item follows its
+// NavigateUrl (the page without script renders a link).
 Type.registerNamespace("C1.Web.iPhone.C1LaunchPad");
 C1.Web.iPhone.C1LaunchPad.C1LaunchPad = function (element) {
     C1.Web.iPhone.C1LaunchPad.C1LaunchPad.initializeBase(this, [element]);
@@ -13,23 +14,24 @@ C1.Web.iPhone.C1LaunchPad.C1LaunchPad.prototype = {
         this._container = Dom.childrenByClass(this._strip, "C1Container")[0];
         this._pager = Dom.childrenByClass(element, "C1Pager")[0];
         $addHandlers(this._pager, { click: this._onPagerClick }, this);
-        var moved = false;
-        Dom.trackPointer(this._strip, function () { moved = false; }, function (dx) {
-            moved = moved || Math.abs(dx) > 5;
+        Dom.trackPointer(this._strip, null, function (dx) {
             if (self._allRendered()) { self._slide(dx); }
         }, function (dx, dy) {
+            if (Math.abs(dx) > 5) { self._swipedAt = new Date().getTime(); }
             var index = self.get_selectedPageIndex();
             if (Math.abs(dx) > 30 && Math.abs(dx) > Math.abs(dy)) { index += dx < 0 ? 1 : -1; }
             self._slide(0);
             self.set_selectedPageIndex(index);
         });
-        // A swipe that ends over an item does not follow its link.
-        $addHandlers(this._strip, { click: function (e) { if (moved) { e.preventDefault(); } } }, this);
+        // A tap on an item follows its NavigateUrl; a swipe that ends over an item does not.
+        $addHandlers(element, { click: function (e) {
+            if (new Date().getTime() - (this._swipedAt || 0) < 400) { e.preventDefault(); } else { this._onItemClick(e); }
+        } }, this);
         this._layout();
     },
     dispose: function () {
         $clearHandlers(this._pager);
-        $clearHandlers(this._strip);
+        $clearHandlers(this.get_element());
         C1.Web.iPhone.C1LaunchPad.C1LaunchPad.callBaseMethod(this, "dispose");
     },
     get_pages: function () { return C1.Web.iPhone.childrenByClass(this._container, "C1LaunchPage"); },
@@ -48,6 +50,21 @@ C1.Web.iPhone.C1LaunchPad.C1LaunchPad.prototype = {
         this.saveState();
         this._layout();
         if (!this._allRendered()) { this.postBack(); }
+    },
+    // The state lists the items of each page and of the toolbar (C1Fav) in the rendered order.
+    _onItemClick: function (e) {
+        var Dom = C1.Web.iPhone, state = this.get_state();
+        for (var node = e.target; node && node !== this.get_element(); node = node.parentNode) {
+            if (Sys.UI.DomElement.containsCssClass(node, "C1LaunchPadItem")) {
+                var list = Dom.childrenByClass(node.parentNode, "C1LaunchPadItem"), page = Array.indexOf(this.get_pages(), node.parentNode);
+                var items = page >= 0 ? ((state.Pages || [])[page] || {}).Items : state.ToolbarItems;
+                var item = (items || [])[Array.indexOf(list, node)] || {};
+                if (item.NavigateUrl && item.Enabled !== false && node.getAttribute("disabled") === null && !node.getElementsByTagName("a").length) {
+                    window.location.href = item.NavigateUrl;
+                }
+                return;
+            }
+        }
     },
     _onPagerClick: function (e) {
         var index = Array.indexOf(this._dots(), e.target);
