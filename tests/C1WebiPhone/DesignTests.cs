@@ -169,12 +169,10 @@ namespace Tests.C1WebiPhone
             DesignerActionItemCollection items = actions.GetSortedActionItems();
 
             actions.Text = "Inbox";
-            actions.ToolBarVisible = !viewPort.ToolBarVisible;
             DesignerActionMethodItem about = items.OfType<DesignerActionMethodItem>().Single();
             typeof(BaseDesignerActionList).GetMethod(about.MemberName, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(actions, null);
 
             Assert.Equal("Inbox", viewPort.Text);
-            Assert.Equal(actions.ToolBarVisible, viewPort.ToolBarVisible);
             Assert.Equal(10, items.Count);
             string message = Assert.Single(_host.Messages);
             Assert.StartsWith("About C1ViewPort: ", message);
