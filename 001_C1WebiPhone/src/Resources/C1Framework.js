@@ -16,9 +16,7 @@ C1.Web.iPhone.setClientState = function (control, state) {
 C1.Web.iPhone.callHandler = function (handler, names, args) {
     if (!handler) { return undefined; }
     var fn = typeof (handler) === "function" ? handler : window[handler];
-    if (typeof (fn) !== "function") {
-        try { fn = eval("(" + handler + ")"); } catch (e) { fn = null; }
-    }
+    if (typeof (fn) !== "function" && /^\s*function\b/.test(handler)) { fn = eval("(" + handler + ")"); }
     if (typeof (fn) !== "function") { fn = new Function(names, handler); }
     return fn.apply(null, args);
 };
