@@ -80,6 +80,24 @@ C1.Web.iPhone.C1Control = function (element) {
     this._state = null;
 };
 C1.Web.iPhone.C1Control.prototype = {
+    initialize: function () {
+        C1.Web.iPhone.C1Control.callBaseMethod(this, "initialize");
+        // After a partial post back the fields out of the updated panels stay in the page: their
+        // events have been sent, so they are cleared.
+        var prm = Sys.WebForms && Sys.WebForms.PageRequestManager ? Sys.WebForms.PageRequestManager.getInstance() : null;
+        if (prm && !C1.Web.iPhone._endRequestBound) {
+            C1.Web.iPhone._endRequestBound = true;
+            prm.add_endRequest(function () {
+                var components = Sys.Application.getComponents();
+                for (var i = 0; i < components.length; i++) {
+                    if (C1.Web.iPhone.C1Control.isInstanceOfType(components[i]) && components[i].get_state().ClientEvents) {
+                        delete components[i].get_state().ClientEvents;
+                        components[i].saveState();
+                    }
+                }
+            });
+        }
+    },
     get_state: function () {
         if (!this._state) { this._state = C1.Web.iPhone.getClientState(this); }
         return this._state;
@@ -112,6 +130,7 @@ C1.Web.iPhone.C1Control.prototype = {
         this.saveState();
         if (C1.Web.iPhone._postingBack) { return; }
         C1.Web.iPhone._postingBack = true;
+        window.setTimeout(function () { C1.Web.iPhone._postingBack = false; }, 0);
         __doPostBack(this.get_uniqueId(), argument === undefined ? "" : String(argument));
     },
     isDisabled: function () {
