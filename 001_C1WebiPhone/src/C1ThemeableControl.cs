@@ -164,6 +164,7 @@ namespace C1.Web.iPhone
         [DefaultValue("IPhone")]
         [Json(true, true, "")]
         [Layout(LayoutType.Appearance)]
+        [Editor(typeof(C1.Web.iPhone.Design.UITypeEditors.C1VisualStyleUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public virtual string VisualStyle
         {
             get { return ViewState["VisualStyle"] as string ?? "IPhone"; }

@@ -102,7 +102,8 @@ namespace Tests.C1WebiPhone
             C1Button button = new C1Button("Go");
             button.VisualStylePath = "~/styles";
             _host.Add(button, null);
-            UITypeEditor editor = new C1VisualStyleUITypeEditor();
+            EditContext context = new EditContext(_host, button, "VisualStyle");
+            UITypeEditor editor = (UITypeEditor)context.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
             List<string> shown = null;
             string preselected = null;
             _host.OnDropDown = c =>
@@ -114,8 +115,9 @@ namespace Tests.C1WebiPhone
                 typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
             };
 
-            object value = editor.EditValue(new EditContext(_host, button, "VisualStyle"), _host, "IPhone");
+            object value = editor.EditValue(context, _host, "IPhone");
 
+            Assert.IsType<C1VisualStyleUITypeEditor>(editor);
             Assert.Equal(new[] { "IPhone", "Ocean (external)" }, shown);
             Assert.Equal("IPhone", preselected);
             Assert.Equal("Ocean", value);
