@@ -671,7 +671,8 @@ namespace C1.Web.iPhone.C1NavigationList
 			foreach (KeyValuePair<C1NavigationListItem, bool> pair in checkedBefore)
 				if (IsChecked(pair.Key) != pair.Value && !_pendingChecked.Contains(pair.Key))
 					_pendingChecked.Add(pair.Key);
-			return base.LoadPostData(postDataKey, postCollection);
+			bool eventLoaded = base.LoadPostData(postDataKey, postCollection);
+			return eventLoaded || _pendingChecked.Count > 0 || _pendingDeletes.Count > 0;
 		}
 
 		private static void CollectChecked(IC1NavigationListItemCollectionOwner owner, Dictionary<C1NavigationListItem, bool> values)
