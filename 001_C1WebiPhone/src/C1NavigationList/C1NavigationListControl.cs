@@ -664,7 +664,8 @@ namespace C1.Web.iPhone.C1NavigationList
 		/// </summary>
 		public override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
 		{
-			EnsureDataBound();
+			// The items take their state of the last response as they join the levels.
+			EnsureChildControls();
 			Dictionary<C1NavigationListItem, bool> checkedBefore = new Dictionary<C1NavigationListItem, bool>();
 			CollectChecked(this, checkedBefore);
 			LoadLevelState(this, postCollection);

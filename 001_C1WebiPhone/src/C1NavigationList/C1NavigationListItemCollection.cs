@@ -57,7 +57,10 @@ namespace C1.Web.iPhone.C1NavigationList
 		{
 			C1NavigationList list = NavigationList;
 			if (list != null)
+			{
+				list.SetDirty();
 				list.OnItemsStructureChanged();
+			}
 		}
 
 		/// <summary>
