@@ -109,8 +109,8 @@ C1.Web.iPhone.C1NavigationList.C1NavigationList.prototype = {
             return;
         }
         if (Sys.UI.DomElement.containsCssClass(li, "C1HasChildItems")) {
-            e.preventDefault();
-            this.showLevel(path);
+            // Without its level in the page, the item's link asks the server for it.
+            if (this._container(path)) { e.preventDefault(); this.showLevel(path); }
             return;
         }
         if (item.PostBackOnClick || state.PostBackOnItemClick) {
