@@ -6,6 +6,7 @@
         State.Text = string.Format("Checked={0}; Value={1}; Picker={2}; View={3}; Tab={4}; Segment={5}; Page={6}",
             Switch1.Checked, Slider1.Value, Picker1.Pickers[0].SelectedIndex, MultiView1.SelectedIndex,
             TabBar1.SelectedIndex, Segments1.SelectedIndex, LaunchPad1.SelectedPageIndex);
+        State.Text += string.Format("; Level={0}; Name={1}; WiFi={2}", List1.CurrentPath, Name1.Value, WiFi1.Checked);
     }
     protected void Button1_Click(object sender, EventArgs e) { Log("Button1.Click"); }
     protected void Switch1_CheckedChanged(C1.Web.iPhone.C1SwitchButton.C1SwitchButton button) { Log("Switch1.CheckedChanged"); }
@@ -16,6 +17,8 @@
     protected void MultiView1_SelectedIndexChanged(object sender, EventArgs e) { Log("MultiView1.SelectedIndexChanged"); }
     protected void TabBar1_SelectedIndexChanged(C1.Web.iPhone.C1TabBarController.C1SelectedIndexChangedEventArgs e) { Log("TabBar1.SelectedIndexChanged"); }
     protected void Segments1_SelectedIndexChanged(C1.Web.iPhone.C1TabBarController.C1SelectedIndexChangedEventArgs e) { Log("Segments1.SelectedIndexChanged"); }
+    protected void List1_ItemClick(object sender, C1.Web.iPhone.C1NavigationList.C1NavigationListBaseEventArgs e) { Log("List1.ItemClick " + e.Item.Text); }
+    protected void List1_ItemCheckedChanged(object sender, C1.Web.iPhone.C1NavigationList.C1NavigationListBaseEventArgs e) { Log("List1.ItemCheckedChanged " + e.Item.Text); }
 </script>
 <!DOCTYPE html>
 <html>
@@ -86,6 +89,25 @@
                 <iph:C1ScrollerItem Text="B" />
             </Items>
         </iph:C1ViewScroller>
+        <iph:C1NavigationList ID="List1" runat="server" Text="Settings" OnItemClick="List1_ItemClick" OnItemCheckedChanged="List1_ItemCheckedChanged">
+            <Items>
+                <iph:C1NavigationListItem Text="Profile">
+                    <Items>
+                        <iph:C1NavigationListInputItem ID="Name1" Text="Name" WaterMarkText="your name" />
+                        <iph:C1NavigationListSwitchItem ID="WiFi1" Text="Wi-Fi" />
+                    </Items>
+                </iph:C1NavigationListItem>
+                <iph:C1NavigationListTextItem Text="About" />
+            </Items>
+        </iph:C1NavigationList>
+        <asp:XmlDataSource ID="MenuData" runat="server" XPath="/menu/item">
+            <Data><menu><item text="Fruits"><item text="Apple" /><item text="Pear" /></item><item text="Home" type="C1NavigationListLinkItem" url="~/Default.aspx" /></menu></Data>
+        </asp:XmlDataSource>
+        <iph:C1NavigationList ID="List2" runat="server" DataSourceID="MenuData">
+            <DataBindings>
+                <iph:C1NavigationListItemBinding TextField="text" ItemTypeField="type" NavigateUrlField="url" />
+            </DataBindings>
+        </iph:C1NavigationList>
     </Content>
     <ToolBar>
         <iph:C1TabBarController ID="TabBar1" runat="server" OnSelectedIndexChanged="TabBar1_SelectedIndexChanged">
