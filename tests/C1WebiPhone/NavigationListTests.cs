@@ -208,9 +208,9 @@ namespace Tests.C1WebiPhone
         {
             _site.WritePage("Delete.aspx",
                 "void Deleting(C1NavigationListItem item, ItemDeleteEventArgs e) { e.Cancel = item.Text == \"Keep\"; }"
-                + "void Page_PreRender(object s, EventArgs e) { foreach (C1NavigationListItem i in E.Items) Log.Text += i.Text + \",\"; }",
+                + "void Page_PreRender(object s, EventArgs e) { foreach (C1NavigationListItem i in E.Items) Log.Text += i.Text + i.DetailText + \",\"; }",
                 "<nl:C1NavigationList ID=\"E\" runat=\"server\" TrackItemsStructure=\"true\" OnItemDelete=\"Deleting\"><Items>"
-                + "<nl:C1NavigationListItem Text=\"Keep\" AllowEdit=\"true\" /><nl:C1NavigationListItem Text=\"Drop\" AllowEdit=\"true\" /><nl:C1NavigationListItem Text=\"Last\" />"
+                + "<nl:C1NavigationListItem Text=\"Keep\" AllowEdit=\"true\" /><nl:C1NavigationListItem Text=\"Drop\" AllowEdit=\"true\" /><nl:C1NavigationListItem Text=\"Last\" DetailText=\"!\" />"
                 + "</Items></nl:C1NavigationList>");
 
             string html = _site.PostBack("Delete.aspx", _site.Get("Delete.aspx"), fields =>
@@ -219,9 +219,28 @@ namespace Tests.C1WebiPhone
                 SetItem(fields, "E__children_state", 1, "Deleted", true);
             });
 
-            Assert.Equal("Keep,Last,", NavigationListSite.Log(html));
+            Assert.Equal("Keep,Last!,", NavigationListSite.Log(html));
             html = _site.PostBack("Delete.aspx", html, fields => { });
-            Assert.Equal("Keep,Last,", NavigationListSite.Log(html));
+            Assert.Equal("Keep,Last!,", NavigationListSite.Log(html));
+        }
+
+        [Fact]
+        public void TemplatesAndItemDefaultsShapeTheItems()
+        {
+            _site.WritePage("Templated.aspx",
+                "void Page_PreRender(object s, EventArgs e) { Log.Text = \"box=\" + ((TextBox)P.Items[0].TemplateContainer.FindControl(\"Box\")).Text; }",
+                "<nl:C1NavigationList ID=\"P\" runat=\"server\"><ItemDefaults Height=\"60px\" /><Items>"
+                + "<nl:C1NavigationListItem Text=\"Boxed\"><Template><asp:TextBox ID=\"Box\" runat=\"server\" /></Template></nl:C1NavigationListItem>"
+                + "<nl:C1NavigationListGroupItem Text=\"G\"><ItemsTemplate><b>in group</b></ItemsTemplate><Items><nl:C1NavigationListItem Text=\"G1\" /></Items></nl:C1NavigationListGroupItem>"
+                + "</Items></nl:C1NavigationList>");
+
+            string html = _site.Get("Templated.aspx");
+            Assert.Contains("C1ListItem C1FirstItem C1TemplatedItem C1Path__0", html);
+            Assert.Contains("<div class=\"C1ItemContent c1-v-align-container\" style=\"height:60px;\">", html);
+            Assert.Matches("C1TemplatedItem C1Path__1_0\"><div[^>]*>\\s*<b>in group</b>", html);
+
+            html = _site.PostBack("Templated.aspx", html, fields => fields[Regex.Match(html, "name=\"([^\"]*\\$Box)\"").Groups[1].Value] = "typed");
+            Assert.Equal("box=typed", NavigationListSite.Log(html));
         }
     }
 }

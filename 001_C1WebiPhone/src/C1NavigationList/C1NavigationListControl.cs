@@ -797,8 +797,8 @@ namespace C1.Web.iPhone.C1NavigationList
 		protected override void OnInit(EventArgs e)
 		{
 			base.OnInit(e);
-			if (Page != null && (!Page.IsPostBack || !TrackItemsStructure))
-				_requiresDataBinding = true;
+			if (Page != null)
+				_requiresDataBinding = !Page.IsPostBack || !TrackItemsStructure;
 		}
 
 		/// <summary>
