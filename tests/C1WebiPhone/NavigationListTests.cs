@@ -169,6 +169,18 @@ namespace Tests.C1WebiPhone
             html = _site.PostBack("Bound.aspx", html, fields => SetList(fields, "B", "CurrentPath", "_0"));
             Assert.True(Shown(html, "B", "_0"));
             Assert.Contains("<span class=\"C1TextNode\">Apple</span>", html);
+            Assert.Equal("Fruits,Apple,Wi-Fi,Home,", NavigationListSite.Log(html));
+
+            // With its structure tracked, the list comes back from view state instead.
+            _site.Write("Tracked.xml", "<menu><item text='Kept' /></menu>");
+            _site.WritePage("BoundTracked.aspx", "void Bound(ItemDataBoundEventArgs e) { Log.Text += e.Item.Text + \",\"; }",
+                "<asp:XmlDataSource ID=\"X\" runat=\"server\" DataFile=\"~/Tracked.xml\" XPath=\"/menu/item\" />"
+                + "<nl:C1NavigationList ID=\"K\" runat=\"server\" DataSourceID=\"X\" TrackItemsStructure=\"true\" OnItemDataBound=\"Bound\" />");
+            html = _site.Get("BoundTracked.aspx");
+            Assert.Equal("Kept,", NavigationListSite.Log(html));
+            html = _site.PostBack("BoundTracked.aspx", html, fields => { });
+            Assert.Equal("", NavigationListSite.Log(html));
+            Assert.Contains("<span class=\"C1TextNode\">Kept</span>", html);
         }
 
         [Fact]
