@@ -62,6 +62,9 @@ namespace Tests.C1WebiPhone
             yield return new object[] { new C1LaunchPad(), "C1LaunchPad" };
             yield return new object[] { new C1CoverFlow(), "C1CoverFlow" };
             yield return new object[] { new C1Dialog(), "C1Dialog" };
+            yield return new object[] { new C1.Web.iPhone.C1Calendar.C1Calendar(), "C1Calendar" };
+            yield return new object[] { new C1.Web.iPhone.C1Slider.C1Slider(), "C1Slider" };
+            yield return new object[] { new C1.Web.iPhone.C1ViewScroller.C1ViewScroller(), "C1ViewScroller" };
         }
 
         [Theory]
