@@ -40,7 +40,8 @@ namespace ThemeBuilder
 
         internal static string FoxyVSDPath
         {
-            get { return Path.GetDirectoryName(typeof(FoxyVSDHelper).Assembly.Location).Replace('/', '\\'); }
+            // CodeBase names the installed file even where the assembly runs from a shadow copy.
+            get { return Path.GetDirectoryName(new Uri(typeof(FoxyVSDHelper).Assembly.CodeBase).LocalPath).Replace('/', '\\'); }
         }
 
         internal static string ConfigFilePath

@@ -8,8 +8,8 @@ namespace ThemeBuilder
 {
     /// <summary>
     /// The user's settings, kept in the registry under HKEY_CURRENT_USER\Software\ThemeBuilder
-    /// through AppOption: where custom styles are stored, the included styles' folder, the custom
-    /// styles in the style tree, the recent styles and the quick access toolbar.
+    /// through AppOption: where custom styles are stored, the custom styles in the style tree, the
+    /// recent styles and the quick access toolbar.
     /// </summary>
     public class FoxyVSDOptions
     {
@@ -18,7 +18,6 @@ namespace ThemeBuilder
 
         private AppOption _visualStylePath = new AppOption(null, "VisualStylePath",
             Environment.GetFolderPath(Environment.SpecialFolder.Personal).Replace('/', '\\') + "\\ThemeBuilder\\VisualStyles");
-        private AppOption _defaultVisualStylePath = new AppOption(null, "DefaultVisualStylePath", FoxyVSDHelper.FoxyVSDPath + "\\VisualStyles");
         private AppOption _maxRecentVisualStyles = new AppOption(null, "MaxRecentVisualStyles", 10);
         private AppOption _recentVisualStyles = new AppOption(null, "RecentVisualStyles", new string[0]);
         private AppOption _customVisualStyles = new AppOption(null, "CustomVisualStyles", new string[0]);
@@ -36,7 +35,7 @@ namespace ThemeBuilder
 
         private AppOption[] AllOptions
         {
-            get { return new AppOption[] { _visualStylePath, _defaultVisualStylePath, _maxRecentVisualStyles, _recentVisualStyles, _customVisualStyles, _qatItems, _qatBelowRibbon }; }
+            get { return new AppOption[] { _visualStylePath, _maxRecentVisualStyles, _recentVisualStyles, _customVisualStyles, _qatItems, _qatBelowRibbon }; }
         }
 
         /// <summary>
@@ -49,12 +48,12 @@ namespace ThemeBuilder
         }
 
         /// <summary>
-        /// The folder of the included visual styles.
+        /// The folder of the included visual styles, beside the program; it is not stored, so it
+        /// follows the program wherever it runs from.
         /// </summary>
         public string DefaultVisualStylePath
         {
-            get { return _defaultVisualStylePath.ValueResolved.ToString(); }
-            set { _defaultVisualStylePath.Value = value; }
+            get { return FoxyVSDHelper.FoxyVSDPath + "\\VisualStyles"; }
         }
 
         public int MaxRecentVisualStyles

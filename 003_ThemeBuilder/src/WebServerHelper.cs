@@ -19,6 +19,7 @@ namespace ThemeBuilder
         private static Process _aspNetHost;
         private static Process _httpServer;
         private static Uri _url;
+        private static string _httpServerArguments;
 
         internal static Uri StartWebServer()
         {
@@ -54,7 +55,8 @@ namespace ThemeBuilder
 
             _aspNetHost = Start("fastcgi-mono-server4", string.Format("/applications=/{0}:{1}/ /socket=tcp:{2}:{3}",
                 FoxyVSDHelper.VirtualWebSiteName, pages, Host, fastCgiPort));
-            _httpServer = Start("nginx", string.Format("-p {0} -e {0}/error.log -c {1}", serverDir, confPath));
+            _httpServerArguments = string.Format("-p {0} -e {0}/error.log -c {1}", serverDir, confPath);
+            _httpServer = Start("nginx", _httpServerArguments);
             WaitForPort(fastCgiPort);
             WaitForPort(httpPort);
 
@@ -62,15 +64,21 @@ namespace ThemeBuilder
             return _url;
         }
 
+        /// <summary>
+        /// nginx is asked to stop, so that its workers end with it; the ASP.NET host is ended.
+        /// </summary>
         internal static void StopWebServer()
         {
-            foreach (Process process in new Process[] { _httpServer, _aspNetHost })
+            if (_httpServer != null && !_httpServer.HasExited)
             {
-                if (process != null && !process.HasExited)
-                {
-                    process.Kill();
-                    process.WaitForExit(5000);
-                }
+                Start("nginx", _httpServerArguments + " -s stop").WaitForExit(5000);
+                if (!_httpServer.WaitForExit(5000))
+                    _httpServer.Kill();
+            }
+            if (_aspNetHost != null && !_aspNetHost.HasExited)
+            {
+                _aspNetHost.Kill();
+                _aspNetHost.WaitForExit(5000);
             }
             _httpServer = null;
             _aspNetHost = null;

@@ -75,6 +75,9 @@ namespace ThemeBuilder.Utilities
         {
             ProcessStartInfo info = new ProcessStartInfo(path);
             info.UseShellExecute = true;
+            // Elsewhere than on Windows the desktop's own opener, xdg-open, is asked.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                info = new ProcessStartInfo("xdg-open", "\"" + path.Replace('\\', '/') + "\"");
             Process.Start(info);
         }
 

@@ -132,8 +132,9 @@ namespace ThemeBuilder.Views
 		{
 			//Load the existing visual styles.
 			object[] visualstyles		= LoadExistingVisualStyles( );
-			//Add the visualstyles into the combobox.
-			if ( visualstyles.Length > 2 )
+			//Add the visualstyles into the combobox when there is a style besides the headers; a
+			//single included style is enough.
+			if ( visualstyles.Length > 2 || ( visualstyles.Length == 2 && !visualstyles[1].Equals( "Custom VisualStyles" ) ) )
 			{
 				cmbExistingVisualStyles.Items.AddRange( visualstyles );
 

@@ -1,0 +1,176 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ThemeBuilder;
+using ThemeBuilder.UserControls.Panels;
+using Xunit;
+
+namespace Tests.ThemeBuilder
+{
+    /// <summary>
+    /// Runs the program's main window on its own UI thread, as Program.Main does, with the options
+    /// pointed at a temporary style folder; the user's options are put back afterwards.
+    /// </summary>
+    public sealed class ThemeBuilderApp : IDisposable
+    {
+        private readonly Thread _ui;
+        private readonly FoxyVSDOptions _saved = new FoxyVSDOptions();
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "tbtests-" + Guid.NewGuid().ToString("N"));
+        public FoxyVSD Form;
+
+        public ThemeBuilderApp()
+        {
+            _saved.Load();
+            FoxyVSDOptions options = new FoxyVSDOptions();
+            options.Load();
+            options.VisualStylePath = Path.Combine(Root, "VisualStyles").Replace('/', '\\');
+            options.CustomVisualStyles.Clear();
+            options.RecentVisualStyles.Clear();
+            options.Save();
+
+            ManualResetEvent shown = new ManualResetEvent(false);
+            _ui = new Thread(() =>
+            {
+                Form = new FoxyVSD();
+                Form.Shown += delegate { shown.Set(); };
+                Application.Run(Form);
+            });
+            _ui.SetApartmentState(ApartmentState.STA);
+            _ui.Start();
+            Assert.True(shown.WaitOne(120000), "the main window did not open");
+        }
+
+        public string VisualStylePath
+        {
+            get { return Path.Combine(Root, "VisualStyles"); }
+        }
+
+        public void Ui(Action action)
+        {
+            Form.Invoke(action);
+        }
+
+        public T Ui<T>(Func<T> func)
+        {
+            return (T)Form.Invoke(func);
+        }
+
+        /// <summary>
+        /// Starts an action that opens a modal dialog, waits for the dialog and runs the given
+        /// steps on it, as a user would, then waits for the action to end.
+        /// </summary>
+        public void WithDialog<T>(Action open, Action<T> steps) where T : Form
+        {
+            IAsyncResult opened = Form.BeginInvoke(open);
+            T dialog = null;
+            for (int i = 0; i < 300 && dialog == null; i++)
+            {
+                Thread.Sleep(100);
+                dialog = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible));
+            }
+            Assert.NotNull(dialog);
+            Ui(() => steps(dialog));
+            Form.EndInvoke(opened);
+        }
+
+        internal FoxyVSDBehaviors Behaviors
+        {
+            get { return (FoxyVSDBehaviors)Field(Form, "_vsdBehaviors"); }
+        }
+
+        internal FoxyVSDOptions Options
+        {
+            get { return (FoxyVSDOptions)Field(Form, "_options"); }
+        }
+
+        internal VisualStylePanel StylePanel
+        {
+            get { return (VisualStylePanel)Field(Field(Behaviors, "visualStylePropertiesPanel"), "visualStylePanel"); }
+        }
+
+        internal TreeView IncludedTree
+        {
+            get { return (TreeView)Field(StylePanel, "treeViewIncludedVisualStyles"); }
+        }
+
+        internal TreeView CustomTree
+        {
+            get { return (TreeView)Field(StylePanel, "treeViewCustomVisualStyles"); }
+        }
+
+        public static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            MethodInfo method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                .Single(m => m.Name == name && m.GetParameters().Length == args.Length
+                    && m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok));
+            return method.Invoke(method.IsStatic ? null : target, args);
+        }
+
+        /// <summary>
+        /// A new style made from the included IPhone style through the New Visual Style dialog,
+        /// with the given controls checked.
+        /// </summary>
+        public string CreateStyle(string name, params string[] controls)
+        {
+            WithDialog<global::ThemeBuilder.Views.NewVisualStyleDialog>(() => Call(Form, "rbBtnNew_Click", Form, EventArgs.Empty), dialog =>
+            {
+                ((TextBox)Field(dialog, "txtBoxVisualStyleName")).Text = name;
+                CheckedListBox list = (CheckedListBox)Field(dialog, "chkLstBoxAllControls");
+                for (int i = 0; i < list.Items.Count; i++)
+                    list.SetItemChecked(i, controls.Contains(list.Items[i].ToString()));
+                ((Button)Field(dialog, "btnOK")).PerformClick();
+            });
+            return Path.Combine(VisualStylePath, name);
+        }
+
+        public TreeNode Node(TreeView tree, string fullPath)
+        {
+            return Ui(() => Find(tree.Nodes, fullPath));
+        }
+
+        private static TreeNode Find(TreeNodeCollection nodes, string fullPath)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.FullPath == fullPath)
+                    return node;
+                TreeNode found = Find(node.Nodes, fullPath);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        public void Dispose()
+        {
+            // Closing the window with nothing unsaved ends Application.Run, which disposes the
+            // window and with it the behaviours: the web server stops and the options are saved.
+            Ui(() => Form.Close());
+            _ui.Join(60000);
+            FoxyVSDOptions options = new FoxyVSDOptions();
+            options.Load();
+            options.VisualStylePath = _saved.VisualStylePath;
+            options.CustomVisualStyles.Clear();
+            foreach (var style in _saved.CustomVisualStyles)
+                options.CustomVisualStyles.Add(style.Key, style.Value);
+            options.RecentVisualStyles.Clear();
+            options.RecentVisualStyles.AddRange(_saved.RecentVisualStyles);
+            options.Save();
+            Directory.Delete(Root, true);
+        }
+    }
+
+    [CollectionDefinition("ThemeBuilder")]
+    public class ThemeBuilderCollection : ICollectionFixture<ThemeBuilderApp>
+    {
+    }
+}
