@@ -24,6 +24,14 @@ namespace Tests.ThemeBuilder
 
         public ThemeBuilderApp()
         {
+            // The desktop's opener is replaced by one that notes what it is asked to open, so no
+            // browser or file manager starts.
+            string bin = Path.Combine(Root, "bin");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > '" + Path.Combine(Root, "opened.txt") + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+
             _saved.Load();
             FoxyVSDOptions options = new FoxyVSDOptions();
             options.Load();
@@ -42,6 +50,19 @@ namespace Tests.ThemeBuilder
             _ui.SetApartmentState(ApartmentState.STA);
             _ui.Start();
             Assert.True(shown.WaitOne(120000), "the main window did not open");
+        }
+
+        /// <summary>
+        /// What the program last asked the desktop to open.
+        /// </summary>
+        public string Opened()
+        {
+            string opened = Path.Combine(Root, "opened.txt");
+            for (int i = 0; i < 100 && !File.Exists(opened); i++)
+                Thread.Sleep(100);
+            string text = File.ReadAllText(opened).Trim();
+            File.Delete(opened);
+            return text;
         }
 
         public string VisualStylePath

@@ -147,26 +147,18 @@ namespace Tests.ThemeBuilder
             Assert.Matches(@"^(\d+\n)+$", _app.Ui(() => ((Label)ThemeBuilderApp.Field(ThemeBuilderApp.Field(ThemeBuilderApp.Field(view, "_splitView"), "codeViewRTextBox"), "numberLabel")).Text));
             Assert.Equal("C1Button", _app.Ui(() => ((C1DockingTabPage)ThemeBuilderApp.Field(ThemeBuilderApp.Field(_app.Behaviors, "controlPanel"), "tabPage")).Text));
             Assert.EndsWith("Coral\\C1Button", (string)_app.Options.RecentVisualStyles[0]);
+            Assert.Contains("1 Coral\\C1Button", _app.Ui(() => ((C1.Win.C1Ribbon.C1Ribbon)ThemeBuilderApp.Field(_app.Form, "C1Ribbon")).ApplicationMenu.RightPaneItems.Cast<C1.Win.C1Ribbon.RibbonItem>().Select(i => i.Text).ToArray()));
         }
 
         [Fact]
         public void ViewInBrowserOpensThePageOnTheLocalServer()
         {
             _app.CreateStyle("Amber", "C1SwitchButton");
-            // The desktop's opener is replaced by one that notes the address it is given.
-            string opened = Path.Combine(_app.Root, "opened.txt");
-            string bin = Path.Combine(_app.Root, "bin");
-            Directory.CreateDirectory(bin);
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > '" + opened + "'\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
-            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
             TreeNode control = _app.Node(_app.CustomTree, "Amber\\C1SwitchButton");
 
             _app.Ui(() => ThemeBuilderApp.Call(_app.StylePanel, "ViewinBrowser", _app.StylePanel, MenuClick(_app.CustomTree, control)));
 
-            for (int i = 0; i < 100 && !File.Exists(opened); i++)
-                Thread.Sleep(100);
-            string url = File.ReadAllText(opened).Trim();
+            string url = _app.Opened();
             Assert.Equal(_app.Behaviors.Url + "/Amber-C1SwitchButton.aspx", url);
             using (WebClient client = new WebClient())
             {
@@ -184,6 +176,51 @@ namespace Tests.ThemeBuilder
                     Assert.NotEqual(HttpStatusCode.NotFound, ((HttpWebResponse)e.Response).StatusCode);
                 }
             }
+        }
+    
+        [Fact]
+        public void OpenFolderAndOpenFileHandTheStylePathsToTheDesktop()
+        {
+            string folder = _app.CreateStyle("Mint", "C1Button");
+
+            _app.Ui(() => ThemeBuilderApp.Call(_app.StylePanel, "OpenFoldLocation", _app.StylePanel, MenuClick(_app.CustomTree, _app.Node(_app.CustomTree, "Mint\\C1Button"))));
+            Assert.Equal(Path.Combine(folder, "C1Button"), _app.Opened());
+            _app.Ui(() => ThemeBuilderApp.Call(_app.StylePanel, "OpenFileLocation", _app.StylePanel, MenuClick(_app.CustomTree, _app.Node(_app.CustomTree, "Mint\\C1Button\\styles.css"))));
+            Assert.Equal(Path.Combine(folder, "C1Button"), _app.Opened());
+        }
+
+        [Fact]
+        public void SaveCopiesTheActiveStylesEditsAndSaveAllTheRest()
+        {
+            string lime = _app.CreateStyle("Lime", "C1Button");
+            string plum = _app.CreateStyle("Plum", "C1Button");
+            foreach (string style in new[] { "Plum", "Lime" })
+            {
+                // An edit in the code view writes the working copy and marks the style unsaved.
+                _app.Ui(() => ThemeBuilderApp.Call(_app.StylePanel, "ViewinFoxyVSD", _app.StylePanel, MenuClick(_app.CustomTree, _app.Node(_app.CustomTree, style + "\\C1Button"))));
+                File.AppendAllText(Path.Combine(FoxyVSDHelper.VisualStyleWorkingPath.Replace('\\', '/'), style, "C1Button", "styles.css"), "\n.edited { color: red; }");
+                SplitView view = _app.Ui(() => _app.Behaviors.ActiveSplitView);
+                _app.Ui(() => ThemeBuilderApp.Call(view, "_splitView_CssTextChanged", view, EventArgs.Empty));
+            }
+
+            _app.Ui(() => ThemeBuilderApp.Call(_app.Form, "rbBtnSave_Click", _app.Form, EventArgs.Empty));
+            Assert.Contains(".edited", Css(lime, "C1Button"));
+            Assert.DoesNotContain(".edited", Css(plum, "C1Button"));
+            _app.Ui(() => ThemeBuilderApp.Call(_app.Form, "rbBtnSaveAll_Click", _app.Form, EventArgs.Empty));
+            Assert.Contains(".edited", Css(plum, "C1Button"));
+        }
+
+        [Fact]
+        public void ClosingTheWindowSavesThePanelLayout()
+        {
+            string layout = Path.Combine(FoxyVSDHelper.FoxyVSDPath.Replace('\\', '/'), "layout.xml");
+            File.Delete(layout);
+            FormClosingEventArgs closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+
+            _app.Ui(() => ThemeBuilderApp.Call(_app.Form, "FoxyVSD_FormClosing", _app.Form, closing));
+
+            Assert.False(closing.Cancel);
+            Assert.Contains("foxy_designPnl", File.ReadAllText(layout));
         }
     }
 }
