@@ -294,6 +294,7 @@ namespace C1.Win.C1Ribbon
             {
                 pane.AutoSize = true;
                 pane.RightToLeft = RightToLeft.No;
+                pane.SizeChanged += delegate { PerformLayout(); };
                 Controls.Add(pane);
             }
         }
@@ -323,11 +324,18 @@ namespace C1.Win.C1Ribbon
             PerformLayout();
         }
 
+        /// <summary>The right pane is RightPaneWidth wide, or wider when its items need it.</summary>
+        private int RightPaneLeft
+        {
+            get { return Width - Math.Max(_rightPaneWidth, _rightView.Width + 4); }
+        }
+
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
             _leftView.Location = new Point(4, (Height - _leftView.Height) / 2);
-            _rightView.Location = new Point(Width - _rightPaneWidth, (Height - _rightView.Height) / 2);
+            _rightView.Location = new Point(RightPaneLeft, (Height - _rightView.Height) / 2);
+            Invalidate();
         }
 
         protected override bool ScaleChildren
@@ -342,7 +350,7 @@ namespace C1.Win.C1Ribbon
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            int x = Width - _rightPaneWidth - 4;
+            int x = RightPaneLeft - 4;
             e.Graphics.DrawLine(SystemPens.ControlDark, x, 3, x, Height - 4);
         }
 
