@@ -95,6 +95,8 @@ namespace Tests.ThemeBuilder
             }
             Assert.NotNull(dialog);
             Ui(() => steps(dialog));
+            // A message box left open by a failure would keep the action from ending.
+            Assert.True(opened.AsyncWaitHandle.WaitOne(60000), "the action did not end after the dialog");
             Form.EndInvoke(opened);
         }
 
@@ -138,7 +140,7 @@ namespace Tests.ThemeBuilder
 
         /// <summary>
         /// A new style made from the included IPhone style through the New Visual Style dialog,
-        /// with the given controls checked.
+        /// with the given controls checked, or all of them as the dialog offers.
         /// </summary>
         public string CreateStyle(string name, params string[] controls)
         {
@@ -146,7 +148,7 @@ namespace Tests.ThemeBuilder
             {
                 ((TextBox)Field(dialog, "txtBoxVisualStyleName")).Text = name;
                 CheckedListBox list = (CheckedListBox)Field(dialog, "chkLstBoxAllControls");
-                for (int i = 0; i < list.Items.Count; i++)
+                for (int i = 0; i < list.Items.Count && controls.Length > 0; i++)
                     list.SetItemChecked(i, controls.Contains(list.Items[i].ToString()));
                 ((Button)Field(dialog, "btnOK")).PerformClick();
             });

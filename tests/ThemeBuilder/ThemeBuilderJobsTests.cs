@@ -55,14 +55,15 @@ namespace Tests.ThemeBuilder
         [Fact]
         public void NewVisualStyleCopiesTheBaseStyleUnderItsNewName()
         {
-            string folder = _app.CreateStyle("Ocean", "C1Button", "C1Slider");
+            string folder = _app.CreateStyle("Ocean");
 
-            Assert.Equal(new[] { "C1Button", "C1Slider" }, Directory.GetDirectories(folder).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            string[] included = Directory.GetDirectories(Path.Combine(_app.Options.DefaultVisualStylePath.Replace('\\', '/'), "IPhone")).Select(Path.GetFileName).OrderBy(n => n).ToArray();
+            Assert.Equal(included, Directory.GetDirectories(folder).Select(Path.GetFileName).OrderBy(n => n).ToArray());
             Assert.Contains(".C1Button_Ocean", Css(folder, "C1Button"));
             Assert.DoesNotContain("IPhone", Css(folder, "C1Button"));
-            Assert.NotNull(_app.Node(_app.CustomTree, "Ocean\\C1Slider"));
+            Assert.NotNull(_app.Node(_app.CustomTree, "Ocean\\C1ViewScroller"));
             ArrayList controls = _app.Options.CustomVisualStyles[folder.Replace('/', '\\')];
-            Assert.Equal(new[] { "C1Button", "C1Slider" }, controls.Cast<string>().OrderBy(n => n).ToArray());
+            Assert.Equal(included, controls.Cast<string>().OrderBy(n => n).ToArray());
         }
 
         [Fact]
