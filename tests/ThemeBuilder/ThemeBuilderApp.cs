@@ -86,18 +86,51 @@ namespace Tests.ThemeBuilder
         /// </summary>
         public void WithDialog<T>(Action open, Action<T> steps) where T : Form
         {
-            IAsyncResult opened = Form.BeginInvoke(open);
+            IAsyncResult opened;
+            T dialog = Open<T>(open, f => true, out opened);
+            Ui(() => steps(dialog));
+            End(opened);
+        }
+
+        /// <summary>
+        /// Starts an action that opens a dialog, chosen among the open forms of a type, and
+        /// returns the dialog once it shows.
+        /// </summary>
+        public T Open<T>(Action open, Func<T, bool> match, out IAsyncResult opened) where T : Form
+        {
+            opened = Form.BeginInvoke(open);
             T dialog = null;
             for (int i = 0; i < 300 && dialog == null; i++)
             {
                 Thread.Sleep(100);
-                dialog = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible));
+                dialog = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f != Form && match(f)));
             }
             Assert.NotNull(dialog);
-            Ui(() => steps(dialog));
-            // A message box left open by a failure would keep the action from ending.
+            return dialog;
+        }
+
+        /// <summary>
+        /// Waits for an action started by Open to end; a message box left open by a failure would
+        /// keep it from ending.
+        /// </summary>
+        public void End(IAsyncResult opened)
+        {
             Assert.True(opened.AsyncWaitHandle.WaitOne(60000), "the action did not end after the dialog");
             Form.EndInvoke(opened);
+        }
+
+        /// <summary>
+        /// Answers the message box that the action opens with the given button text, and returns
+        /// the message.
+        /// </summary>
+        public string AnswerMessage(Action open, string button)
+        {
+            IAsyncResult opened;
+            Form box = Open<Form>(open, f => f.GetType().Name == "MessageBoxForm", out opened);
+            string message = Ui(() => (string)Field(box, "msgbox_text"));
+            Ui(() => ((Button[])Field(box, "buttons")).First(b => b != null && b.Text.Replace("&", "") == button).PerformClick());
+            End(opened);
+            return message;
         }
 
         internal FoxyVSDBehaviors Behaviors
