@@ -9,13 +9,16 @@ using System.Threading;
 namespace ThemeBuilder
 {
     /// <summary>
-    /// Serves the preview pages (FoxyVSDHelper.PagesPath) on this machine at
-    /// http://127.0.0.1:port/ThemeBuilder: Mono's ASP.NET host fastcgi-mono-server4 runs the pages,
+    /// Serves the preview pages (FoxyVSDHelper.PagesPath) on this machine's loopback address at
+    /// http://host:port/ThemeBuilder: Mono's ASP.NET host fastcgi-mono-server4 runs the pages,
     /// and nginx takes the HTTP requests and hands them to it. Both run until StopWebServer.
     /// </summary>
     internal static class WebServerHelper
     {
-        private const string Host = "127.0.0.1";
+        /// <summary>
+        /// This machine's loopback address: the pages are served to this machine only.
+        /// </summary>
+        private static readonly string Host = IPAddress.Loopback.ToString();
         private static Process _aspNetHost;
         private static Process _httpServer;
         private static Uri _url;
