@@ -220,6 +220,9 @@ namespace Tests.ThemeBuilder
             FoxyVSDOptions options = new FoxyVSDOptions();
             options.Load();
             options.VisualStylePath = _saved.VisualStylePath;
+            options.MaxRecentVisualStyles = _saved.MaxRecentVisualStyles;
+            options.QatItems = _saved.QatItems;
+            options.QatBelowRibbon = _saved.QatBelowRibbon;
             options.CustomVisualStyles.Clear();
             foreach (var style in _saved.CustomVisualStyles)
                 options.CustomVisualStyles.Add(style.Key, style.Value);

@@ -116,7 +116,6 @@ namespace Tests.ThemeBuilder
             Assert.Equal(3, saved.MaxRecentVisualStyles);
             Assert.Equal(4, _app.Ui(() => ribbon.Qat.Items.Count));
             Assert.Equal(Resources.StartTabPageTitle, _app.Ui(() => DesignPanel().TabPages[0].Text));
-            _app.Ui(() => _app.Options.MaxRecentVisualStyles = 10);
         }
 
         private C1DockingTab DesignPanel()
