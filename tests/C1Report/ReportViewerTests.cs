@@ -6,7 +6,6 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using System.Web;
-using System.Web.Hosting;
 using System.Web.Script.Serialization;
 using Xunit;
 
@@ -16,88 +15,9 @@ namespace Tests.C1Report
 	/// The example site (examples/web) run by ASP.NET in an application domain of its own, as a
 	/// web server runs it: pages are compiled and rendered, the viewer's client requests answered.
 	/// </summary>
-	public class ViewerSite : MarshalByRefObject
-	{
-		public static ViewerSite Start()
-		{
-			string root = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(root, "examples/web/ReportViewer.aspx")))
-				root = Path.GetDirectoryName(root);
-			string site = Path.Combine(Path.GetTempPath(), "c1viewer-site-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Path.Combine(site, "bin"));
-			Directory.CreateDirectory(Path.Combine(site, "reports"));
-			File.Copy(Path.Combine(root, "examples/web/ReportViewer.aspx"), Path.Combine(site, "ReportViewer.aspx"));
-			foreach (string f in Directory.GetFiles(Path.Combine(root, "examples/web/reports")))
-				File.Copy(f, Path.Combine(site, "reports", Path.GetFileName(f)));
-			foreach (string f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
-				File.Copy(f, Path.Combine(site, "bin", Path.GetFileName(f)));
-			return (ViewerSite)ApplicationHost.CreateApplicationHost(typeof(ViewerSite), "/", site);
-		}
-
-		public override object InitializeLifetimeService()
-		{
-			return null;
-		}
-
-		public void AddPage(string name, string text)
-		{
-			File.WriteAllText(Path.Combine(HttpRuntime.AppDomainAppPath, name), text);
-		}
-
-		/// <summary>
-		/// Status code and text of the answer to a GET of url ("page?query").
-		/// </summary>
-		public string Get(string url, out int status)
-		{
-			int q = url.IndexOf('?');
-			StringWriter body = new StringWriter();
-			Request request = new Request(q < 0 ? url : url.Substring(0, q), q < 0 ? "" : url.Substring(q + 1), body);
-			HttpRuntime.ProcessRequest(request);
-			request.Done.WaitOne(30000);
-			status = request.Status;
-			return body.ToString();
-		}
-
-		private class Request : SimpleWorkerRequest
-		{
-			public int Status = 200;
-			public readonly ManualResetEvent Done = new ManualResetEvent(false);
-
-			public Request(string page, string query, TextWriter output) : base(page.TrimStart('/'), query, output) { }
-
-			public override string GetFilePath()
-			{
-				return GetUriPath();
-			}
-
-			public override string GetPathInfo()
-			{
-				return "";
-			}
-
-			public override void SendResponseFromFile(string filename, long offset, long length)
-			{
-				byte[] data = File.ReadAllBytes(filename);
-				SendResponseFromMemory(data, (int)(length < 0 ? data.Length - offset : length));
-			}
-
-			public override void SendStatus(int statusCode, string statusDescription)
-			{
-				Status = statusCode;
-				base.SendStatus(statusCode, statusDescription);
-			}
-
-			public override void EndOfRequest()
-			{
-				base.EndOfRequest();
-				Done.Set();
-			}
-		}
-	}
-
 	public class ViewerSiteFixture
 	{
-		public readonly ViewerSite Site = ViewerSite.Start();
+		public readonly AspNetHost Site = Start();
 		public string Page;
 		public Dictionary<string, object> Status;
 
@@ -115,12 +35,35 @@ namespace Tests.C1Report
 			Page = Get("ReportViewer.aspx");
 		}
 
+		private static AspNetHost Start()
+		{
+			string root = AppDomain.CurrentDomain.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "examples/web/ReportViewer.aspx")))
+				root = Path.GetDirectoryName(root);
+			AspNetHost site = AspNetHost.Start(null);
+			string dir = site.Folder;
+			Directory.CreateDirectory(Path.Combine(dir, "reports"));
+			File.Copy(Path.Combine(root, "examples/web/ReportViewer.aspx"), Path.Combine(dir, "ReportViewer.aspx"));
+			foreach (string f in Directory.GetFiles(Path.Combine(root, "examples/web/reports")))
+				File.Copy(f, Path.Combine(dir, "reports", Path.GetFileName(f)));
+			return site;
+		}
+
 		public string Key { get { return (string)Status["documentKey"]; } }
 
+		public void AddPage(string name, string text)
+		{
+			File.WriteAllText(Path.Combine(Site.Folder, name), text);
+		}
+
+		/// <summary>
+		/// The text of the answer to a GET of url ("page?query"), which must succeed.
+		/// </summary>
 		public string Get(string url)
 		{
+			int q = url.IndexOf('?');
 			int status;
-			string text = Site.Get(url, out status);
+			string text = Site.Process(q < 0 ? url : url.Substring(0, q), q < 0 ? "" : url.Substring(q + 1), null, null, out status);
 			Assert.Equal(200, status);
 			return text;
 		}
@@ -231,7 +174,7 @@ namespace Tests.C1Report
 		[Fact]
 		public void SettingsChooseTheToolTheToolbarAndTheStyleSheets()
 		{
-			_site.Site.AddPage("Settings.aspx", "<%@ Page Language=\"C#\" %>"
+			_site.AddPage("Settings.aspx", "<%@ Page Language=\"C#\" %>"
 				+ "<%@ Register Assembly=\"C1.Web.UI.Controls.C1Report\" Namespace=\"C1.Web.UI.Controls.C1Report\" TagPrefix=\"c1\" %>"
 				+ "<html><head runat=\"server\"><title>t</title></head><body><form runat=\"server\">"
 				+ "<c1:C1ReportViewer ID=\"V\" runat=\"server\" FileName=\"~/reports/Sample.txt\" ReportName=\"Product Catalog\" ExpandedTool=\"Search\""

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
-using System.Web.Hosting;
 
 namespace Tests.C1WebiPhone
 {
@@ -17,18 +14,14 @@ namespace Tests.C1WebiPhone
     {
         public const string ScriptBrowser = "Mozilla/4.0 (compatible; MSIE 8.0; Windows NT 6.1)";
         private readonly string _dir;
-        private readonly PageHost _host;
+        private readonly AspNetHost _host;
 
         public NavigationListSite()
         {
-            _dir = Path.Combine(Path.GetTempPath(), "navlist-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(_dir, "bin"));
-            foreach (string assembly in new[] { typeof(C1.Web.iPhone.C1NavigationList.C1NavigationList).Assembly.Location, typeof(PageHost).Assembly.Location })
-                File.Copy(assembly, Path.Combine(_dir, "bin", Path.GetFileName(assembly)));
-            Write("web.config", "<configuration><system.web><compilation debug=\"true\" /><customErrors mode=\"Off\" />"
+            _host = AspNetHost.Start("<configuration><system.web><compilation debug=\"true\" /><customErrors mode=\"Off\" />"
                 + "<pages clientIDMode=\"AutoID\"><controls><add tagPrefix=\"nl\" namespace=\"C1.Web.iPhone.C1NavigationList\" assembly=\"C1.Web.iPhone.3\" /></controls></pages>"
                 + "</system.web></configuration>");
-            _host = (PageHost)ApplicationHost.CreateApplicationHost(typeof(PageHost), "/", _dir);
+            _dir = _host.Folder;
         }
 
         /// <summary>
@@ -49,7 +42,8 @@ namespace Tests.C1WebiPhone
 
         public string Get(string page, string query = "", string userAgent = ScriptBrowser)
         {
-            return _host.Process(page, query, null, userAgent);
+            int status;
+            return _host.Process(page, query, null, userAgent, out status);
         }
 
         /// <summary>
@@ -59,10 +53,8 @@ namespace Tests.C1WebiPhone
         {
             Dictionary<string, string> fields = Fields(html);
             change(fields);
-            StringBuilder body = new StringBuilder();
-            foreach (KeyValuePair<string, string> field in fields)
-                body.Append(body.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(field.Key)).Append('=').Append(HttpUtility.UrlEncode(field.Value));
-            return _host.Process(page, "", body.ToString(), userAgent);
+            int status;
+            return _host.Process(page, "", AspNetHost.FormBody(fields), userAgent, out status);
         }
 
         public static Dictionary<string, string> Fields(string html)
@@ -87,58 +79,6 @@ namespace Tests.C1WebiPhone
         {
             _host.Unload();
             try { Directory.Delete(_dir, true); } catch (IOException) { }
-        }
-    }
-
-    /// <summary>
-    /// Runs requests inside the ASP.NET application's domain.
-    /// </summary>
-    public class PageHost : MarshalByRefObject
-    {
-        public string Process(string page, string query, string body, string userAgent)
-        {
-            StringWriter output = new StringWriter();
-            HttpRuntime.ProcessRequest(new Request(page, query, output, body, userAgent));
-            return output.ToString();
-        }
-
-        public void Unload()
-        {
-            HttpRuntime.UnloadAppDomain();
-        }
-
-        public override object InitializeLifetimeService()
-        {
-            return null;
-        }
-
-        private sealed class Request : SimpleWorkerRequest
-        {
-            private readonly byte[] _body;
-            private readonly string _userAgent;
-
-            public Request(string page, string query, TextWriter output, string body, string userAgent)
-                : base(page, query, output)
-            {
-                _body = body == null ? null : Encoding.UTF8.GetBytes(body);
-                _userAgent = userAgent;
-            }
-
-            public override string GetHttpVerbName() { return _body == null ? "GET" : "POST"; }
-            public override byte[] GetPreloadedEntityBody() { return _body; }
-            public override int GetPreloadedEntityBodyLength() { return _body == null ? 0 : _body.Length; }
-            public override bool IsEntireEntityBodyIsPreloaded() { return true; }
-
-            public override string GetKnownRequestHeader(int index)
-            {
-                if (index == HeaderUserAgent)
-                    return _userAgent;
-                if (_body != null && index == HeaderContentType)
-                    return "application/x-www-form-urlencoded";
-                if (_body != null && index == HeaderContentLength)
-                    return _body.Length.ToString();
-                return base.GetKnownRequestHeader(index);
-            }
         }
     }
 }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
-using System.Web.Hosting;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
@@ -18,28 +17,20 @@ namespace Tests.C1WebiPhone
     /// </summary>
     public static class WebHost
     {
-        private static Host _host;
+        private const string IPhone = "Mozilla/5.0 (iPhone; CPU iPhone OS 4_0 like Mac OS X) AppleWebKit/532.9 (KHTML, like Gecko) Version/4.0.5 Mobile/8A293 Safari/6531.22.7";
+        private static AspNetHost _host;
         private static readonly object Lock = new object();
 
-        private static Host Current
+        private static AspNetHost Current
         {
             get
             {
                 lock (Lock)
                 {
                     if (_host == null)
-                    {
-                        string dir = Path.Combine(Path.GetTempPath(), "c1web-tests-" + Guid.NewGuid().ToString("N"));
-                        Directory.CreateDirectory(Path.Combine(dir, "bin"));
-                        string from = Path.GetDirectoryName(new Uri(typeof(WebHost).Assembly.CodeBase).LocalPath);
-                        foreach (string dll in Directory.GetFiles(from, "*.dll"))
-                            File.Copy(dll, Path.Combine(dir, "bin", Path.GetFileName(dll)));
-                        File.WriteAllText(Path.Combine(dir, "web.config"),
-                            "<configuration><system.web><compilation debug=\"true\" />"
+                        _host = AspNetHost.Start("<configuration><system.web><compilation debug=\"true\" />"
                             + "<httpHandlers><add verb=\"*\" path=\"*.test\" type=\"Tests.C1WebiPhone.PageFactory, Tests\" /></httpHandlers>"
                             + "</system.web></configuration>");
-                        _host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", dir);
-                    }
                     return _host;
                 }
             }
@@ -47,15 +38,14 @@ namespace Tests.C1WebiPhone
 
         public static string Get(string page, string query = "")
         {
-            return Current.Process(page, query, null);
+            int status;
+            return Current.Process(page, query, null, IPhone, out status);
         }
 
         public static string Post(string page, IDictionary<string, string> fields)
         {
-            StringBuilder body = new StringBuilder();
-            foreach (KeyValuePair<string, string> field in fields)
-                body.Append(body.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(field.Key)).Append('=').Append(HttpUtility.UrlEncode(field.Value));
-            return Current.Process(page, "", body.ToString());
+            int status;
+            return Current.Process(page, "", AspNetHost.FormBody(fields), IPhone, out status);
         }
 
         /// <summary>The hidden fields of a page, by name, as a browser posts them back.</summary>
@@ -75,67 +65,6 @@ namespace Tests.C1WebiPhone
         public static string Log(string html)
         {
             return HttpUtility.HtmlDecode(Regex.Match(html, "<span id=\"log\">([^<]*)</span>").Groups[1].Value);
-        }
-    }
-
-    public class Host : MarshalByRefObject
-    {
-        public string Process(string page, string query, string body)
-        {
-            StringWriter output = new StringWriter();
-            Request request = new Request(page, query, body, output);
-            HttpRuntime.ProcessRequest(request);
-            request.Done.WaitOne(30000);
-            return output.ToString();
-        }
-
-        public override object InitializeLifetimeService()
-        {
-            return null;
-        }
-    }
-
-    internal class Request : SimpleWorkerRequest
-    {
-        private readonly byte[] _body;
-        internal readonly System.Threading.ManualResetEvent Done = new System.Threading.ManualResetEvent(false);
-
-        public Request(string page, string query, string body, TextWriter output)
-            : base(page, query, output)
-        {
-            _body = body == null ? null : Encoding.UTF8.GetBytes(body);
-        }
-
-        public override string GetHttpVerbName()
-        {
-            return _body == null ? "GET" : "POST";
-        }
-
-        public override string GetKnownRequestHeader(int index)
-        {
-            if (_body != null && index == HeaderContentType)
-                return "application/x-www-form-urlencoded";
-            if (_body != null && index == HeaderContentLength)
-                return _body.Length.ToString();
-            if (index == HeaderUserAgent)
-                return "Mozilla/5.0 (iPhone; CPU iPhone OS 4_0 like Mac OS X) AppleWebKit/532.9 (KHTML, like Gecko) Version/4.0.5 Mobile/8A293 Safari/6531.22.7";
-            return base.GetKnownRequestHeader(index);
-        }
-
-        public override void EndOfRequest()
-        {
-            base.EndOfRequest();
-            Done.Set();
-        }
-
-        public override byte[] GetPreloadedEntityBody()
-        {
-            return _body;
-        }
-
-        public override bool IsEntireEntityBodyIsPreloaded()
-        {
-            return true;
         }
     }
 
