@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace C1.Win.C1Ribbon
@@ -38,12 +37,7 @@ namespace C1.Win.C1Ribbon
 
         internal override void SyncView(Control view)
         {
-            ItemPanel panel = (ItemPanel)view;
-            List<RibbonItem> shown = new List<RibbonItem>();
-            foreach (Control c in panel.Controls)
-                shown.Add((RibbonItem)c.Tag);
-            if (!shown.SequenceEqual(_items))
-                panel.Fill(_items);
+            ((ItemPanel)view).Refill(_items);
             base.SyncView(view);
         }
     }
@@ -173,12 +167,7 @@ namespace C1.Win.C1Ribbon
 
         internal override void SyncView(Control view)
         {
-            ItemPanel panel = (ItemPanel)view;
-            List<RibbonItem> shown = new List<RibbonItem>();
-            foreach (Control c in panel.Controls)
-                shown.Add((RibbonItem)c.Tag);
-            if (!shown.SequenceEqual(_groups))
-                panel.Fill(_groups);
+            ((ItemPanel)view).Refill(_groups);
             base.SyncView(view);
             C1Ribbon ribbon = Parent as C1Ribbon;
             if (ribbon != null)

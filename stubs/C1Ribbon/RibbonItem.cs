@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace C1.Win.C1Ribbon
@@ -296,6 +297,16 @@ namespace C1.Win.C1Ribbon
                 Controls.Add(view);
             }
             ResumeLayout(true);
+        }
+
+        /// <summary>Fills the panel again when its views are not those of the items.</summary>
+        internal void Refill(IEnumerable<RibbonItem> items)
+        {
+            List<RibbonItem> shown = new List<RibbonItem>();
+            foreach (Control c in Controls)
+                shown.Add((RibbonItem)c.Tag);
+            if (!shown.SequenceEqual(items))
+                Fill(items);
         }
 
         private IEnumerable<Control> EachControl()
