@@ -5,8 +5,6 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Reflection.Emit;
-using System.Runtime.Serialization;
 using System.Web.UI;
 using System.Web.UI.Design;
 using C1.Web.UI.Controls.C1Report;
@@ -60,16 +58,7 @@ namespace Tests.C1Report
 			Assert.Equal(Path.Combine(root, "examples/web/reports/Sample.txt"), viewer.ResolveFileServerPath(viewer.FileName));
 
 			Assert.Equal(typeof(C1ReportViewerDesigner).AssemblyQualifiedName, ((DesignerAttribute)TypeDescriptor.GetAttributes(viewer)[typeof(DesignerAttribute)]).DesignerTypeName);
-			// Mono's ControlDesigner throws NotImplementedException in all its members; the host's
-			// part that Mono has, ComponentDesigner.Initialize, is called as the base would.
-			C1ReportViewerDesigner designer = (C1ReportViewerDesigner)FormatterServices.GetUninitializedObject(typeof(C1ReportViewerDesigner));
-			DynamicMethod init = new DynamicMethod("init", null, new[] { typeof(ComponentDesigner), typeof(IComponent) }, GetType().Module, true);
-			ILGenerator il = init.GetILGenerator();
-			il.Emit(OpCodes.Ldarg_0);
-			il.Emit(OpCodes.Ldarg_1);
-			il.Emit(OpCodes.Call, typeof(ComponentDesigner).GetMethod("Initialize"));
-			il.Emit(OpCodes.Ret);
-			((Action<ComponentDesigner, IComponent>)init.CreateDelegate(typeof(Action<ComponentDesigner, IComponent>)))(designer, viewer);
+			C1ReportViewerDesigner designer = C1WebiPhone.DesignHost.NewDesigner<C1ReportViewerDesigner>(viewer);
 			C1ReportViewerActionList tasks = new C1ReportViewerActionList(designer);
 			string[] items = tasks.GetSortedActionItems().Cast<DesignerActionItem>().Select(i => i.DisplayName).ToArray();
 			Assert.Equal(new[] { "FileName", "ReportName", "Zoom", "ToolBarVisible", "ToolsPaneVisible", "AvailableTools", "PagedView",

@@ -43,13 +43,21 @@ namespace Tests.C1WebiPhone
             _designers[component] = designer;
         }
 
-        /// <summary>
-        /// A designer of the control as the host sets it up. Mono's System.Web.UI.Design leaves
-        /// ControlDesigner's constructor and Initialize unimplemented (they throw
-        /// NotImplementedException), so the designer is made without running them and gets its
-        /// component the way ComponentDesigner.Initialize gives it.
-        /// </summary>
+        /// <summary>A designer of the control as the host sets it up.</summary>
         public T Designer<T>(IComponent component) where T : ComponentDesigner
+        {
+            T designer = NewDesigner<T>(component);
+            Add(component, designer);
+            return designer;
+        }
+
+        /// <summary>
+        /// A designer of the component. Mono's System.Web.UI.Design leaves ControlDesigner's
+        /// constructor and Initialize unimplemented (they throw NotImplementedException), so the
+        /// designer is made without running them and gets its component the way
+        /// ComponentDesigner.Initialize gives it.
+        /// </summary>
+        public static T NewDesigner<T>(IComponent component) where T : ComponentDesigner
         {
             T designer = (T)FormatterServices.GetUninitializedObject(typeof(T));
             DynamicMethod init = new DynamicMethod("Init", null, new[] { typeof(ComponentDesigner), typeof(IComponent) }, typeof(DesignHost), true);
@@ -60,7 +68,6 @@ namespace Tests.C1WebiPhone
             il.Emit(OpCodes.Ret);
             init.Invoke(null, new object[] { designer, component });
             GC.SuppressFinalize(designer);
-            Add(component, designer);
             return designer;
         }
 
