@@ -23,12 +23,18 @@ namespace Tests.C1Report
 
 		public SampleReports()
 		{
+			File = Path.Combine(ExampleSite(), "reports/Sample.txt");
+			SalesKey = Generate("Regional Sales");
+			CatalogKey = Generate("Product Catalog");
+		}
+
+		/// <summary>The example site's folder (examples/web), found above the test run's folder.</summary>
+		public static string ExampleSite()
+		{
 			string dir = AppDomain.CurrentDomain.BaseDirectory;
 			while (!System.IO.File.Exists(Path.Combine(dir, "examples/web/reports/Sample.txt")))
 				dir = Path.GetDirectoryName(dir);
-			File = Path.Combine(dir, "examples/web/reports/Sample.txt");
-			SalesKey = Generate("Regional Sales");
-			CatalogKey = Generate("Product Catalog");
+			return Path.Combine(dir, "examples/web");
 		}
 
 		public void Dispose()

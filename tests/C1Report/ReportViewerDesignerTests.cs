@@ -48,14 +48,12 @@ namespace Tests.C1Report
 		[Fact]
 		public void TasksEditTheViewerAndListTheReportsOfItsFile()
 		{
-			string root = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(root, "examples/web/reports/Sample.txt")))
-				root = Path.GetDirectoryName(root);
+			string web = SampleReports.ExampleSite();
 			C1ReportViewer viewer = new C1ReportViewer();
-			DesignSite site = new DesignSite(viewer, Path.Combine(root, "examples/web"));
+			DesignSite site = new DesignSite(viewer, web);
 			viewer.Site = site;
 			viewer.FileName = "~/reports/Sample.txt";
-			Assert.Equal(Path.Combine(root, "examples/web/reports/Sample.txt"), viewer.ResolveFileServerPath(viewer.FileName));
+			Assert.Equal(Path.Combine(web, "reports/Sample.txt"), viewer.ResolveFileServerPath(viewer.FileName));
 
 			Assert.Equal(typeof(C1ReportViewerDesigner).AssemblyQualifiedName, ((DesignerAttribute)TypeDescriptor.GetAttributes(viewer)[typeof(DesignerAttribute)]).DesignerTypeName);
 			C1ReportViewerDesigner designer = C1WebiPhone.DesignHost.NewDesigner<C1ReportViewerDesigner>(viewer);

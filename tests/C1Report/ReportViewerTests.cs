@@ -37,14 +37,12 @@ namespace Tests.C1Report
 
 		private static AspNetHost Start()
 		{
-			string root = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(root, "examples/web/ReportViewer.aspx")))
-				root = Path.GetDirectoryName(root);
+			string web = SampleReports.ExampleSite();
 			AspNetHost site = AspNetHost.Start(null);
 			string dir = site.Folder;
 			Directory.CreateDirectory(Path.Combine(dir, "reports"));
-			File.Copy(Path.Combine(root, "examples/web/ReportViewer.aspx"), Path.Combine(dir, "ReportViewer.aspx"));
-			foreach (string f in Directory.GetFiles(Path.Combine(root, "examples/web/reports")))
+			File.Copy(Path.Combine(web, "ReportViewer.aspx"), Path.Combine(dir, "ReportViewer.aspx"));
+			foreach (string f in Directory.GetFiles(Path.Combine(web, "reports")))
 				File.Copy(f, Path.Combine(dir, "reports", Path.GetFileName(f)));
 			return site;
 		}
