@@ -2,7 +2,6 @@ using System.Web.UI;
 
 namespace C1.Web.iPhone.C1NavigationList
 {
-	// Built with C1Slider (it waits in the project for its designer, issue 10).
 	public partial class C1NavigationList
 	{
 		/// <summary>
