@@ -152,33 +152,29 @@ namespace Tests.ThemeBuilder
         }
 
         [Fact]
-        public void ViewInBrowserOpensThePageOnTheLocalServer()
+        public void ViewInBrowserServesEachControlsPageWithItsMarkupAndStyle()
         {
-            _app.CreateStyle("Amber", "C1SwitchButton");
-            TreeNode control = _app.Node(_app.CustomTree, "Amber\\C1SwitchButton");
+            string folder = _app.CreateStyle("Amber");
 
-            _app.Ui(() => ThemeBuilderApp.Call(_app.StylePanel, "ViewinBrowser", _app.StylePanel, MenuClick(_app.CustomTree, control)));
-
-            string url = _app.Opened();
-            Assert.Equal(_app.Behaviors.Url + "/Amber-C1SwitchButton.aspx", url);
-            using (WebClient client = new WebClient())
+            foreach (string control in Directory.GetDirectories(folder).Select(Path.GetFileName))
             {
-                string css = client.DownloadString(_app.Behaviors.Url + "/VisualStyles/Amber/C1SwitchButton/styles.css");
-                Assert.Contains(".C1SwitchButton_Amber", css);
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-                try
+                TreeNode node = _app.Node(_app.CustomTree, "Amber\\" + control);
+                _app.Ui(() => ThemeBuilderApp.Call(_app.StylePanel, "ViewinBrowser", _app.StylePanel, MenuClick(_app.CustomTree, node)));
+
+                string url = _app.Opened();
+                Assert.Equal(_app.Behaviors.Url + "/Amber-" + control + ".aspx", url);
+                using (WebClient client = new WebClient())
                 {
-                    using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
-                        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-                }
-                catch (WebException e)
-                {
-                    // Only a page that exists is compiled: a missing page would give 404.
-                    Assert.NotEqual(HttpStatusCode.NotFound, ((HttpWebResponse)e.Response).StatusCode);
+                    // A page that does not compile or run answers 500, and WebClient throws.
+                    string page = client.DownloadString(url);
+                    Assert.Contains("id=\"" + control + "1\"", page);
+                    string css = "/" + FoxyVSDHelper.VirtualWebSiteName + "/VisualStyles/Amber/" + control + "/styles.css";
+                    Assert.Contains("<link href=\"" + css + "\"", page);
+                    Assert.Equal(Css(folder, control), client.DownloadString(new Uri(new Uri(url), css)));
                 }
             }
         }
-    
+
         [Fact]
         public void OpenFolderAndOpenFileHandTheStylePathsToTheDesktop()
         {
