@@ -50,17 +50,28 @@ namespace C1.Win.C1Command
     /// <summary>The pages of a docking tab, typed as docking tab pages.</summary>
     public class C1DockingTabPageCollection : TabControl.TabPageCollection
     {
-        internal C1DockingTabPageCollection(C1DockingTab owner) : base(owner) { }
+        private readonly C1DockingTab _owner;
+
+        internal C1DockingTabPageCollection(C1DockingTab owner) : base(owner)
+        {
+            _owner = owner;
+        }
 
         public new C1DockingTabPage this[int index]
         {
             get { return (C1DockingTabPage)base[index]; }
         }
 
-        /// <summary>Inserts the page; an index past the end appends it.</summary>
+        /// <summary>
+        /// Inserts the page; an index past the end appends it. The selected page stays selected
+        /// and shown (Mono keeps the selected index, which would then name the new, hidden page).
+        /// </summary>
         public new void Insert(int index, TabPage page)
         {
+            TabPage selected = _owner.SelectedTab;
             base.Insert(Math.Min(index, Count), page);
+            if (selected != null && _owner.SelectedTab != selected)
+                _owner.Reselect(selected);
         }
     }
 
@@ -134,6 +145,7 @@ namespace C1.Win.C1Command
         private const int CloseMarkSize = 9;
         private readonly C1DockingTabPageCollection _pages;
         private bool _canCloseTabs;
+        private bool _reselecting;
 
         public C1DockingTab()
         {
@@ -153,6 +165,26 @@ namespace C1.Win.C1Command
         {
             get { return (C1DockingTabPage)base.SelectedTab; }
             set { base.SelectedTab = value; }
+        }
+
+        /// <summary>Selects the page again at its new index, with no SelectedIndexChanged.</summary>
+        internal void Reselect(TabPage page)
+        {
+            _reselecting = true;
+            try
+            {
+                base.SelectedTab = page;
+            }
+            finally
+            {
+                _reselecting = false;
+            }
+        }
+
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            if (!_reselecting)
+                base.OnSelectedIndexChanged(e);
         }
 
         /// <summary>When set, each tab shows a close mark that closes its page.</summary>

@@ -97,8 +97,10 @@ namespace Tests.ThemeBuilder
         {
             C1Ribbon ribbon = (C1Ribbon)ThemeBuilderApp.Field(_app.Form, "C1Ribbon");
             _app.Ui(() => ribbon.Qat.Items.Clear());
-            // The start page is closed as a user closes a tab.
+            // The start page is closed as a user closes a tab, and a style is opened in front.
             DesignPanelClose(Resources.StartTabPageTitle);
+            _app.CreateStyle("Fern", "C1Button");
+            OpenControl("Fern", "C1Button");
 
             IAsyncResult opened;
             OptionDialog dialog = _app.Open<OptionDialog>(() => Click("rbBtnOptions_Click"), f => true, out opened);
@@ -116,6 +118,7 @@ namespace Tests.ThemeBuilder
             Assert.Equal(3, saved.MaxRecentVisualStyles);
             Assert.Equal(4, _app.Ui(() => ribbon.Qat.Items.Count));
             Assert.Equal(Resources.StartTabPageTitle, _app.Ui(() => DesignPanel().TabPages[0].Text));
+            Assert.True(_app.Ui(() => DesignPanel().SelectedTab == DesignPanel().TabPages[0] && DesignPanel().TabPages[0].Visible));
         }
 
         private C1DockingTab DesignPanel()
