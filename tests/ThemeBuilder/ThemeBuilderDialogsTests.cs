@@ -101,11 +101,16 @@ namespace Tests.ThemeBuilder
             DesignPanelClose(Resources.StartTabPageTitle);
             _app.CreateStyle("Fern", "C1Button");
             OpenControl("Fern", "C1Button");
+            // A page of the control panel is closed as well.
+            C1DockingTab controlPanel = (C1DockingTab)ThemeBuilderApp.Field(_app.Behaviors, "controlPanel");
+            C1DockingTabPage closed = _app.Ui(() => controlPanel.TabPages[controlPanel.TabPages.Count - 1]);
+            _app.Ui(() => ThemeBuilderApp.Call(controlPanel, "Close", closed));
 
             IAsyncResult opened;
             OptionDialog dialog = _app.Open<OptionDialog>(() => Click("rbBtnOptions_Click"), f => true, out opened);
             _app.Ui(() => ((NumericUpDown)ThemeBuilderApp.Field(dialog, "numMaxRecent")).Value = 3);
             Assert.Equal(Resources.MsgResetQTA, _app.AnswerMessage(() => ThemeBuilderApp.Call(dialog, "ResetQat"), "Yes"));
+            Assert.Equal(Resources.MsgSureToResetPanels, _app.AnswerMessage(() => ThemeBuilderApp.Call(dialog, "ResetPanels"), "Yes"));
             _app.Ui(() =>
             {
                 dialog.Controls.OfType<Button>().Single(b => b.Text == "Show Start Page").PerformClick();
@@ -117,6 +122,7 @@ namespace Tests.ThemeBuilder
             saved.Load();
             Assert.Equal(3, saved.MaxRecentVisualStyles);
             Assert.Equal(4, _app.Ui(() => ribbon.Qat.Items.Count));
+            Assert.Contains(closed, _app.Ui(() => controlPanel.TabPages.Cast<C1DockingTabPage>().ToArray()));
             Assert.Equal(Resources.StartTabPageTitle, _app.Ui(() => DesignPanel().TabPages[0].Text));
             Assert.True(_app.Ui(() => DesignPanel().SelectedTab == DesignPanel().TabPages[0] && DesignPanel().TabPages[0].Visible));
         }
@@ -173,13 +179,39 @@ namespace Tests.ThemeBuilder
             _app.WithDialog<CloseConfirmDialog>(() => Click("rbBtnClose_Click"), dialog => dialog.Controls.OfType<Button>().Single(b => b.Text == "&Yes").PerformClick());
             Assert.DoesNotContain(view, _app.Ui(() => DesignPanel().TabPages.Cast<C1DockingTabPage>().ToArray()));
             Assert.Contains(".edited", File.ReadAllText(Path.Combine(folder, "C1Button", "styles.css")));
+
+            // No closes it without saving.
+            view = OpenControl("Teak", "C1Button");
+            File.AppendAllText(working, "\n.discarded { color: red; }");
+            _app.Ui(() => ThemeBuilderApp.Call(view, "_splitView_CssTextChanged", view, EventArgs.Empty));
+            _app.WithDialog<CloseConfirmDialog>(() => Click("rbBtnClose_Click"), dialog => dialog.Controls.OfType<Button>().Single(b => b.Text == "&No").PerformClick());
+            Assert.DoesNotContain(view, _app.Ui(() => DesignPanel().TabPages.Cast<C1DockingTabPage>().ToArray()));
+            Assert.DoesNotContain(".discarded", File.ReadAllText(Path.Combine(folder, "C1Button", "styles.css")));
         }
 
         [Fact]
-        public void StartPageActionsOpenTheirDialogs()
+        public void StartPageActionsOpenTheirDialogsAndRecentStyles()
         {
-            Button newStyle = _app.Ui(() => StartPage().Controls.OfType<FlowLayoutPanel>().First().Controls.OfType<Button>().First());
-            _app.WithDialog<NewVisualStyleDialog>(() => ThemeBuilderApp.Call(newStyle, "OnClick", EventArgs.Empty), dialog => ((Button)ThemeBuilderApp.Field(dialog, "btnCancel")).PerformClick());
+            Button[] actions = _app.Ui(() => StartPage().Controls.OfType<FlowLayoutPanel>().First().Controls.OfType<Button>().ToArray());
+            _app.WithDialog<NewVisualStyleDialog>(() => ThemeBuilderApp.Call(actions[0], "OnClick", EventArgs.Empty), dialog => ((Button)ThemeBuilderApp.Field(dialog, "btnCancel")).PerformClick());
+            // Open and import ask for a folder.
+            foreach (Button action in new[] { actions[1], actions[2] })
+            {
+                IAsyncResult opened;
+                Form browser = _app.Open<Form>(() => ThemeBuilderApp.Call(action, "OnClick", EventArgs.Empty), f => f.GetType().DeclaringType == typeof(CommonDialog), out opened);
+                _app.Ui(() => browser.Close());
+                _app.End(opened);
+            }
+            _app.Ui(() => ThemeBuilderApp.Call(actions[3], "OnClick", EventArgs.Empty));
+            _app.Ui(() => Application.OpenForms.OfType<ExportVisualStyleDialog>().Single(f => f.Visible).Close());
+
+            // A style opened and closed is listed; its link opens it again.
+            _app.CreateStyle("Elm", "C1Slider");
+            SplitView view = OpenControl("Elm", "C1Slider");
+            _app.Ui(() => ThemeBuilderApp.Call(DesignPanel(), "Close", (C1DockingTabPage)view));
+            LinkLabel recent = _app.Ui(() => StartPage().Controls.OfType<FlowLayoutPanel>().Last().Controls.OfType<LinkLabel>().Single(l => l.Text == "Elm\\C1Slider"));
+            _app.Ui(() => ThemeBuilderApp.Call(recent, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(null)));
+            Assert.Equal("Elm-C1Slider", _app.Ui(() => DesignPanel().SelectedTab.Text));
         }
 
         private Control StartPage()

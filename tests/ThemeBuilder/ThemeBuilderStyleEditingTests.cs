@@ -135,6 +135,16 @@ namespace Tests.ThemeBuilder
 
             Assert.Equal("12px", rule.GetPropertyValue("marginLeft"));
             Assert.Equal("12px", style.marginLeft);
+
+            // A side typed in the box model preview is written too, and shown in its editor.
+            CSSBoxModelPreview preview = (CSSBoxModelPreview)ThemeBuilderApp.Field(dialog, "_preview");
+            _app.Ui(() =>
+            {
+                ThemeBuilderApp.Call(preview, "ShowTextBoxForInput", BoxMode.Margin, BoxSide.Bottom);
+                ((TextBox)ThemeBuilderApp.Field(preview, "txtBoxInput")).Text = "9";
+            });
+            Assert.Equal("9px", rule.GetPropertyValue("marginBottom"));
+            Assert.Equal("9px", _app.Ui(() => ((MarginUnitUserControl)editors[2]).Value));
             _app.Ui(() => dialog.Close());
         }
 
