@@ -217,6 +217,9 @@ namespace Tests.ThemeBuilder
             // window and with it the behaviours: the web server stops and the options are saved.
             Ui(() => Form.Close());
             _ui.Join(60000);
+            // A failed test can leave a message box that keeps the window open: the web server
+            // is stopped here too, so that no nginx or ASP.NET host outlives the tests.
+            WebServerHelper.StopWebServer();
             FoxyVSDOptions options = new FoxyVSDOptions();
             options.Load();
             options.VisualStylePath = _saved.VisualStylePath;
