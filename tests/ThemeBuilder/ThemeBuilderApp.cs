@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using ThemeBuilder;
@@ -22,8 +23,19 @@ namespace Tests.ThemeBuilder
         public readonly string Root = Path.Combine(Path.GetTempPath(), "tbtests-" + Guid.NewGuid().ToString("N"));
         public FoxyVSD Form;
 
+        // The options live in the user's registry, which every test run on this machine shares:
+        // an exclusive lock on this file, held while the window runs, keeps concurrent runs from
+        // changing each other's options.
+        private readonly FileStream _lock = new FileStream(Path.Combine(Path.GetTempPath(), "ThemeBuilderTests.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+
+        [DllImport("libc")]
+        private static extern int flock(int fd, int operation);
+
         public ThemeBuilderApp()
         {
+            const int LOCK_EX = 2;
+            flock((int)_lock.SafeFileHandle.DangerousGetHandle(), LOCK_EX);
+
             // The desktop's opener is replaced by one that notes what it is asked to open, so no
             // browser or file manager starts.
             string bin = Path.Combine(Root, "bin");
@@ -233,6 +245,7 @@ namespace Tests.ThemeBuilder
             options.RecentVisualStyles.AddRange(_saved.RecentVisualStyles);
             options.Save();
             Directory.Delete(Root, true);
+            _lock.Dispose();
         }
     }
 
