@@ -233,7 +233,8 @@ namespace Tests.C1Report
 			Thread.Sleep(100);
 			System.IO.File.AppendAllText(file, "one more line\n");
 			Stopwatch sw = Stopwatch.StartNew();
-			while (_helper.HasCachedDocument(file, "Product Catalog") && sw.ElapsedMilliseconds < 10000)
+			while ((_helper.HasCachedDocument(file, "Product Catalog") || Directory.Exists(Path.Combine(_reports.WorkDir, key)))
+				&& sw.ElapsedMilliseconds < 10000)
 				Thread.Sleep(100);
 			Assert.False(_helper.HasCachedDocument(file, "Product Catalog"));
 			Assert.False(Directory.Exists(Path.Combine(_reports.WorkDir, key)));
@@ -260,7 +261,9 @@ namespace Tests.C1Report
 			string key = expiring.GetDocumentStatus(file, "Product Catalog", null).documentKey;
 			sliding.GetDocumentStatus(file, "Regional Sales", null);
 			Stopwatch sw = Stopwatch.StartNew();
-			while (expiring.HasCachedDocument(file, "Product Catalog") && sw.ElapsedMilliseconds < 10000)
+			// the cache calls the removal callback, which deletes the work folder, after the document is gone
+			while ((expiring.HasCachedDocument(file, "Product Catalog") || Directory.Exists(Path.Combine(_reports.WorkDir, key)))
+				&& sw.ElapsedMilliseconds < 10000)
 				Thread.Sleep(100);
 			Assert.False(expiring.HasCachedDocument(file, "Product Catalog"));
 			Assert.False(Directory.Exists(Path.Combine(_reports.WorkDir, key)));
