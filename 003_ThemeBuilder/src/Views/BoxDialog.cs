@@ -31,13 +31,7 @@ namespace ThemeBuilder.Views
             _prefix = prefix;
             _suffix = suffix;
 
-            this.Text = title;
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.ClientSize = new Size(560, 330);
+            this.SetUpFixedDialog(title, new Size(560, 330));
 
             _preview = new CSSBoxModelPreview(boxMode);
             _preview.Location = new Point(10, 10);

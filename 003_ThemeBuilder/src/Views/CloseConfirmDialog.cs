@@ -11,13 +11,7 @@ namespace ThemeBuilder.Views
     {
         public CloseConfirmDialog()
         {
-            this.Text = "Foxy for ASP.NET";
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.ClientSize = new Size(360, 110);
+            this.SetUpFixedDialog("Foxy for ASP.NET", new Size(360, 110));
 
             Label message = new Label();
             message.Text = "Some visual styles have unsaved changes. Save them before closing?";

@@ -14,19 +14,9 @@ namespace ThemeBuilder.Views
 
         public CustomZoomDialog()
         {
-            this.Text = "Zoom";
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.ClientSize = new Size(250, 90);
+            this.SetUpFixedDialog("Zoom", new Size(250, 90));
 
-            Label label = new Label();
-            label.Text = "Percent:";
-            label.AutoSize = true;
-            label.Location = new Point(12, 18);
-            this.Controls.Add(label);
+            this.AddLabel("Percent:", 18);
 
             txtPercentage.Location = new Point(80, 15);
             txtPercentage.Width = 80;

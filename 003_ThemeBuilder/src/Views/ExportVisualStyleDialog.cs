@@ -27,13 +27,7 @@ namespace ThemeBuilder.Views
         {
             _options = options;
 
-            this.Text = "Export Visual Style";
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.ClientSize = new Size(420, 330);
+            this.SetUpFixedDialog("Export Visual Style", new Size(420, 330));
 
             this.AddLabel("Visual style:", 15);
             cmbVisualStyles.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -79,15 +73,6 @@ namespace ThemeBuilder.Views
                     this.AddVisualStyle(visualStylePath.Substring(visualStylePath.LastIndexOf('\\') + 1), visualStylePath, false);
             if (cmbVisualStyles.Items.Count > 0)
                 cmbVisualStyles.SelectedIndex = 0;
-        }
-
-        private void AddLabel(string text, int top)
-        {
-            Label label = new Label();
-            label.Text = text;
-            label.AutoSize = true;
-            label.Location = new Point(12, top);
-            this.Controls.Add(label);
         }
 
         private void AddVisualStyle(string visualStyle, string path, bool included)

@@ -49,15 +49,6 @@ namespace ThemeBuilder.Views
             this.CancelButton = btnClose;
         }
 
-        protected void AddLabel(string text, int top)
-        {
-            Label label = new Label();
-            label.Text = text;
-            label.AutoSize = true;
-            label.Location = new Point(12, top);
-            this.Controls.Add(label);
-        }
-
         /// <summary>
         /// The code view of the main window that owns the dialog, or null.
         /// </summary>

@@ -21,13 +21,7 @@ namespace ThemeBuilder.Views
 
         public HSLDialog()
         {
-            this.Text = "Hue/Saturation/Lightness";
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.ClientSize = new Size(360, 230);
+            this.SetUpFixedDialog("Hue/Saturation/Lightness", new Size(360, 230));
 
             this.AddTrackBar("Hue:", tbHue, -180, 180, 0);
             this.AddTrackBar("Saturation:", tbSaturation, -100, 100, 1);
@@ -62,11 +56,7 @@ namespace ThemeBuilder.Views
 
         private void AddTrackBar(string text, TrackBar trackBar, int min, int max, int row)
         {
-            Label label = new Label();
-            label.Text = text;
-            label.AutoSize = true;
-            label.Location = new Point(12, 20 + row * 45);
-            this.Controls.Add(label);
+            this.AddLabel(text, 20 + row * 45);
 
             trackBar.Minimum = min;
             trackBar.Maximum = max;

@@ -20,13 +20,7 @@ namespace ThemeBuilder.Views
             _options = options;
             _foxyVSD = foxyVSD;
 
-            this.Text = "Options";
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.ClientSize = new Size(460, 200);
+            this.SetUpFixedDialog("Options", new Size(460, 200));
 
             this.AddLabel("Visual style folder:", 15);
             txtVisualStylePath.Text = options.VisualStylePath;
@@ -51,15 +45,6 @@ namespace ThemeBuilder.Views
             Button btnCancel = this.AddButton("Cancel", 373, 160, null);
             btnCancel.DialogResult = DialogResult.Cancel;
             this.CancelButton = btnCancel;
-        }
-
-        private void AddLabel(string text, int top)
-        {
-            Label label = new Label();
-            label.Text = text;
-            label.AutoSize = true;
-            label.Location = new Point(12, top);
-            this.Controls.Add(label);
         }
 
         private Button AddButton(string text, int left, int top, System.EventHandler click)
