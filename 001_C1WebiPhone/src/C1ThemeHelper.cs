@@ -68,12 +68,12 @@ namespace C1.Web.iPhone
             string url = IsEmbedded
                 ? page.ClientScript.GetWebResourceUrl(typeof(C1ThemeHelper), EmbeddedResourceName)
                 : _control.ResolveUrl(ExternalStyleSheetUrl);
-            RegisterRunTimeStyleSheet(url, ControlTypeName + "." + _theme.VisualStyle);
+            RegisterRunTimeStyleSheet(url, ControlTypeName + "." + _theme.VisualStyle + ".F");
         }
 
         /// <summary>
-        /// Adds a link to the style sheet once per key: into the page header where there is one,
-        /// otherwise at the top of the form.
+        /// Adds a link to the style sheet once per key, with the key as its id: into the page header
+        /// where there is one, otherwise at the top of the form.
         /// </summary>
         public void RegisterRunTimeStyleSheet(string url, string key)
         {
@@ -88,6 +88,7 @@ namespace C1.Web.iPhone
             {
                 HtmlLink link = new HtmlLink();
                 link.Href = url;
+                link.Attributes["id"] = key;
                 link.Attributes["rel"] = "stylesheet";
                 link.Attributes["type"] = "text/css";
                 page.Header.Controls.Add(link);
@@ -95,7 +96,7 @@ namespace C1.Web.iPhone
             else
             {
                 page.ClientScript.RegisterClientScriptBlock(typeof(C1ThemeHelper), itemKey,
-                    "<link rel=\"stylesheet\" type=\"text/css\" href=\"" + System.Web.HttpUtility.HtmlAttributeEncode(url) + "\" />", false);
+                    "<link id=\"" + System.Web.HttpUtility.HtmlAttributeEncode(key) + "\" rel=\"stylesheet\" type=\"text/css\" href=\"" + System.Web.HttpUtility.HtmlAttributeEncode(url) + "\" />", false);
             }
         }
 

@@ -49,13 +49,14 @@ namespace C1.Web.iPhone
 
         /// <summary>
         /// Returns the posted state as Hashtables and ArrayLists with int, double, bool, string
-        /// and DateTime values, or null when the field was not posted.
+        /// and DateTime values; an empty table when the field was not posted (a control that was
+        /// not rendered), so that the state stays as it is.
         /// </summary>
         public Hashtable GetJsonData(NameValueCollection postCollection)
         {
             string text = postCollection == null ? null : postCollection[DataFieldName];
             if (string.IsNullOrEmpty(text))
-                return null;
+                return new Hashtable();
             return JsonHelper.StringToObject(text) as Hashtable;
         }
     }

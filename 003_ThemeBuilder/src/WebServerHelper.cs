@@ -23,6 +23,7 @@ namespace ThemeBuilder
         private static Process _httpServer;
         private static Uri _url;
         private static string _httpServerArguments;
+        private static string _serverDir;
 
         internal static Uri StartWebServer()
         {
@@ -31,7 +32,7 @@ namespace ThemeBuilder
 
             string pages = Path.GetFullPath(FoxyVSDHelper.PagesPath);
             Directory.CreateDirectory(pages);
-            string serverDir = Path.Combine(Path.GetTempPath(), "ThemeBuilder-" + Process.GetCurrentProcess().Id);
+            string serverDir = _serverDir = Path.Combine(Path.GetTempPath(), "ThemeBuilder-" + Process.GetCurrentProcess().Id);
             Directory.CreateDirectory(serverDir);
             int httpPort = FreePort();
             int fastCgiPort = FreePort();
@@ -68,7 +69,8 @@ namespace ThemeBuilder
         }
 
         /// <summary>
-        /// nginx is asked to stop, so that its workers end with it; the ASP.NET host is ended.
+        /// nginx is asked to stop, so that its workers end with it; the ASP.NET host is ended and
+        /// nginx's folder removed.
         /// </summary>
         internal static void StopWebServer()
         {
@@ -83,6 +85,8 @@ namespace ThemeBuilder
                 _aspNetHost.Kill();
                 _aspNetHost.WaitForExit(5000);
             }
+            if (_serverDir != null && Directory.Exists(_serverDir))
+                Directory.Delete(_serverDir, true);
             _httpServer = null;
             _aspNetHost = null;
             _url = null;

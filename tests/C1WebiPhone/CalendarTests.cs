@@ -49,6 +49,25 @@ namespace Tests.C1WebiPhone
         }
     }
 
+    public class CalendarInHiddenViewPage : TestPage
+    {
+        protected override void Build(Control form)
+        {
+            C1.Web.iPhone.C1MultiView.C1MultiView multiView = new C1.Web.iPhone.C1MultiView.C1MultiView();
+            multiView.ID = "m";
+            C1.Web.iPhone.C1MultiView.C1View first = new C1.Web.iPhone.C1MultiView.C1View();
+            first.Controls.Add(new LiteralControl("First view"));
+            C1.Web.iPhone.C1MultiView.C1View second = new C1.Web.iPhone.C1MultiView.C1View();
+            C1Calendar calendar = new C1Calendar();
+            calendar.ID = "hidden";
+            calendar.SelectedDatesChanged += (s, e) => Log("Selected");
+            second.Controls.Add(calendar);
+            multiView.Views.Add(first);
+            multiView.Views.Add(second);
+            form.Controls.Add(multiView);
+        }
+    }
+
     public class CalendarTests
     {
         private static readonly JavaScriptSerializer Json = new JavaScriptSerializer();
@@ -167,6 +186,16 @@ namespace Tests.C1WebiPhone
             Assert.False(calendarTitle.GetStandardValuesExclusive());
             Assert.Contains("{1:MMMM yyyy} - {2:MMMM yyyy}", calendarTitle.GetStandardValues().Cast<string>());
             Assert.Contains("{0:MMMM}", monthViewTitle.GetStandardValues().Cast<string>());
+        }
+
+        [Fact]
+        public void PostBackWithTheCalendarInAViewNotShownAnswersWithThePage()
+        {
+            string first = WebHost.Get("CalendarInHiddenViewPage.test");
+            Assert.DoesNotContain("hidden_data", first);
+            string html = WebHost.Post("CalendarInHiddenViewPage.test", WebHost.HiddenFields(first));
+            Assert.Contains("First view", html);
+            Assert.Equal("", WebHost.Log(html));
         }
     }
 }

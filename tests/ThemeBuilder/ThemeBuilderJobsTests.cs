@@ -169,7 +169,8 @@ namespace Tests.ThemeBuilder
                     string page = client.DownloadString(url);
                     Assert.Contains("id=\"" + control + "1\"", page);
                     string css = "/" + FoxyVSDHelper.VirtualWebSiteName + "/VisualStyles/Amber/" + control + "/styles.css";
-                    Assert.Contains("<link href=\"" + css + "\"", page);
+                    // the id is the one CSSParser takes as the style's editable sheet
+                    Assert.Contains("<link href=\"" + css + "\" id=\"" + control + ".Amber.F\"", page);
                     Assert.Equal(Css(folder, control), client.DownloadString(new Uri(new Uri(url), css)));
                 }
             }
