@@ -44,7 +44,7 @@
     <Content>
         <p>Events: <asp:Label ID="Events" runat="server" EnableViewState="false" /></p>
         <p>State: <asp:Label ID="State" runat="server" EnableViewState="false" /></p>
-        <iph:C1Button ID="Button1" runat="server" Text="Post" ButtonType="Primary" OnClick="Button1_Click" />
+        <iph:C1Button ID="Button1" runat="server" Text="Post" ButtonType="Primary" AutoPostBack="true" OnClick="Button1_Click" />
         <iph:C1SwitchButton ID="Switch1" runat="server" OnCheckedChanged="Switch1_CheckedChanged" />
         <iph:C1Slider ID="Slider1" runat="server" Value="30" OnValueChanged="Slider1_ValueChanged" />
         <iph:C1SegmentedButtons ID="Segments1" runat="server" OnSelectedIndexChanged="Segments1_SelectedIndexChanged">

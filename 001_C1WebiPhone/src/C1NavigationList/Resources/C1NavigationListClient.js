@@ -1,6 +1,8 @@
 // Client navigation list. The list's state (CurrentPath and the "ClientEvents" for the server)
 // is in <ClientID>_data; the items of each level are in <ClientID>_<Path>_children_state, which
 // this script keeps up to date as the user drills down, types, flips switches and picks options.
+// Each level opened is a history entry, so the browser's back (or the view port's back button)
+// shows the level before it without a request.
 Type.registerNamespace("C1.Web.iPhone.C1NavigationList");
 C1.Web.iPhone.C1NavigationList.C1NavigationList = function (element) {
     C1.Web.iPhone.C1NavigationList.C1NavigationList.initializeBase(this, [element]);
@@ -13,13 +15,17 @@ C1.Web.iPhone.C1NavigationList.C1NavigationList.prototype = {
         $addHandler(this.get_element(), "click", this._onClickHandler);
         $addHandler(this.get_element(), "change", this._onInputHandler);
         $addHandler(this.get_element(), "keyup", this._onInputHandler);
+        this._initialPath = C1.Web.iPhone.getClientState(this).CurrentPath || "";
+        this._onPopStateHandler = Function.createDelegate(this, this._onPopState);
+        $addHandler(window, "popstate", this._onPopStateHandler);
     },
     dispose: function () {
         $clearHandlers(this.get_element());
+        $removeHandler(window, "popstate", this._onPopStateHandler);
         C1.Web.iPhone.C1NavigationList.C1NavigationList.callBaseMethod(this, "dispose");
     },
     // Shows the level of the item at the path ("" is the first level).
-    showLevel: function (path) {
+    showLevel: function (path, fromHistory) {
         var state = C1.Web.iPhone.getClientState(this);
         var shown = this._container(state.CurrentPath || ""), next = this._container(path);
         if (!next) { return; }
@@ -27,6 +33,11 @@ C1.Web.iPhone.C1NavigationList.C1NavigationList.prototype = {
         next.style.display = "block";
         state.CurrentPath = path;
         C1.Web.iPhone.setClientState(this, state);
+        if (!fromHistory && window.history.pushState) {
+            var entry = window.history.state || {};
+            entry[this.get_id()] = path;
+            window.history.pushState(entry, "");
+        }
         // A level loaded on demand arrives with the next postback.
         if (state.LoadOnDemand && !next.getElementsByTagName("li").length) { this._submit(state); }
     },
@@ -36,6 +47,10 @@ C1.Web.iPhone.C1NavigationList.C1NavigationList.prototype = {
         if (!path) { return; }
         var item = this._item(path);
         this.showLevel(item ? item.UpperItemPath : "");
+    },
+    _onPopState: function (e) {
+        var entry = e.rawEvent.state, path = entry && entry[this.get_id()] !== undefined ? entry[this.get_id()] : this._initialPath;
+        this.showLevel(path, true);
     },
     _container: function (path) {
         var divs = this.get_element().getElementsByTagName("div");
