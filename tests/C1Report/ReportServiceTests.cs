@@ -239,6 +239,26 @@ namespace Tests.C1Report
 			Assert.False(_helper.HasCachedDocument(file, "Product Catalog"));
 			Assert.False(Directory.Exists(Path.Combine(_reports.WorkDir, key)));
 		}
+
+		[Fact]
+		public void AChangedReportFileGivesTheNewTextInPagesSearchAndExport()
+		{
+			string file = CopyOfSample("edited.txt");
+			string key = _reports.Generate("Regional Sales", file);
+			Thread.Sleep(100);
+			System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("Total West: 383", "Total West: 777"));
+			Stopwatch sw = Stopwatch.StartNew();
+			while ((_helper.HasCachedDocument(file, "Regional Sales") || Directory.Exists(Path.Combine(_reports.WorkDir, key)))
+				&& sw.ElapsedMilliseconds < 10000)
+				Thread.Sleep(100);
+			// the new document has the old one's key
+			Assert.Equal(key, _reports.Generate("Regional Sales", file));
+			PageImagesMarkup pim = _helper.GetPageImagesMarkup(key, 96, 100, new[] { 3 }, false);
+			Assert.Contains(pim.pages.Single().texts, t => t.text == "Total West: 777");
+			Assert.Equal(new[] { 3 }, _helper.SearchText(key, "777", false, false).ses.Select(s => s.p));
+			Assert.EndsWith(".txt", _helper.ExportToFile(key, "txt"));
+			Assert.Contains("Total West: 777", System.IO.File.ReadAllText(Path.Combine(_reports.WorkDir, key, key + ".txt")));
+		}
 	
 		private C1WebReportServiceHelper HelperFor(object document, ReportCache cache)
 		{

@@ -149,6 +149,15 @@ namespace C1.Web.UI.Controls.C1Report.ReportService
 					}
 				}
 
+				// nothing of an earlier document under this key may stay: its page request queue,
+				// page keys, images, print document and errors (keys made from the key, or in its work dir)
+				Regex ofKey = new Regex(@"(^|[_\\])" + Regex.Escape(key) + @"($|[-_.\\])");
+				List<string> old = new List<string>();
+				foreach (System.Collections.DictionaryEntry entry in context.Cache)
+					if (ofKey.IsMatch((string)entry.Key))
+						old.Add((string)entry.Key);
+				foreach (string oldKey in old)
+					context.Cache.Remove(oldKey);
 				string workDir = KeyMaker.FilePath(scache.WorkDir, key);
 				Util.RecreateWorkDir(workDir);
 				cdoc = new CachedDocument(key, fileName, reportName, workDir, KeyMaker.FileUrl(scache.WorkUrl, key), scache.ViewType);
