@@ -127,6 +127,9 @@ C1ReportViewer.prototype = {
 			this.request('pages', { dpi: this.o.dpi, zoom: this.zoom, pages: want.join(',') }, function (m) {
 				for (var j = 0; j < want.length; j++) delete this.pending[want[j]];
 				this.showPages(m);
+				// pages not yet in the page store come back missing, also after generation ends: ask again
+				if (!m.error && !this.status.isGenerating && want.some(function (i) { return !this.loaded[i]; }, this))
+					setTimeout(this.loadVisible.bind(this), 700);
 			});
 	},
 
