@@ -230,7 +230,7 @@ C1ReportViewer.prototype = {
 		if (!select || !select.value) return;
 		this.setStatusText('Exporting...');
 		this.request('export', { format: select.value }, function (r) {
-			var res = r.result || '';
+			var res = r.result || 'error:' + r.error;
 			if (/^error:/i.test(res)) { this.setStatusText(res.replace(/^error:\s*/i, '')); return; }
 			this.setStatusText('Exported to ' + select.value);
 			window.location.href = res;
