@@ -305,20 +305,21 @@ C1ReportViewer.prototype = {
 		}
 	},
 
-	// Marks a hit's text runs on its page; run positions are in pixels of the page at 100%.
+	// Marks a hit's text runs on its page; run positions are in pixels of the page at 100%, the
+	// marks in percent of the page, so they follow the zoom.
 	highlight: function (e) {
 		var marks = this.content.querySelectorAll('.C1Highlight');
 		for (var i = 0; i < marks.length; i++) marks[i].parentNode.removeChild(marks[i]);
 		var div = this.pageDiv(e.p), runs = e.tr || [];
 		if (!div) return;
-		var k = parseFloat(div.style.width) / this.baseSize(e.p).w;
+		var s = this.baseSize(e.p), k = parseFloat(div.style.width) / s.w;
 		for (var j = 0; j < runs.length; j++) {
 			var m = document.createElement('div');
 			m.className = 'C1Highlight';
-			m.style.left = Math.round(runs[j].x * k) + 'px';
-			m.style.top = Math.round(runs[j].y * k) + 'px';
-			m.style.width = Math.round(runs[j].w * k) + 'px';
-			m.style.height = Math.round(runs[j].h * k) + 'px';
+			m.style.left = runs[j].x * 100 / s.w + '%';
+			m.style.top = runs[j].y * 100 / s.h + '%';
+			m.style.width = runs[j].w * 100 / s.w + '%';
+			m.style.height = runs[j].h * 100 / s.h + '%';
 			div.appendChild(m);
 		}
 		if (runs.length && !this.o.paged) this.pane.scrollTop = div.offsetTop + runs[0].y * k - this.pane.clientHeight / 3;
