@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
 using System.Web.UI;
 using C1.Web.iPhone.C1Calendar;
+using C1.Web.iPhone.C1MultiView;
 using C1.Web.iPhone.Design;
 using Xunit;
 
@@ -53,11 +54,11 @@ namespace Tests.C1WebiPhone
     {
         protected override void Build(Control form)
         {
-            C1.Web.iPhone.C1MultiView.C1MultiView multiView = new C1.Web.iPhone.C1MultiView.C1MultiView();
+            C1MultiView multiView = new C1MultiView();
             multiView.ID = "m";
-            C1.Web.iPhone.C1MultiView.C1View first = new C1.Web.iPhone.C1MultiView.C1View();
+            C1View first = new C1View();
             first.Controls.Add(new LiteralControl("First view"));
-            C1.Web.iPhone.C1MultiView.C1View second = new C1.Web.iPhone.C1MultiView.C1View();
+            C1View second = new C1View();
             C1Calendar calendar = new C1Calendar();
             calendar.ID = "hidden";
             calendar.SelectedDatesChanged += (s, e) => Log("Selected");
