@@ -88,8 +88,9 @@ namespace C1.Web.iPhone.C1Calendar
 					return string.Empty;
 
 				// The template indexer throws ArgumentException for an unknown ID rather than
-				// returning null, so a TemplateID that names no template fails here.
-				C1CalendarDayTemplate temp = Calendar.DayTemplates[TemplateID];
+				// returning null, so the ID is resolved to an index first.
+				int tempIndex = Calendar.DayTemplates.getIndex( TemplateID );
+				C1CalendarDayTemplate temp = tempIndex < 0 ? null : Calendar.DayTemplates[tempIndex];
 				// A template declared without inner Content yields an empty snippet instead of a
 				// null reference.
 				if (temp == null || temp.Content == null)
@@ -200,7 +201,7 @@ namespace C1.Web.iPhone.C1Calendar
 		protected override void OnInsertComplete( int index, object value )
 		{
 			// Only C1CalendarDay items get the back reference; values set through the indexer skip
-			// this hook and keep their old owner.
+			// this hook and get their owner in the indexer setter.
 			C1CalendarDay day = value as C1CalendarDay;
 			if ( day != null )
 			{
@@ -400,7 +401,11 @@ namespace C1.Web.iPhone.C1Calendar
 				if ( index < 0 )
 					return;
 				else
+				{
 					List[index] = value;
+					if ( value != null )
+						value._owner = this;
+				}
 			}
 		}
 	}
