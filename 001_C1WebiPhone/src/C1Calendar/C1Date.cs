@@ -288,6 +288,12 @@ namespace C1.Web.iPhone.C1Calendar
 		/// <param name="date">The object to remove from the C1Date, the value can be null.</param>
 		public virtual void Remove( C1Date date )
 		{
+			if ( date != null )
+			{
+				int index = IndexOf( date.Date );
+				if ( index >= 0 )
+					date = (C1Date)List[index];
+			}
 			List.Remove( date );
 		}
 
