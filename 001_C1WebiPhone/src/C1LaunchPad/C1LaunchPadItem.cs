@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Drawing.Design;
 using System.Web.UI.HtmlControls;
 using System.Web;
+using System.Text.RegularExpressions;
 
 namespace C1.Web.iPhone.C1LaunchPad
 {
@@ -175,7 +176,8 @@ namespace C1.Web.iPhone.C1LaunchPad
 
 		private string EncodeExceptBr(string source)
 		{
-			return source;
+			string encoded = HttpUtility.HtmlEncode(source) ?? string.Empty;
+			return Regex.Replace(encoded, "&lt;br\\s*/?&gt;", "<br />", RegexOptions.IgnoreCase);
 		}
 
 		/// <summary>
