@@ -92,6 +92,7 @@ namespace C1.Web.iPhone.C1MultiView
 		private CancelEventHandler _BeforeSelectedIndexChange;
 		private EventHandler _SelectedIndexChanged;
 		private string _parentId = string.Empty;
+		private static readonly string[] _clientStateProperties = new string[] { "SelectedIndex", "IsPageIndicatorVisible", "AutoPostBack", "CausesValidation", "ValidationGroup", "ParentId" };
 		#endregion
 
 		#region ** properties
@@ -1058,6 +1059,8 @@ namespace C1.Web.iPhone.C1MultiView
 				{
 					try
 					{
+						if (Array.IndexOf(_clientStateProperties, propName) < 0)
+							continue;
 						PropertyInfo pi = this.GetType().GetProperty(propName);
 						if (pi != null && pi.CanWrite && pi.GetValue(this, null) != jData[propName])
 							pi.SetValue(this, jData[propName], null);
