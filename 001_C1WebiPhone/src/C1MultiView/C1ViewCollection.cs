@@ -164,7 +164,10 @@ namespace C1.Web.iPhone.C1MultiView
             // afterwards. A control that is not in the collection gives -1, which
             // AdjustSelectedIndex ignores.
             int iIndex = this.IndexOf(value);
-            base.Remove(value);
+            if (iIndex >= 0)
+            {
+                base.RemoveAt(iIndex);
+            }
             this.AdjustSelectedIndex(iIndex);
         }
 
