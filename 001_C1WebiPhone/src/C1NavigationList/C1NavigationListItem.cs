@@ -1066,10 +1066,9 @@ namespace C1.Web.iPhone.C1NavigationList
         {
             get
             {
-                // This takes the same condition as NextSibling and returns the item at Index + 1,
-                // not the final item of the collection.
-                if (Owner != null && Owner.Items.Count - 2 >= Index)
-                    return Owner.Items[Index + 1];
+                // This returns the final item of the owner's collection.
+                if (Owner != null && Owner.Items.Count > 0)
+                    return Owner.Items[Owner.Items.Count - 1];
                 return null;
             }
         }
