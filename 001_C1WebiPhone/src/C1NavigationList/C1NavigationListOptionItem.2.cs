@@ -115,9 +115,9 @@ namespace C1.Web.iPhone.C1NavigationList
 
 		public IEnumerator<C1NavigationListOptionItem> GetEnumerator()
 		{
-			// The enumerator of the shared collection is cast through object; enumeration relies
-			// on it also implementing the option item enumerator type.
-			return ( IEnumerator<C1NavigationListOptionItem> ) (object) _collection.GetEnumerator();
+			// Each element of the shared collection is cast to an option item as it is returned.
+			for ( int i = 0; i < _collection.Count; i++ )
+				yield return ( C1NavigationListOptionItem ) _collection[ i ];
 		}
 
 		#endregion
