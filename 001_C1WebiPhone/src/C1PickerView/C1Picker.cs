@@ -519,6 +519,7 @@ namespace C1.Web.iPhone.C1PickerView
             if (IsDesignMode && PickerType == C1PickerType.NumberRange)
             {
                 origItems = Items.ToArray();
+                _collectionChangedFlag = string.Empty;
                 RefreshItems();
             }
 
