@@ -969,10 +969,13 @@ namespace C1.Web.iPhone.C1Slider
 			
 			int iSliderScalableWidth = iMax - iMin;                 // width for calculating percentage
 
+			if (iSliderScalableWidth == 0)
+				return 0;
+
 			// Integer division: with Min 0, Max 100, track 200 px and Value 25 this gives 25 * 200
 			// / 100 = 50 px. Only a whole-pixel result is returned, and the product is formed
 			// before dividing, so precision is kept until the last step. When MaximumValue equals
-			// MinimumValue the divisor is zero and this throws DivideByZeroException. A Value
+			// MinimumValue the thumb is placed at the start of the track. A Value
 			// outside the range gives a position outside the track, negative or wider than it.
 			int iPositionOfThumb = (int)(iValue - iMin) * iWidthOfTrack / iSliderScalableWidth;
 
