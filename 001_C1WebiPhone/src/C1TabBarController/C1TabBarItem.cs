@@ -132,6 +132,7 @@ namespace C1.Web.iPhone.C1TabBarController
         /// </summary>
         internal void SetTabBarController(C1TabBarController tabBarController) {
             this._tabBarController = tabBarController;
+            base.SetTabBarController(tabBarController);
         }
     }
 }
