@@ -145,9 +145,14 @@ namespace C1.Web.iPhone.C1ViewPort
 
             CssClass = myClass;
 
-            // Assigning a template container hides the built-in bar even when DisplayVisible is
-            // true, because the template is meant to replace it.
-            if (!DisplayVisible || _templateContainer != null)
+            // Assigning a template container hides the built-in title bar and segmented buttons
+            // even when DisplayVisible is true, because the template is meant to replace them.
+            if (_templateContainer != null)
+            {
+                _titleBar.Style.Add(HtmlTextWriterStyle.Display, "none");
+                _viewPort.SegmentedButtons.DisplayVisible = false;
+            }
+            if (!DisplayVisible)
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
 
 
