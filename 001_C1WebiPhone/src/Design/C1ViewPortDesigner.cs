@@ -133,11 +133,14 @@ namespace C1.Web.iPhone.Design
 			if (tRegion != null)
 			{
 				ITemplate template = null;
-				// Only the Content template is read here; the ToolBar region gets no template and
-				// falls through to the base.
+				// Each region reads the template of the property it is named after.
 				if (region.Name == "Content")
 				{
 					template = _owner.Content;
+				}
+				else if (region.Name == "ToolBar")
+				{
+					template = _owner.ToolBar;
 				}
 
 				if (template != null)
@@ -168,8 +171,12 @@ namespace C1.Web.iPhone.Design
 				if (region.Name == "Content")
 				{
 					// Goes through the property descriptor so the change is recorded by the
-					// designer and persisted to markup; the ToolBar region is not written back.
+					// designer and persisted to markup.
 					propDesc = TypeDescriptor.GetProperties(this.Component)["Content"];
+				}
+				else if (region.Name == "ToolBar")
+				{
+					propDesc = TypeDescriptor.GetProperties(this.Component)["ToolBar"];
 				}
 
 				if (template != null && propDesc != null)
