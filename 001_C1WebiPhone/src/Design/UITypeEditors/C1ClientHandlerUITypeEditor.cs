@@ -150,8 +150,9 @@ namespace C1.Web.iPhone.Design.UITypeEditors
 			}
 
 			// Sorting is switched on only after the script scan, so found names are in
-			// alphabetical order.
+			// alphabetical order, and off again so the entry inserted below stays at index 0.
 			_ListBox.Sorted = true;
+			_ListBox.Sorted = false;
 
 			// Index 0 is reserved for the "add new" entry, which is why a selection greater than 0
 			// is an existing handler.
