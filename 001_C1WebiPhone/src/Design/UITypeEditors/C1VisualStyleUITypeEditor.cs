@@ -165,7 +165,7 @@ namespace C1.Web.iPhone.Design.UITypeEditors
 		//------------------------------------------------------------------------------------
 		private void ListBox_Click(object sender, System.EventArgs e)
 		{
-			if (((ListBox)sender).Items.Count > 0)
+			if (((ListBox)sender).Items.Count > 0 && ((ListBox)sender).SelectedItem != null)
 			{
 				LibraryListItem li = (LibraryListItem)((ListBox)sender).SelectedItem;
 
