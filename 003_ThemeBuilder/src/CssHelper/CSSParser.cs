@@ -342,7 +342,7 @@ namespace ThemeBuilder.CssHelper
         private bool IsValidSelector(string selector, string pseudo, IHTMLElement el)
         {
             //先判断标签类型
-            if ((!string.IsNullOrEmpty(pseudo) && selector.EndsWith(" " + pseudo, true, CultureInfo.InvariantCulture))
+            if ((!string.IsNullOrEmpty(pseudo) && selector.EndsWith(" " + pseudo, true, CultureInfo.InvariantCulture)) || selector.Equals(el.tagName, StringComparison.OrdinalIgnoreCase)
                 || (selector.ToLower().EndsWith(" " + el.tagName.ToLower()) || selector.EndsWith(" *")))                
             {                
                 return true;
@@ -585,9 +585,9 @@ namespace ThemeBuilder.CssHelper
             }
 
             string pName = element.parentElement.getAttribute("name", 0) as string;
-            // Recursion stops at a parent with no name attribute as well as at the preview
-            // container, so ancestors without a name are never visited.
-            if (null != element.parentElement && pName != null && !pName.Equals("VSPreviewContainer")) 
+            // Recursion stops only at the preview container, so ancestors without a name are
+            // still visited.
+            if (null != element.parentElement && (pName == null || !pName.Equals("VSPreviewContainer"))) 
             {
                 ArrayList recursiveResult = GetAllInheritableCSSStyles(element.parentElement, enabledCSSText.ToString());
                 ruleStylesList.AddRange(recursiveResult);                             
@@ -808,7 +808,7 @@ namespace ThemeBuilder.CssHelper
                             // When the browser and the file parse disagree in count, rules
                             // reported as "UNKNOWN" have no file entry. The loop skips them and
                             // resyncs kcIndex by searching kc for the next known selector from
-                            // position k onward.
+                            // position kcIndex onward.
                             if (kcCount != ssrc.length && rselector.Equals("UNKNOWN"))
                             {
                                 // This advances the outer k, so the skipped rules are consumed
@@ -825,7 +825,7 @@ namespace ThemeBuilder.CssHelper
 
                                     rselector = r.selectorText;
 
-                                    int index = kc.IndexOf(rselector, k);
+                                    int index = kc.IndexOf(rselector, kcIndex);
                                     if (index != -1)
                                     {
                                         keySelector = kc.Keys[index] as string;
