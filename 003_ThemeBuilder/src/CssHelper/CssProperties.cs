@@ -326,9 +326,8 @@ namespace ThemeBuilder.CssHelper
             {
                 string res = GetPropertyValue("color");
                 // An empty stored value maps to Color.Empty, and Color.Empty maps back to an empty
-                // string, which removes the property. A value ColorTranslator cannot parse makes
-                // the getter throw.
-                return (string.IsNullOrEmpty(res)) ? System.Drawing.Color.Empty : System.Drawing.ColorTranslator.FromHtml(res);
+                // string, which removes the property.
+                return ToColor(res);
             }
             set
             {
@@ -573,7 +572,7 @@ namespace ThemeBuilder.CssHelper
             get
             {
                 string res = GetPropertyValue("backgroundColor");
-                return (string.IsNullOrEmpty(res)) ? System.Drawing.Color.Empty : System.Drawing.ColorTranslator.FromHtml(res);
+                return ToColor(res);
             }
             set
             {
@@ -697,7 +696,7 @@ namespace ThemeBuilder.CssHelper
             get
             {
                 string res = GetPropertyValue("borderTopColor");
-                return (string.IsNullOrEmpty(res)) ? System.Drawing.Color.Empty : System.Drawing.ColorTranslator.FromHtml(res);
+                return ToColor(res);
             }
             set
             {
@@ -750,7 +749,7 @@ namespace ThemeBuilder.CssHelper
             get
             {
                 string res = GetPropertyValue("borderRightColor");
-                return (string.IsNullOrEmpty(res)) ? System.Drawing.Color.Empty : System.Drawing.ColorTranslator.FromHtml(res);
+                return ToColor(res);
             }
             set
             {
@@ -803,7 +802,7 @@ namespace ThemeBuilder.CssHelper
             get
             {
                 string res = GetPropertyValue("borderBottomColor");
-                return (string.IsNullOrEmpty(res)) ? System.Drawing.Color.Empty : System.Drawing.ColorTranslator.FromHtml(res);
+                return ToColor(res);
             }
             set
             {
@@ -855,7 +854,7 @@ namespace ThemeBuilder.CssHelper
             get
             {
                 string res = GetPropertyValue("borderLeftColor");
-                return (string.IsNullOrEmpty(res)) ? System.Drawing.Color.Empty : System.Drawing.ColorTranslator.FromHtml(res);
+                return ToColor(res);
             }
             set
             {
@@ -1258,10 +1257,31 @@ namespace ThemeBuilder.CssHelper
         }
 
         /// <summary>
+        /// An empty value, or one that ColorTranslator cannot parse such as inherit or an rgb
+        /// function, gives Color.Empty.
+        /// </summary>
+        private static System.Drawing.Color ToColor(string res)
+        {
+            try
+            {
+                return (string.IsNullOrEmpty(res)) ? System.Drawing.Color.Empty : System.Drawing.ColorTranslator.FromHtml(res);
+            }
+            catch
+            {
+                return System.Drawing.Color.Empty;
+            }
+        }
+
+        /// <summary>
         /// Gets the property value as an object.
         /// </summary>
         internal object GetObjectPropertyValue(string propName)
         {
+            if (!_isInitialized && RuleStyle != null)
+            {
+                _isInitialized = true;
+                ParseCssText(OriCssText, CSSChangedInvoker.None);
+            }
             // Parsed properties win over the live rule style. Only helper names fall through to a
             // live read, so for any other name missing from the text the result is null.
             if (Properties.Contains(propName))
@@ -1335,9 +1355,8 @@ namespace ThemeBuilder.CssHelper
         }
 
         /// <summary>
-        /// Only acts on names already present in the parsed properties, then passes
-        /// Relations[propName] on to SetPropertyValue. A parsed key that is a raw css name with no
-        /// entry in Relations gives a null name.
+        /// Only acts on names already present in the parsed properties, and passes the same name
+        /// on to SetPropertyValue.
         /// </summary>
         internal void SetStylePropertyValue(string propName, string value, CSSChangedInvoker invoker)
         {
@@ -1346,7 +1365,7 @@ namespace ThemeBuilder.CssHelper
                 return;
             }
 
-            SetPropertyValue((string)Relations[propName], value, invoker);
+            SetPropertyValue(propName, value, invoker);
         }
 
         /// <summary>
@@ -1491,6 +1510,7 @@ namespace ThemeBuilder.CssHelper
             // Parsing pushes the whole text into the browser rule style first. With a non-None
             // invoker, if the browser's normalized cssText did not change, nothing is reparsed and
             // no events fire.
+            _isInitialized = true;
             string preCssText = RuleStyle.cssText;
             RuleStyle.cssText = cssText;
             if (invoker != CSSChangedInvoker.None)
