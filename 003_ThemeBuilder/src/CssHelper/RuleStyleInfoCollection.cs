@@ -119,17 +119,14 @@ namespace ThemeBuilder.CssHelper
             return Add(key, cssProperties, null);
         }
         /// <summary>
-        /// Keys and Values always grow, but CSSRuleInfos only when an info is passed, so a null
-        /// info puts that list out of step with the other two for every later index.
+        /// Keys, Values and CSSRuleInfos always grow together; a null info is stored as is, so
+        /// the three lists stay in step for every index.
         /// </summary>
         public int Add(string key, CSSProperties cssProperties, CSSRuleInfo cssRuleInfo)
         {
          
             this.Keys.Add(key);
-            if (cssRuleInfo != null)
-            {
-                CSSRuleInfos.Add(cssRuleInfo);
-            }
+            CSSRuleInfos.Add(cssRuleInfo);
             return Values.Add(cssProperties);
         }
 
@@ -256,7 +253,7 @@ namespace ThemeBuilder.CssHelper
          
             foreach (CSSRuleInfo item in this.CSSRuleInfos)
             {
-                result.CSSRuleInfos.Add(item.Clone());
+                result.CSSRuleInfos.Add(item == null ? null : item.Clone());
             }
             result.Element = Element;
             foreach (string key in TakeEffectRuleProps.Keys)
