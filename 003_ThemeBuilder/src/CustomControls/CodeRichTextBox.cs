@@ -164,6 +164,8 @@ namespace ThemeBuilder.CustomControls {
             int selectionLength = rTextBox.SelectionLength;
             try
             {
+                rTextBox.Select(start, text.Length);
+                rTextBox.SelectionColor = rTextBox.ForeColor;
                 // Items are painted in list order, so where matches overlap, the later item's
                 // colour wins.
                 foreach (SyntaxHighlightItem item in Dictionary)
