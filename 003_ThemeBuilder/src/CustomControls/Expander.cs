@@ -329,8 +329,13 @@ namespace ThemeBuilder.CustomControls
 			// Hide children during animation
 			Animating = true;
 			SuspendLayout();
+			hiddenControls.Clear();
 			foreach (Control control in Controls)
+			{
+				if (!control.Visible)
+					hiddenControls.Add(control);
 				control.Visible = false;
+			}
 			// No layout pass is run while the children are hidden and the height is changing.
 			ResumeLayout(false);
 		}
