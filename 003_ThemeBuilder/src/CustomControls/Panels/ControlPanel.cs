@@ -363,6 +363,11 @@ namespace ThemeBuilder.CustomControls.Panels
                         // Read call in the loop condition goes on to the next node.
                         xr.MoveToElement();
                     }
+
+                    if (xr.Name == CONST_VISUALITEM && xr.IsEmptyElement && hasAttribute.Count > 0)
+                    {
+                        InterfaceInfos.Add(node.FullPath, hasAttribute);
+                    }
                 }
                 else if (xr.NodeType == XmlNodeType.EndElement)
                 {
@@ -801,6 +806,7 @@ namespace ThemeBuilder.CustomControls.Panels
             {
                 TabPages.Insert((hiddenTab).TabIndex, hiddenTab);
             }
+            _closedPages.Clear();
 
             if (!this.Visible)
                 this.Show();
