@@ -355,7 +355,7 @@ namespace ThemeBuilder.CustomControls
             SizeF size = e.Graphics.MeasureString(text, font, new PointF(0f, 0f), _sf);
             // Removes one character at a time until the text fits the space after the image and
             // margins.
-            while (e.Bounds.X + left + size.Width > e.Bounds.Width - left)
+            while (text.Length > 0 && e.Bounds.X + left + size.Width > e.Bounds.Right - left)
             {
                 text = text.Remove(text.Length - 1);
                 size = e.Graphics.MeasureString(text, font, new PointF(0f, 0f), _sf);
@@ -366,8 +366,8 @@ namespace ThemeBuilder.CustomControls
             if (!text.Equals(button.Text))
             {
                 // Three more characters become "..." and the full name goes to the tooltip; a text
-                // of fewer than three characters here would throw.
-                text = text.Remove(text.Length - 3) + "...";
+                // of fewer than three characters is replaced whole.
+                text = text.Remove(Math.Max(0, text.Length - 3)) + "...";
                 button.ToolTip = button.Text;
             }
 
