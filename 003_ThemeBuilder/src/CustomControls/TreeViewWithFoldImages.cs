@@ -173,7 +173,8 @@ namespace ThemeBuilder.CustomControls
                 // Old nodes are un-highlighted before the list is replaced, and the new list is
                 // highlighted after.
                 DeselectNodes();
-                selectedNodes.Clear();
+                if (selectedNodes != value)
+                    selectedNodes.Clear();
                 selectedNodes = value;
                 SelectNodes();
             }
@@ -479,7 +480,7 @@ namespace ThemeBuilder.CustomControls
             }
             else if (isShiftKeyDown)
             {
-                TreeNode startNode = firstNode;
+                TreeNode startNode = firstNode ?? e.Node;
                 TreeNode endNode = e.Node;
 
                 // When using the SHIFT key select all nodes from the first node and the node
@@ -534,6 +535,7 @@ namespace ThemeBuilder.CustomControls
                     }
 
                     TreeNode parent = startNode;
+                    DeselectNodes();
                     selectedNodes.Clear();
                     for (int i = startNodeIdx; i < endNodeIdx; i++)
                     {
@@ -711,7 +713,8 @@ namespace ThemeBuilder.CustomControls
         /// <param name="nodes">The collection of nodes to iterate through</param>
         private void SelectAllNodes(TreeNodeCollection nodes)
         {
-            // Appends every root and all its descendants to selectedNodes.
+            // Fills selectedNodes with every root and all its descendants.
+            selectedNodes.Clear();
             foreach (TreeNode node in this.Nodes)
             {
                 selectedNodes.Add(node);
