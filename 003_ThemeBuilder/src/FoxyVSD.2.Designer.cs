@@ -1549,6 +1549,7 @@ namespace ThemeBuilder
             this.rbborderWidthUnit.Text = "px";
             this.rbborderWidthUnit.TextAreaWidth = 0x12;
             this.rbborderWidthUnit.ToolTip = resources.GetString("rbborderWidthUnit.ToolTip");
+            this.rbborderWidthUnit.TextChanged += new EventHandler(rbBorderWidthUnitComboBox_TextChanged);
             this.rbTBBorder.Items.Add(this.rbborderStyle);
             this.rbTBBorder.Items.Add(this.ribbonSeparator17);
             this.rbTBBorder.Items.Add(this.rbborderColor);
