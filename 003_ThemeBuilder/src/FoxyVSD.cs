@@ -680,6 +680,7 @@ namespace ThemeBuilder
             {
                 return;
             }
+            this.printDlg.Document = printDoc;
             DialogResult result = this.printDlg.ShowDialog();
             if (result == DialogResult.OK)
             {
