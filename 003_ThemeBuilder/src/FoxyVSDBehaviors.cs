@@ -1028,17 +1028,21 @@ namespace ThemeBuilder
                 return;
             }
 
-            // The check uses the active tab's key, which assumes the tab being closed is the
-            // active one. Choosing No drops the unsaved mark without copying, so those
+            // The check uses the key of the tab being closed, which need not be the active one.
+            // Choosing No drops the unsaved mark without copying, so those
             // working-folder changes are not saved.
-            if (_unSavedVisualStyles.Contains(this.ActiveVisualStyleControlName))
+            SplitView closingView = e.TabPage as SplitView;
+            string closingVisualStyle = closingView != null ? closingView.VisualStyle : this.ActiveVisualStyle;
+            string closingControlName = closingView != null ? closingView.ControlName : this.ActiveControlName;
+            string closingKey = string.Format("{0}-{1}", closingVisualStyle, closingControlName);
+            if (_unSavedVisualStyles.Contains(closingKey))
             {
                 CloseConfirmDialog dialog = new CloseConfirmDialog();
                 dialog.ShowDialog();
 
                 if (dialog.DialogResult == DialogResult.Yes)
                 {
-                    this.Save();
+                    this.Save(closingVisualStyle, closingControlName);
                 }
                 else if (dialog.DialogResult == DialogResult.Cancel)
                 {
@@ -1046,7 +1050,7 @@ namespace ThemeBuilder
                 }
                 else
                 {
-                    _unSavedVisualStyles.Remove(this.ActiveVisualStyleControlName);
+                    _unSavedVisualStyles.Remove(closingKey);
                 }
             }
         }
@@ -1314,8 +1318,10 @@ namespace ThemeBuilder
             string externalUrl = eArgs.Url;
 
             // The CSS files are copied into the working folder, and the preview page is created,
-            // before any view is opened. If this fails, nothing is opened.
-            if (!this.PreprocessPage(names[0], names[1], curVisualStylePath))
+            // before any view is opened. If this fails, nothing is opened. Styles with unsaved
+            // edits are already in the working folder and are not copied again.
+            if (!_unSavedVisualStyles.Contains(string.Format("{0}-{1}", names[0], names[1])) &&
+                !this.PreprocessPage(names[0], names[1], curVisualStylePath))
             {
                 return;
             }
@@ -1730,7 +1736,8 @@ namespace ThemeBuilder
                     if (!bResult)
                     {
                         string isolatedVisualStyleName = eArgs.FromIncludedVisualStyles ? CONST_INCLUDE_VISUALSTYLE_PREFIX + visualStyle : visualStyle;
-                        string sourcePath = string.Format(@"{0}\{1}\{2}", FoxyVSDHelper.AbsolutePathsForVisualStyle[isolatedVisualStyleName], visualStyle, controlName);
+                        string srcVisualStylePath = FoxyVSDHelper.AbsolutePathsForVisualStyle.Contains(isolatedVisualStyleName) ? FoxyVSDHelper.AbsolutePathsForVisualStyle[isolatedVisualStyleName].ToString() : this.VisualStylePath;
+                        string sourcePath = string.Format(@"{0}\{1}\{2}", srcVisualStylePath, visualStyle, controlName);
                         FileUtility.CopyDirectory(sourcePath, destPath, true);
                     }
                 }
@@ -1775,7 +1782,9 @@ namespace ThemeBuilder
                 curVisualStylePath = FoxyVSDHelper.AbsolutePathsForVisualStyle[vsName].ToString();
             }
 
-            if (!this.PreprocessPage(vsName, cName, curVisualStylePath))
+            // Styles with unsaved edits are already in the working folder and are not copied again.
+            if (!_unSavedVisualStyles.Contains(string.Format("{0}-{1}", vsName, cName)) &&
+                !this.PreprocessPage(vsName, cName, curVisualStylePath))
             {
                 string strMsg = Resources.MsgCannotLoadVisualStyle;
                 MessageBox.Show(strMsg, "Foxy for ASP.NET", MessageBoxButtons.OK, MessageBoxIcon.Error);
