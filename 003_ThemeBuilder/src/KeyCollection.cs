@@ -83,12 +83,12 @@ namespace ThemeBuilder{
 		}
 
 		/// <summary>
-		/// Removes the first value equal to this key's value, which can be a different entry if
-		/// values repeat, and the first matching key.
+		/// Removes the entry of the first matching key, its key and its value.
 		/// </summary>
 		public virtual void Remove (object key){
-			this.Values.Remove(this[key]);
-			this.Keys.Remove(key);
+			int index = this.Keys.IndexOf(key);
+			this.Values.RemoveAt(index);
+			this.Keys.RemoveAt(index);
 		}
 		public virtual void RemoveAt (int index){
 			this.Values.RemoveAt(index);
