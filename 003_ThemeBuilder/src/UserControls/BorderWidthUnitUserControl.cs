@@ -35,6 +35,7 @@ namespace ThemeBuilder.UserControls
         {
             // create default list of events and constants
             InitializeComponent();
+            UpdateUnit(value ?? string.Empty, unitType ?? string.Empty);
             
             // decide wheather to enable or disable fields
             if (sizeComboBox.Text.Equals("(value)"))
@@ -103,6 +104,16 @@ namespace ThemeBuilder.UserControls
             // TextChanged also fires when text is set in code, so assigning Value raises
             // UnitChanaged too.
             unitTypeComboBox.Enabled = ThemeBuilder.Utilities.Common.CanConvert2Number(sizeComboBox.Text);
+            OnUnitChanaged();
+        }
+
+        /// <summary>
+        /// Publish a Unit Changed event when user changes the unit type.
+        /// </summary>
+        /// <param name="sender">Object that raised the event</param>
+        /// <param name="e">Helps to determine the event</param>
+        private void unitTypeComboBox_TextChanged(object sender, EventArgs e)
+        {
             OnUnitChanaged();
         }
 
@@ -249,6 +260,9 @@ namespace ThemeBuilder.UserControls
             this.unitTypeComboBox.Name = "unitTypeComboBox";
             this.unitTypeComboBox.Size = new System.Drawing.Size(35, 21);
             this.unitTypeComboBox.TabIndex = 1;
+            this.unitTypeComboBox.TextChanged += new System.EventHandler(this.unitTypeComboBox_TextChanged);
+            // Mono raises only SelectedIndexChanged when an empty text becomes one of the items.
+            this.unitTypeComboBox.SelectedIndexChanged += new System.EventHandler(this.unitTypeComboBox_TextChanged);
             // 
             // BorderWidthUnitUserControl
             // 
