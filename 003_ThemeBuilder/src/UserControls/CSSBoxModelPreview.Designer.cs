@@ -207,7 +207,12 @@ namespace ThemeBuilder.UserControls
 			}
 			Control labelControlByBoxSide = this.GetLabelControlByBoxSide(this.BoxMode, this.BoxSide);
 			labelControlByBoxSide.Text = this.txtBoxInput.Text;
-			BoxValueChangedEventArgs eArgs = new BoxValueChangedEventArgs(this.BoxMode, this.BoxSide, Convert.ToInt32(labelControlByBoxSide.Text));
+			int boxValue;
+			if (!int.TryParse(labelControlByBoxSide.Text, out boxValue))
+			{
+				return;
+			}
+			BoxValueChangedEventArgs eArgs = new BoxValueChangedEventArgs(this.BoxMode, this.BoxSide, boxValue);
 			this.OnBoxValueChanged(eArgs);
 		}
 
