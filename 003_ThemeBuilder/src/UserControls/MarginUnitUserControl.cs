@@ -27,6 +27,7 @@ namespace ThemeBuilder.UserControls
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
+			this.UpdateUnit(value, unitType);
 
 			// "(value)" enables the unit box, empty text disables it, and any other text enables
 			// it only if it converts to a number.
