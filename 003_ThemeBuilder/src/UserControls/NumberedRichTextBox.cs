@@ -129,6 +129,10 @@ namespace ThemeBuilder.UserControls
         internal void ScrollToLine(string realSelector, int sameSelectorCount)
         {
             int charIndex = GetCharIndexBySelector(realSelector, sameSelectorCount);
+            if (charIndex == -1)
+            {
+                return;
+            }
 
             this.ShouldRaiseEvent = false;
             rTextBox.SelectionStart = charIndex;
