@@ -26,6 +26,7 @@ namespace ThemeBuilder.UserControls
         public PaddingUnitUserControl(string value, string unitType)
         {
             InitializeComponent();
+            UpdateUnit(value, unitType);
 
             // The unit box is enabled only when the size text is "(value)" or a number, and
             // disabled when the text is empty.
