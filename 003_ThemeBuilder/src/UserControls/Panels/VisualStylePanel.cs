@@ -957,7 +957,7 @@ namespace ThemeBuilder.UserControls.Panels
                 if (destinationNode.Level == 0)
                 {
                     //Add a new Control into the vs tree
-                    CreateVisualStyleNodeForCustomVisualStyles(sourceNode.FullPath, destinationNode.Text, treeView.Nodes);
+                    CreateVisualStyleNodeForCustomVisualStyles(sourceNode.FullPath, destinationNode.Text, treeView.Nodes, true);
                 }
             }
         }
@@ -2069,7 +2069,7 @@ namespace ThemeBuilder.UserControls.Panels
                 string fullPath = string.Format("{0}\\{1}", pathRoot, visualStyleFullPath);
                 DirectoryInfo directoryInfo = new DirectoryInfo(fullPath);
 
-                if (directoryInfo.Exists)
+                if (directoryInfo.Exists || File.Exists(fullPath))
                 {
                     Common.ShowFileProperties(fullPath);
                 }
