@@ -22,6 +22,10 @@ namespace ThemeBuilder.UserControls
 		private RuleStyleInfoCollection _curRuleStyleInfos = new RuleStyleInfoCollection();
 		private int _oldSelectedSelectorIndex;
 		/// <summary>
+		/// Style index of each block shown in the text, in order, when empty styles are hidden.
+		/// </summary>
+		private ArrayList _shownStyleIndexes = new ArrayList();
+		/// <summary>
 		/// False while the text is replaced in code, so the selection and text handlers neither
 		/// re-parse nor raise events.
 		/// </summary>
@@ -139,6 +143,7 @@ namespace ThemeBuilder.UserControls
 			StringBuilder builder = new StringBuilder();
 
 			Hashtable disabledProperties = new Hashtable();
+			_shownStyleIndexes = new ArrayList();
 			if(isFullRuleStyles)
 			{
 				for(int i=0; i<styles.Count; i++)
@@ -163,6 +168,7 @@ namespace ThemeBuilder.UserControls
 					KeyCollection styleProperties = styles[i].TakeEffectProperties;
 					if(styleProperties.Count> 0 || shouldShowEmptyStyle)
 					{
+						_shownStyleIndexes.Add(i);
 						builder.AppendFormat("{0}\n{{\n", realSelector);
 						for(int j=0; j<styleProperties.Keys.Count; j++)
 						{
@@ -504,6 +510,10 @@ namespace ThemeBuilder.UserControls
             // Example: caret in the second block gives 1. This assumes no '{' inside the selectors
             // or values.
             int index = part.Split(new char[]{'{'}, StringSplitOptions.RemoveEmptyEntries).Length -1;
+            if(index >= 0 && index < _shownStyleIndexes.Count)
+            {
+                index = (int)_shownStyleIndexes[index];
+            }
 
             hash.Add("CssText", cssText);
             hash.Add("Index", index);
