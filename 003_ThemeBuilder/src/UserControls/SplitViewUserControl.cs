@@ -875,6 +875,7 @@ namespace ThemeBuilder.UserControls
 		{
 			
 			pnlCSSView.Controls.Clear();
+			_ruleStyleControls.Clear();
 
 			for (int i = inheritableCSSStyleInfos.Count - 1; i >= 0; i--)
 			{
@@ -1139,7 +1140,7 @@ namespace ThemeBuilder.UserControls
                 // A new change made after some undos drops those undone entries, so they can no
                 // longer be redone. For example, with 5 entries and position 2, indexes 4 and 3
                 // are removed and the position resets to 0.
-                if (undoStep > 0 && undoStep < undoStack.Count)
+                if (undoStep > 0 && undoStep <= undoStack.Count)
                 {
                     int startIndex = undoStack.Count - undoStep;
                     for (int i = undoStack.Count - 1; i >= startIndex; i--)
@@ -1425,6 +1426,7 @@ namespace ThemeBuilder.UserControls
             // that fails to convert is skipped.
             Regex colorRegex = new System.Text.RegularExpressions.Regex(@"\#[0-9a-fA-F]([0-9a-fA-F])?[0-9a-fA-F]([0-9a-fA-F])?[0-9a-fA-F]([0-9a-fA-F])?");
             MatchCollection colorCollection = colorRegex.Matches(cssFileContent);
+            int offset = 0;
             foreach (Match colorMatch in colorCollection)
             {
                 try
@@ -1442,10 +1444,10 @@ namespace ThemeBuilder.UserControls
                     }
                     
                     string tempColor = ColorTranslator.ToHtml(Color.FromArgb((int)colorInfo[0], (int)colorInfo[1], (int)colorInfo[2]));
-                    // Every occurrence of the matched text is replaced, so a colour that repeats
-                    // is converted on its first match. Later matches of the same text are then
-                    // looked up in content that has already changed.
-                    cssFileContent = cssFileContent.Replace(strColor, tempColor);
+                    // Each match is replaced at its own position, shifted by the length changes
+                    // of earlier replacements, so every occurrence is converted exactly once.
+                    cssFileContent = cssFileContent.Remove(colorMatch.Index + offset, strColor.Length).Insert(colorMatch.Index + offset, tempColor);
+                    offset += tempColor.Length - strColor.Length;
                 }
                 catch
                 {
