@@ -154,8 +154,8 @@ namespace ThemeBuilder.CustomControls.Panels
 		}
 
 		/// <summary>
-		/// Reinserts every page ever closed at its own TabIndex, then makes the panel visible again
-		/// and gives a collapsed auto-hide parent a usable width.
+		/// Reinserts every page closed since the last reset at its own TabIndex, then makes the
+		/// panel visible again and gives a collapsed auto-hide parent a usable width.
 		/// </summary>
 		internal void ResetPanel()
 		{
@@ -165,6 +165,7 @@ namespace ThemeBuilder.CustomControls.Panels
 	      		// depends on how TabPages.Insert handles it.
 	      		this.TabPages.Insert(c1DockingTabPage.TabIndex, c1DockingTabPage);
       		}
+			this._closedPages.Clear();
 
 			if (!this.Visible)
 			{
