@@ -82,6 +82,11 @@ namespace ThemeBuilder.UserControls
 			this.OnUnitChanaged();
 		}
 
+		private void unitTypeComboBox_TextChanged(object sender, EventArgs e)
+		{
+			this.OnUnitChanaged();
+		}
+
 		internal void UpdateUnit(string value, string type)
 		{
 			this.SetValue2ComboBox(sizeComboBox, value);
@@ -206,6 +211,9 @@ namespace ThemeBuilder.UserControls
             this.unitTypeComboBox.Name = "unitTypeComboBox";
             this.unitTypeComboBox.Size = new System.Drawing.Size(35, 21);
             this.unitTypeComboBox.TabIndex = 1;
+            this.unitTypeComboBox.TextChanged += new System.EventHandler(this.unitTypeComboBox_TextChanged);
+            // Mono raises only SelectedIndexChanged when an empty text becomes one of the items.
+            this.unitTypeComboBox.SelectedIndexChanged += new System.EventHandler(this.unitTypeComboBox_TextChanged);
             // 
             // BaseUnitUserControl
             // 

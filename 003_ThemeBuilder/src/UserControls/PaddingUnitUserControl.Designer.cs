@@ -50,6 +50,9 @@ namespace ThemeBuilder.UserControls
             this.unitTypeComboBox.Name = "unitTypeComboBox";
             this.unitTypeComboBox.Size = new System.Drawing.Size(35, 21);
             this.unitTypeComboBox.TabIndex = 1;
+            this.unitTypeComboBox.TextChanged += new System.EventHandler(this.unitTypeComboBox_TextChanged);
+            // Mono raises only SelectedIndexChanged when an empty text becomes one of the items.
+            this.unitTypeComboBox.SelectedIndexChanged += new System.EventHandler(this.unitTypeComboBox_TextChanged);
             // 
             // BaseUnitUserControl
             // 

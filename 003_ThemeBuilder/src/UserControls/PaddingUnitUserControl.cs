@@ -81,6 +81,11 @@ namespace ThemeBuilder.UserControls
             this.OnUnitChanaged();
         }
 
+        private void unitTypeComboBox_TextChanged(object sender, EventArgs e)
+        {
+            this.OnUnitChanaged();
+        }
+
         internal void UpdateUnit(string value, string type)
         {
             this.SetValue2ComboBox(sizeComboBox, value);
