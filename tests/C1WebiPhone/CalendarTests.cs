@@ -25,6 +25,7 @@ namespace Tests.C1WebiPhone
             calendar.DisabledDates.Add(new DateTime(2024, 3, 12));
             calendar.CustomDays.Add(new C1CalendarDay(new DateTime(2024, 3, 20), "Holiday"));
             calendar.CustomDays.Add(new C1CalendarDay(new DateTime(2024, 3, 21), "", "star"));
+            calendar.CustomDays.Add(new C1CalendarDay(new DateTime(2024, 3, 22), "", "missing"));
             C1CalendarDayTemplate template = new C1CalendarDayTemplate();
             template.ID = "star";
             template.Content = new CompiledTemplateBuilder(c => c.Controls.Add(new LiteralControl("<b>21\u2605</b>")));
@@ -121,6 +122,7 @@ namespace Tests.C1WebiPhone
             Assert.Equal("Day DisabledDay", Cell(html, "2024-03-12"));
             Assert.Equal("Day CustomDay Holiday", Cell(html, "2024-03-20"));
             Assert.Contains("data-date=\"2024-03-21\"><div id=\"star\">\t<b>21&#9733;</b></div></td>", html);
+            Assert.Contains("data-date=\"2024-03-22\"></td>", html);
             Assert.Equal("Day WeekEndDay OtherMonthDay", Cell(html, "2024-04-06"));
             Assert.DoesNotContain("2024-04-07", html);
             Assert.Contains("#c .Day,#c .WeekDay{width:14.29%}", html);

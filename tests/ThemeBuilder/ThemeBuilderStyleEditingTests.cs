@@ -120,10 +120,10 @@ namespace Tests.ThemeBuilder
             Assert.Equal(Resources.MsgPlsSelectRuleStyle, _app.AnswerMessage(() => ThemeBuilderApp.Call(_app.Form, "rbBtnCustomMargin_Click", _app.Form, EventArgs.Empty), "OK"));
 
             RuleStyle style = new RuleStyle();
-            CSSProperties rule = new CSSProperties(".C1Button_IPhone", 2, ".C1Button_IPhone", style, "margin-top: 2px");
+            CSSProperties rule = new CSSProperties(".C1Button_IPhone", 2, ".C1Button_IPhone", style, "margin-top: 2px; margin-right: 5px");
             _app.Ui(() =>
             {
-                rule.ParseCssText("margin-top: 2px", CSSChangedInvoker.None);
+                rule.ParseCssText("margin-top: 2px; margin-right: 5px", CSSChangedInvoker.None);
                 ThemeBuilderApp.Call(_app.Form, "VSDBehaviors_RuleSelected", _app.Behaviors, new RuleSelectedEventArgs(rule));
                 ThemeBuilderApp.Call(_app.Form, "rbBtnCustomMargin_Click", _app.Form, EventArgs.Empty);
             });
@@ -135,6 +135,17 @@ namespace Tests.ThemeBuilder
 
             Assert.Equal("12px", rule.GetPropertyValue("marginLeft"));
             Assert.Equal("12px", style.marginLeft);
+
+            // A unit picked for a side is written with it.
+            _app.Ui(() => ((ComboBox)ThemeBuilderApp.Field(editors[3], "unitTypeComboBox")).Text = "em");
+            Assert.Equal("12em", rule.GetPropertyValue("marginLeft"));
+
+            // Emptying a side removes only that side, also when its value repeats another's.
+            _app.Ui(() => ((MarginUnitUserControl)editors[3]).Value = "2px");
+            _app.Ui(() => ((ComboBox)ThemeBuilderApp.Field(editors[3], "sizeComboBox")).Text = "");
+            Assert.Equal("", rule.GetPropertyValue("marginLeft"));
+            Assert.Equal("2px", rule.GetPropertyValue("marginTop"));
+            Assert.Equal("5px", rule.GetPropertyValue("marginRight"));
 
             // A side typed in the box model preview is written too, and shown in its editor.
             CSSBoxModelPreview preview = (CSSBoxModelPreview)ThemeBuilderApp.Field(dialog, "_preview");
@@ -151,7 +162,9 @@ namespace Tests.ThemeBuilder
         [Fact]
         public void HslRecoloursTheStyleAndUndoRedoSwapTheColours()
         {
-            _app.CreateStyle("Dune", "C1Button");
+            string saved = _app.CreateStyle("Dune", "C1Button");
+            // A short colour that begins a longer one is converted on its own.
+            File.AppendAllText(Path.Combine(saved, "C1Button", "styles.css"), ".Short { color: #abc; }\n.Long { color: #abcdef; }\n");
             TreeNode node = _app.Node(_app.CustomTree, "Dune\\C1Button");
             _app.Ui(() => ThemeBuilderApp.Call(_app.StylePanel, "treeViewCustomVisualStyles_NodeMouseDoubleClick", _app.CustomTree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0)));
             string working = Path.Combine(FoxyVSDHelper.VisualStyleWorkingPath.Replace('\\', '/'), "Dune", "C1Button", "styles.css");
@@ -175,6 +188,12 @@ namespace Tests.ThemeBuilder
             double[] expected = ImageProcessing.ConvertRGB(0x5a, 0x7f, 0xb2);
             Assert.DoesNotContain("#5a7fb2", recoloured);
             Assert.Contains(System.Drawing.ColorTranslator.ToHtml(System.Drawing.Color.FromArgb((int)expected[0], (int)expected[1], (int)expected[2])), recoloured);
+            foreach (string colour in new[] { "#aabbcc", "#abcdef" })
+            {
+                System.Drawing.Color source = System.Drawing.ColorTranslator.FromHtml(colour);
+                double[] converted = ImageProcessing.ConvertRGB(source.R, source.G, source.B);
+                Assert.Contains("color: " + System.Drawing.ColorTranslator.ToHtml(System.Drawing.Color.FromArgb((int)converted[0], (int)converted[1], (int)converted[2])) + "; }", recoloured);
+            }
 
             _app.Ui(() => _app.Behaviors.UndoHSL());
             Assert.Equal(original, File.ReadAllText(working));
