@@ -187,6 +187,18 @@ namespace Tests.ThemeBuilder
             _app.WithDialog<CloseConfirmDialog>(() => Click("rbBtnClose_Click"), dialog => dialog.Controls.OfType<Button>().Single(b => b.Text == "&No").PerformClick());
             Assert.DoesNotContain(view, _app.Ui(() => DesignPanel().TabPages.Cast<C1DockingTabPage>().ToArray()));
             Assert.DoesNotContain(".discarded", File.ReadAllText(Path.Combine(folder, "C1Button", "styles.css")));
+
+            // An edited control opened again keeps its edit, and closing its tab while another is
+            // active asks about it and saves it.
+            string oak = _app.CreateStyle("Oak", "C1Button", "C1Slider");
+            string oakWorking = Path.Combine(FoxyVSDHelper.VisualStyleWorkingPath.Replace('\\', '/'), "Oak", "C1Button", "styles.css");
+            view = OpenControl("Oak", "C1Button");
+            File.AppendAllText(oakWorking, "\n.kept { color: red; }");
+            _app.Ui(() => ThemeBuilderApp.Call(view, "_splitView_CssTextChanged", view, EventArgs.Empty));
+            OpenControl("Oak", "C1Button");
+            OpenControl("Oak", "C1Slider");
+            _app.WithDialog<CloseConfirmDialog>(() => ThemeBuilderApp.Call(DesignPanel(), "Close", view), dialog => dialog.Controls.OfType<Button>().Single(b => b.Text == "&Yes").PerformClick());
+            Assert.Contains(".kept", File.ReadAllText(Path.Combine(oak, "C1Button", "styles.css")));
         }
 
         [Fact]
