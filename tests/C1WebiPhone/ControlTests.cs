@@ -202,6 +202,7 @@ namespace Tests.C1WebiPhone
             port.Text = "Title";
             port.Content = new Template("content text");
             port.ToolBar = new Template("toolbar text");
+            port.NavigationBarTemplate = new Template("navigation text");
             form.Controls.Add(port);
             PreRenderComplete += (s, e) => Log("Text " + port.Text);
         }
@@ -363,6 +364,10 @@ namespace Tests.C1WebiPhone
             Assert.Contains("content text", html);
             Assert.Contains("toolbar text", html);
             Assert.Contains("<h1 class=\"C1Text C1TitleNode\">Title</h1>", html);
+            // A navigation bar template shows in place of the built-in title bar.
+            Assert.Contains("navigation text", html);
+            Assert.Contains("<div id=\"vp_NavBarPnl\" class=\"C1NavigationBar\" style=\"height:44px;\">", html);
+            Assert.Contains("<DIV class=\"C1TitleBar\" style=\"display:none;\">", html);
 
             html = PostState("ViewPortPage.test", "vp", new { Text = "Changed" }, html);
             Assert.Equal("Text Changed;", WebHost.Log(html));
