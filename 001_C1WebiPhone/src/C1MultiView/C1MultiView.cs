@@ -1047,7 +1047,7 @@ namespace C1.Web.iPhone.C1MultiView
 								break;
 
 							if (arr[i] != null && this.Views[i] != null)
-								((C1View)this.Views[i]).Test_LoadControlState((Hashtable)arr[i]);
+								((C1View)this.Views[i]).LoadControlState((Hashtable)arr[i]);
 						}
 					}
 				}

@@ -204,7 +204,7 @@ namespace C1.Web.iPhone.C1MultiView
 		#endregion
 
 		#region ** internal methods
-		internal void Test_LoadControlState(Hashtable jData)
+		internal void LoadControlState(Hashtable jData)
 		{
 		}
 		#endregion ** internal methods
