@@ -99,30 +99,30 @@ namespace C1.Web.iPhone.C1Slider
 				// the field still holds the snapshot it came from. Otherwise the loop retries with
 				// the value another thread stored, so concurrent add or remove calls are not lost.
 				C1SliderEventHandler current = _onValueChanged;
-				C1SliderEventHandler tmp;
+				C1SliderEventHandler snapshot;
 				do
 				{
-					tmp = current;
-					C1SliderEventHandler tmp2 = (C1SliderEventHandler)Delegate.Combine(tmp, value);
+					snapshot = current;
+					C1SliderEventHandler updated = (C1SliderEventHandler)Delegate.Combine(snapshot, value);
 					current = Interlocked.CompareExchange<C1SliderEventHandler>(
-						ref this._onValueChanged, tmp2, tmp);
+						ref this._onValueChanged, updated, snapshot);
 				}
-				while ((object)current != (object)tmp);
+				while ((object)current != (object)snapshot);
 			}
 			remove
 			{
 				// Same compare-and-swap retry as add. Removing a handler that was never added
 				// leaves the list unchanged, and the loop ends on the first pass.
 				C1SliderEventHandler current = _onValueChanged;
-				C1SliderEventHandler tmp;
+				C1SliderEventHandler snapshot;
 				do
 				{
-					tmp = current;
-					C1SliderEventHandler tmp2 = (C1SliderEventHandler)Delegate.Remove(tmp, value);
+					snapshot = current;
+					C1SliderEventHandler updated = (C1SliderEventHandler)Delegate.Remove(snapshot, value);
 					current = Interlocked.CompareExchange<C1SliderEventHandler>(
-						ref this._onValueChanged, tmp2, tmp);
+						ref this._onValueChanged, updated, snapshot);
 				}
-				while ((object)current != (object)tmp);
+				while ((object)current != (object)snapshot);
 			}
 		}
 
