@@ -254,12 +254,12 @@ namespace ThemeBuilder
                     return null;
                 }
             }
-            object obj2 = info.GetValue(this);
-            if (!(obj2 is Component))
+            object fieldValue = info.GetValue(this);
+            if (!(fieldValue is Component))
             {
                 return null;
             }
-            return (obj2 as Component);
+            return fieldValue as Component;
         }
 
         /// <summary>

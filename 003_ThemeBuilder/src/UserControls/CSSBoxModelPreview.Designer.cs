@@ -488,13 +488,11 @@ namespace ThemeBuilder.UserControls
 			{
 				return;
 			}
-			foreach (object obj in modeValues.Keys)
+			foreach (BoxMode boxMode in modeValues.Keys)
 			{
-				BoxMode boxMode = (BoxMode)obj;
 				Hashtable hashtable = modeValues[boxMode] as Hashtable;
-				foreach (object obj2 in hashtable.Keys)
+				foreach (BoxSide boxSide in hashtable.Keys)
 				{
-					BoxSide boxSide = (BoxSide)obj2;
 					this.UpdateBoxValue(boxMode, boxSide, hashtable[boxSide].ToString());
 				}
 			}
