@@ -1318,10 +1318,8 @@ namespace ThemeBuilder
             string externalUrl = eArgs.Url;
 
             // The CSS files are copied into the working folder, and the preview page is created,
-            // before any view is opened. If this fails, nothing is opened. Styles with unsaved
-            // edits are already in the working folder and are not copied again.
-            if (!_unSavedVisualStyles.Contains(string.Format("{0}-{1}", names[0], names[1])) &&
-                !this.PreprocessPage(names[0], names[1], curVisualStylePath))
+            // before any view is opened. If this fails, nothing is opened.
+            if (!this.PreprocessPage(names[0], names[1], curVisualStylePath))
             {
                 return;
             }
@@ -1394,9 +1392,9 @@ namespace ThemeBuilder
         }
 
         /// <summary>
-        /// Copies a style's CSS into the working folder when it lives elsewhere, and creates the
-        /// ASPX preview page only if it is missing. Any failure is shown to the user and returns
-        /// false.
+        /// Copies a style's CSS into the working folder when it lives elsewhere and has no unsaved
+        /// edits there, and creates the ASPX preview page only if it is missing. Any failure is
+        /// shown to the user and returns false.
         /// </summary>
         private bool PreprocessPage(string visualStyle, string controlName, string visualStylePath)
         {
@@ -1404,7 +1402,8 @@ namespace ThemeBuilder
             {
                 string curPageFilePath = string.Format(@"{0}\{1}-{2}.aspx", FoxyVSDHelper.PagesPath, visualStyle, controlName);
 
-                if (!visualStylePath.Equals(FoxyVSDHelper.VisualStyleWorkingPath))
+                if (!visualStylePath.Equals(FoxyVSDHelper.VisualStyleWorkingPath) &&
+                    !_unSavedVisualStyles.Contains(string.Format("{0}-{1}", visualStyle, controlName)))
                 {
                     if (!this.CopyCssFiles(visualStyle, controlName, visualStylePath, FoxyVSDHelper.VisualStyleWorkingPath))
                     {
@@ -1782,9 +1781,7 @@ namespace ThemeBuilder
                 curVisualStylePath = FoxyVSDHelper.AbsolutePathsForVisualStyle[vsName].ToString();
             }
 
-            // Styles with unsaved edits are already in the working folder and are not copied again.
-            if (!_unSavedVisualStyles.Contains(string.Format("{0}-{1}", vsName, cName)) &&
-                !this.PreprocessPage(vsName, cName, curVisualStylePath))
+            if (!this.PreprocessPage(vsName, cName, curVisualStylePath))
             {
                 string strMsg = Resources.MsgCannotLoadVisualStyle;
                 MessageBox.Show(strMsg, "Foxy for ASP.NET", MessageBoxButtons.OK, MessageBoxIcon.Error);
