@@ -1277,9 +1277,9 @@ namespace ThemeBuilder.CssHelper
         /// </summary>
         internal object GetObjectPropertyValue(string propName)
         {
+            // ParseCssText marks the properties as parsed before it parses.
             if (!_isInitialized && RuleStyle != null)
             {
-                _isInitialized = true;
                 ParseCssText(OriCssText, CSSChangedInvoker.None);
             }
             // Parsed properties win over the live rule style. Only helper names fall through to a
