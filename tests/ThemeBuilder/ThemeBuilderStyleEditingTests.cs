@@ -185,15 +185,16 @@ namespace Tests.ThemeBuilder
             });
             Assert.True(changed);
             string recoloured = File.ReadAllText(working);
-            double[] expected = ImageProcessing.ConvertRGB(0x5a, 0x7f, 0xb2);
-            Assert.DoesNotContain("#5a7fb2", recoloured);
-            Assert.Contains(System.Drawing.ColorTranslator.ToHtml(System.Drawing.Color.FromArgb((int)expected[0], (int)expected[1], (int)expected[2])), recoloured);
-            foreach (string colour in new[] { "#aabbcc", "#abcdef" })
+            Func<string, string> converted = colour =>
             {
                 System.Drawing.Color source = System.Drawing.ColorTranslator.FromHtml(colour);
-                double[] converted = ImageProcessing.ConvertRGB(source.R, source.G, source.B);
-                Assert.Contains("color: " + System.Drawing.ColorTranslator.ToHtml(System.Drawing.Color.FromArgb((int)converted[0], (int)converted[1], (int)converted[2])) + "; }", recoloured);
-            }
+                double[] hsl = ImageProcessing.ConvertRGB(source.R, source.G, source.B);
+                return System.Drawing.ColorTranslator.ToHtml(System.Drawing.Color.FromArgb((int)hsl[0], (int)hsl[1], (int)hsl[2]));
+            };
+            Assert.DoesNotContain("#5a7fb2", recoloured);
+            Assert.Contains(converted("#5a7fb2"), recoloured);
+            Assert.Contains("color: " + converted("#aabbcc") + "; }", recoloured);
+            Assert.Contains("color: " + converted("#abcdef") + "; }", recoloured);
 
             _app.Ui(() => _app.Behaviors.UndoHSL());
             Assert.Equal(original, File.ReadAllText(working));
