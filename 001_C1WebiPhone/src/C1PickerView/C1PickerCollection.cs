@@ -47,9 +47,6 @@ namespace C1.Web.iPhone.C1PickerView
 		/// <param name="child">New C1Picker object to be added.</param>
 		public void Insert(int index, C1Picker child)
 		{
-			// Only the inserted child gets its owner and index, and it keeps the requested index.
-			// Items already after that position keep their stored index.
-			child.SetPicker(this.Owner,index);
 			// On an empty collection the child always goes to position 0, even if a different
 			// index was passed.
 			if (Count == 0)
@@ -60,6 +57,9 @@ namespace C1.Web.iPhone.C1PickerView
 			{
 				InsertItem(index, child);
 			}
+			// The inserted child and the items after it get their owner and their position.
+			for (int i = IndexOf(child); i < Count; i++)
+				this[i].SetPicker(this.Owner, i);
 		}
 
 		/// <summary>
