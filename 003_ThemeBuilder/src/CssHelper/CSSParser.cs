@@ -648,15 +648,12 @@ namespace ThemeBuilder.CssHelper
         {            
             string href = StyleSheet.href; // e.g. about:/CSS/Web/grid.css
 
-            // Only a sheet already loaded at construction is refreshed. Its old entry is removed
-            // before the checks below, so an early return leaves the sheet absent from
-            // StyleSheetRules.
+            // Only a sheet already loaded at construction is refreshed. Its old entry is replaced
+            // only once the new rules are built, so an early return keeps it in StyleSheetRules.
             if (!StyleSheetRules.Contains(href))
             {
                 return;
             }
-
-            StyleSheetRules.Remove(href);
 
             RuleStyleInfoCollection ruleStyles = new RuleStyleInfoCollection();
 
@@ -710,6 +707,7 @@ namespace ThemeBuilder.CssHelper
                 }
             }
 
+            StyleSheetRules.Remove(href);
             StyleSheetRules.Add(href, ruleStyles);
         }
 
