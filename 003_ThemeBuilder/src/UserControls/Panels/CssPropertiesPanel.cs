@@ -47,16 +47,16 @@ namespace ThemeBuilder.UserControls.Panels
         }
 
         /// <summary>
-        /// An empty list returns before anything is cleared, so the combo box keeps its earlier
-        /// items. Combo positions match list positions, which the selection handler relies on.
+        /// An empty list leaves the combo box empty. Combo positions match list positions, which
+        /// the selection handler relies on.
         /// </summary>
         private void AddRuleStylesToComboBox(System.Collections.ArrayList ruleStyles)
         {
+            ruleStyleComboBox.ClearItems();
             if (ruleStyles.Count < 1)
             {
                 return;
             }
-            ruleStyleComboBox.ClearItems();
 
             foreach (ThemeBuilder.CssHelper.CSSProperties style in ruleStyles)
             {
