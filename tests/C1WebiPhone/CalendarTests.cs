@@ -131,6 +131,18 @@ namespace Tests.C1WebiPhone
         }
 
         [Fact]
+        public void CustomDaysSortByDateAndDayCollectionsCopyToArrays()
+        {
+            C1Calendar calendar = new C1Calendar();
+            calendar.CustomDays.Add(new C1CalendarDay(new DateTime(2024, 3, 22), "Late"));
+            calendar.CustomDays.Add(new C1CalendarDay(new DateTime(2024, 3, 20), "Early"));
+            calendar.CustomDays.Sort();
+            Assert.Equal(new[] { "Early", "Late" }, calendar.CustomDays.ToArray().Select(d => d.ClassName));
+            calendar.DisabledDates.Add(new DateTime(2024, 3, 12, 9, 30, 0));
+            Assert.Equal(new[] { new DateTime(2024, 3, 12) }, calendar.DisabledDates.ToArray());
+        }
+
+        [Fact]
         public void SelectPostBackTakesTheDateAndRaisesSelectedDatesChanged()
         {
             string html = PostBack(WebHost.Get("CalendarPage.test"), s => Select(s, Day(3, 14)), "Select");

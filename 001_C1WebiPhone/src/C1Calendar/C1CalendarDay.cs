@@ -14,7 +14,7 @@ namespace C1.Web.iPhone.C1Calendar
 	/// <summary>
 	/// Represents a day to what user is custom rendering.
 	/// </summary>
-	public class C1CalendarDay
+	public class C1CalendarDay : IComparable
 	{
 		#region Properties
 
@@ -173,6 +173,18 @@ namespace C1.Web.iPhone.C1Calendar
 
 		#endregion Fields
 
+		#region IComparable Members
+
+		int IComparable.CompareTo( object obj )
+		{
+			C1CalendarDay day = ( obj as C1CalendarDay );
+			// A null or non-C1CalendarDay object sorts after this one.
+			if ( day == null )
+				return -1;
+			return this.Date.CompareTo( day.Date );
+		}
+
+		#endregion
 	} 
 
 	/// <summary>
@@ -351,8 +363,7 @@ namespace C1.Web.iPhone.C1Calendar
 		/// </summary>
 		public virtual void Sort()
 		{
-			// Sorting with no comparer needs IComparable items; C1CalendarDay does not implement
-			// it, so any comparison throws InvalidOperationException.
+			// With no comparer the days sort by date.
 			InnerList.Sort();
 		}
 
@@ -370,7 +381,7 @@ namespace C1.Web.iPhone.C1Calendar
 		public virtual C1CalendarDay[] ToArray()
 		{
 			C1CalendarDay[] dates = new C1CalendarDay[0];
-			return (C1CalendarDay[])InnerList.ToArray( dates.GetType() );
+			return (C1CalendarDay[])InnerList.ToArray( dates.GetType().GetElementType() );
 		}
 
 		/// <summary>

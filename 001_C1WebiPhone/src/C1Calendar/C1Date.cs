@@ -329,7 +329,7 @@ namespace C1.Web.iPhone.C1Calendar
 		public virtual DateTime[] ToArray()
 		{
 			C1Date[] dates = new C1Date[this.InnerList.Count];
-			dates = (C1Date[])InnerList.ToArray( dates.GetType() );
+			dates = (C1Date[])InnerList.ToArray( dates.GetType().GetElementType() );
 			DateTime[] results = new DateTime[dates.Length];
 			for ( int i = 0; i < dates.Length; i++ )
 				results[i] = dates[i].Date;
